@@ -1,0 +1,10 @@
+namespace ZalvaZo.Portable.CommonClass
+{
+    /// <summary>
+    /// Lets shared code ask the Android app to close.
+    /// </summary>
+    public interface IAndroidCloseAllTwiceBackPress
+    {
+        void CloseApp();
+    }
+}

@@ -1,0 +1,29 @@
+using System.Drawing;
+using ZalvaZo.Portable.Utility;
+
+namespace ZalvaZo.Portable.Component
+{
+    public class ClsTabView
+    {
+        public int Id { get; set; }
+        public string _Description
+        {
+            get
+            {
+                return __ddesc;
+            }
+            set
+            {
+                if (__ddesc != value)
+                {
+                    __ddesc = value;
+                }
+            }
+        }
+
+        public string __ddesc = "";
+        public Color TabSelectedColor { get; set; } = ClsUtil.MyDarkMode ? Color.White : Color.Black;
+        public string MyContent { get; set; } = "";
+
+    }
+}

@@ -1,0 +1,12 @@
+namespace ZalvaZo.Portable.Data
+{
+    public class MHM
+    {
+        public int Id { get; set; }
+
+        public string Word { get; set; }
+
+        public string Meaning { get; set; }
+
+    }
+}

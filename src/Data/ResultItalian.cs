@@ -1,0 +1,9 @@
+using System.Collections.Generic;
+
+namespace ZalvaZo.Portable.Data
+{
+    public class ResultItalian
+    {
+        public List<ItalianEnglish> italianeng = new List<ItalianEnglish>();
+    }
+}

@@ -1,0 +1,15 @@
+namespace ZalvaZo.Portable.Data
+{
+    public class SwedishEng
+    {
+        public int Column1 { get; set; }
+        public string Column2 { get; set; }
+        public string Column3 { get; set; }
+        public string Column4 { get; set; }
+        public string Column5 { get; set; }
+        public string Column6 { get; set; }
+        public string Column7 { get; set; }
+        public string Column8 { get; set; }
+        public string Column9 { get; set; }
+    }
+}

@@ -1,0 +1,7 @@
+namespace ZalvaZo.Portable.Data
+{
+    public class ViewItalianWords
+    {
+        public string ChildWord { get; set; }
+    }
+}

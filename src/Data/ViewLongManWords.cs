@@ -1,0 +1,7 @@
+namespace ZalvaZo.Portable.Data
+{
+    public class ViewLongManWords
+    {
+        public string Word { get; set; }
+    }
+}

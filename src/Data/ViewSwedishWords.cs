@@ -1,0 +1,7 @@
+namespace ZalvaZo.Portable.Data
+{
+    public class ViewSwedishWords
+    {
+        public string Column2 { get; set; }
+    }
+}

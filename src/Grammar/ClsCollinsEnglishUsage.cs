@@ -1,0 +1,41 @@
+using ZalvaZo.Portable.CommonClass;
+using ZalvaZo.Portable.Utility;
+
+namespace ZalvaZo.Portable.Grammar
+{
+    public class ClsCollinsEnglishUsage : GeneralDetail
+    {
+        private int _id;
+        public int id
+        {
+            get => _id;
+            set
+            {
+                _id = value;
+                GId = value;
+            }
+        }
+        private string _word;
+        public string word
+        {
+            get => _word;
+            set
+            {
+                _word = value;
+                GTitle = value;
+            }
+        }
+        private string _description;
+
+        public string description
+        {
+            get => _description;
+            set
+            {
+                _description = value;
+                GContent = EncDec.Decrypt2E(value);
+            }
+        }
+
+    }
+}

@@ -1,0 +1,9 @@
+namespace ZalvaZo.Portable.Listening.EslpodCast
+{
+    /// <summary>
+    /// An empty class with no members.
+    /// </summary>
+    class EslpodCastPlaceholder
+    {
+    }
+}

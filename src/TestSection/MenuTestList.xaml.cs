@@ -1,0 +1,19 @@
+using ZalvaZo.Portable.Component;
+using ZalvaZo.Portable.Page.ClarificationSection;
+using Microsoft.Maui.Controls;
+using Microsoft.Maui.Controls.Xaml;
+
+namespace ZalvaZo.Portable.TestSection
+{
+    [XamlCompilation(XamlCompilationOptions.Compile)]
+    public partial class MenuTestList : ContentPage
+    {
+        public MenuTestList()
+        {
+            // Builds the XAML page, which also creates its VMMenuTestList binding context.
+            InitializeComponent();
+        }
+
+        
+    }
+}

@@ -1,0 +1,33 @@
+using Microsoft.Maui.Controls;
+
+namespace ZalvaZo.Portable.Utility
+{
+    public class JWebView : WebView
+    {
+       
+
+
+        public JWebView()
+        {
+        }
+
+
+
+
+
+
+
+
+
+
+
+
+
+
+
+    }
+
+
+
+
+}

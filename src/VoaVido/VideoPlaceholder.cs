@@ -1,0 +1,6 @@
+namespace ZalvaZo.Portable.voaVido
+{
+    class VideoPlaceholder
+    {
+    }
+}
