@@ -42,4 +42,10 @@ namespace ZalvaZo.Portable
     {
         void ShortToast(string message);
     }
+
+    public class AudioPlayerServicePositionChangedEventArgs : EventArgs
+    {
+        public TimeSpan CurrentPosition { get; set; }
+        public TimeSpan TotalDuration { get; set; }
+    }
 }

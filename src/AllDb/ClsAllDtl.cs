@@ -2,7 +2,7 @@ namespace ZalvaZo.Portable.AllDb
 {
 	using System;
 	using System.Threading.Tasks;
-	using ClsGlobal = ZalvaZo.Portable.CommonClass.ClsGlobal;
+	using ZalvaZo.Portable.CommonClass;
 	using System.ComponentModel.DataAnnotations.Schema;
 	using Newtonsoft.Json;
 	using ZalvaZo.Portable.FetchBusiness;

@@ -2,7 +2,6 @@ namespace ZalvaZo.Portable.AllDb
 {
 	using System;
 	using System.Threading.Tasks;
-	using ClsGlobal = ZalvaZo.Portable.CommonClass.ClsGlobal;
 	using System.ComponentModel.DataAnnotations.Schema;
 	using System.Collections.ObjectModel;
 	using System.Drawing;

@@ -10,7 +10,6 @@ namespace ZalvaZo.Portable.AllDb
     using System.Collections.ObjectModel;
     using System.ComponentModel.DataAnnotations.Schema;
 	using System.Threading.Tasks;
-	using ClsGlobal = ZalvaZo.Portable.CommonClass.ClsGlobal;
 	/// <summary>
 	/// A lesson group node. Its children are either more groups, shown as a menu, or, at the last
 	/// level, a lesson list.

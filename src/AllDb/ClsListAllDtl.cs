@@ -1,7 +1,6 @@
 namespace ZalvaZo.Portable.AllDb
 {
 	using Newtonsoft.Json;
-	using ClsGlobal = ZalvaZo.Portable.CommonClass.ClsGlobal;
 	using System.ComponentModel.DataAnnotations.Schema;
 
 	public class ClsListAllDtl

@@ -1,6 +1,5 @@
 namespace ZalvaZo.Portable.AllDb;
 
-using CommunityToolkit.Maui.Core.Extensions;
 using ZalvaZo.Portable.Component;
 
 [XamlCompilation(XamlCompilationOptions.Compile)]

@@ -1,5 +1,3 @@
-using CommunityToolkit.Maui.Alerts;
-using MediaManager;
 using System.Collections.ObjectModel;
 using System.Data;
 using System.Runtime.CompilerServices;
@@ -219,7 +217,7 @@ namespace ZalvaZo.Portable.AllDb
             if (ItemSelected1 == null) return;
             wait = true;
 
-            MyTestPage xpg = new MyTestPage(ItemSelected1);
+            Component.MyTestPage xpg = new Component.MyTestPage(ItemSelected1);
             await Application.Current.MainPage.Navigation.PushAsync(xpg);
             wait = false;
         }

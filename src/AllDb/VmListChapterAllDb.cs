@@ -1,4 +1,3 @@
-using CommunityToolkit.Maui.Views;
 using ZalvaZo.Portable.Component;
 using ZalvaZo.Portable.UIModels;
 using System.Collections.ObjectModel;

@@ -1,5 +1,4 @@
 using System;
-using CommunityToolkit.Maui.Extensions;
 using Microsoft.Maui.Devices;
 
 namespace ZalvaZo.Portable.AudioPlayerAndroid;

@@ -1,4 +1,3 @@
-using System.Drawing;
 using ZalvaZo.Portable.Utility;
 
 namespace ZalvaZo.Portable.Component
@@ -22,7 +21,7 @@ namespace ZalvaZo.Portable.Component
         }
 
         public string __ddesc = "";
-        public Color TabSelectedColor { get; set; } = ClsUtil.MyDarkMode ? Color.White : Color.Black;
+        public Color TabSelectedColor { get; set; } = ClsUtil.MyDarkMode ? Colors.White : Colors.Black;
         public string MyContent { get; set; } = "";
 
     }

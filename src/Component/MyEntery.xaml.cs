@@ -30,12 +30,12 @@ namespace ZalvaZo.Portable.Component
             // These SetBinding calls replace the self-referencing bindings set on entry1 in XAML,
             // so the control's properties are what drive the Entry. Because Text is two-way,
             // typing flows back into Text.
-            entry1.SetBinding(Entry.TextProperty, new Binding("Text", BindingMode.Default, source: this));
+            entry1.SetBinding(Microsoft.Maui.Controls.Entry.TextProperty, new Binding("Text", BindingMode.Default, source: this));
             // The path must match the property name PlaceHolder, capital H, or the placeholder
             // never shows.
-            entry1.SetBinding(Entry.PlaceholderProperty, new Binding("PlaceHolder", BindingMode.Default, source: this));
+            entry1.SetBinding(Microsoft.Maui.Controls.Entry.PlaceholderProperty, new Binding("PlaceHolder", BindingMode.Default, source: this));
 
-            entry1.SetBinding(Entry.IsPasswordProperty, new Binding("IsPassword", BindingMode.Default, source: this));
+            entry1.SetBinding(Microsoft.Maui.Controls.Entry.IsPasswordProperty, new Binding("IsPassword", BindingMode.Default, source: this));
         }
 
         public bool IsPassword

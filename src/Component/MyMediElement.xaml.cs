@@ -1,11 +1,9 @@
-using CommunityToolkit.Maui.Core.Views;
 using System.Collections.ObjectModel;
 using System.ComponentModel;
 using ZalvaZo.Portable.AllDb;
 using Microsoft.Maui.Controls;
 using Color = System.Drawing.Color;
 using System.Runtime.CompilerServices;
-using CommunityToolkit.Maui.Extensions;
 using Microsoft.Maui.ApplicationModel;
 using Microsoft.Maui.Controls.Shapes;
 using CommunityToolkit.Maui.Core.Primitives;

@@ -8,15 +8,12 @@ using Microsoft.Maui.Controls.PlatformConfiguration;
 using Microsoft.Maui.Controls.PlatformConfiguration.AndroidSpecific;
 using Microsoft.Maui.Controls.Shapes;
 using Microsoft.Maui.Devices;
-using ZalvaZo.Handler;
 using ZalvaZo.Portable.AllDb;
 using ZalvaZo.Portable.MakeTest;
 using ZalvaZo.Portable.Utility;
 using Microsoft.Maui.Controls.Xaml;
-using ZalvaZo.Tools;
 using Microsoft.Maui.ApplicationModel;
 using Microsoft.Maui.Graphics;
-using MediaManager;
 
 
 #if ANDROID

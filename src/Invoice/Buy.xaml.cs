@@ -13,7 +13,7 @@ public partial class Buy : ContentPage
     public Buy()
     {
         InitializeComponent();
-        MessagingCenter.Subscribe<Application, string>
+        CommunityToolkit.Mvvm.Messaging.WeakReferenceMessenger.Default.Register<Application, string, string>
         (
             Application.Current,
             "UpdatePayment",

@@ -1,11 +1,9 @@
 using System;
 using System.Threading.Tasks;
-using ZalvaZo.Portable.ADUWord;
 using ZalvaZo.Portable.CommonClass;
 using ZalvaZo.Portable.FetchBusiness;
 using ZalvaZo.Portable.GeneralDictionary;
 using ZalvaZo.Portable.SpeachToText;
-using ZalvaZo.Portable.SysEntities;
 using ZalvaZo.Portable.Utility;
 using Microsoft.Maui;
 using Microsoft.Maui.Controls;

@@ -2,7 +2,6 @@ using System;
 using System.Collections.ObjectModel;
 using System.Threading.Tasks;
 using System.Windows.Input;
-using CommunityToolkit.Maui.Core.Extensions;
 using ZalvaZo.Portable.Component;
 using ZalvaZo.Portable.CommonClass;
 using ZalvaZo.Portable.Utility;
@@ -35,7 +34,7 @@ public class VMAddToLeitner : VmBaseClass
 
         EditNewMode = 1;//Edit
         var rr = "";
-        ClsHttpCallA<string> hc = new ClsHttpCallA<string>();
+        FetchBusiness.ClsHttpCallA<string> hc = new FetchBusiness.ClsHttpCallA<string>();
         var id = Flashcardid;
         var idenc = EncDec.Encrypt5E(id.ToString().Trim(), EncDec.KeyForEncryptClassess2);
         // Blocks the calling thread until the HTTP call returns, so the constructor only finishes

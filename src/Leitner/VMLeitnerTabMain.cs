@@ -1,15 +1,11 @@
-using CommunityToolkit.Maui.Core;
 using ZalvaZo.Portable;
 using ZalvaZo.Portable.FetchBusiness;
-using ZalvaZo.Portable.LocalSQLite;
 using ZalvaZo.Portable.UIModels;
-using MediaManager;
 using Microsoft.Maui.ApplicationModel;
 using Microsoft.Maui.Controls;
 using Microsoft.Maui.Controls.Xaml;
 using Microsoft.Maui.Graphics;
 using Microsoft.Maui.Layouts;
-using MonkeyCache;
 using ZalvaZo.Portable.LogIn;
 using Microsoft.Maui.Controls;
 using ZalvaZo.Portable.CommonClass;

@@ -1,9 +1,6 @@
-using CommunityToolkit.Maui.Core;
 using ZalvaZo.Portable;
 using ZalvaZo.Portable.FetchBusiness;
-using ZalvaZo.Portable.LocalSQLite;
 using ZalvaZo.Portable.UIModels;
-using MediaManager;
 using Microsoft.Maui.ApplicationModel;
 using Microsoft.Maui.Controls;
 using Microsoft.Maui.Controls.Xaml;
@@ -12,7 +9,6 @@ using Microsoft.Maui.Layouts;
 using System;
 using System.Collections.ObjectModel;
 using System.Threading.Tasks;
-using MonkeyCache;
 using ZalvaZo.Portable.LogIn;
 using Microsoft.Maui.Controls;
 using ZalvaZo.Portable.CommonClass;

@@ -1,7 +1,5 @@
-using CommunityToolkit.Maui;
 using ZalvaZo.Portable.AllDb;
 using MediaManager;
-using MediaManager.Forms;
 using Microsoft.Maui;
 using Microsoft.Maui.ApplicationModel;
 using Microsoft.Maui.Controls;

@@ -1,5 +1,3 @@
-using CommunityToolkit.Maui.Alerts;
-using CommunityToolkit.Maui.Core;
 using ZalvaZo.Portable.AllDb;
 using ZalvaZo.Portable.Utility;
 using Microsoft.Maui.Controls;

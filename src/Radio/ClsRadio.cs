@@ -29,7 +29,7 @@ namespace ZalvaZo.Portable.Radio
         /// <summary>
         /// An empty server response yields an empty collection rather than a parse attempt.
         /// </summary>
-        public async Task<ObservableCollection<Radio.ClsRadio>> FetchAllRadio()
+        public async Task<ObservableCollection<ClsRadio>> FetchAllRadio()
         {
             ClsGeneralReturn<ObservableCollection<ClsRadio>> ret = new ClsGeneralReturn<ObservableCollection<ClsRadio>>();
 			string allcomment = await new ClsHttpCallA<string>().CallHttp("RadioAuth/ListAllRadio", "", "", "");
@@ -38,7 +38,7 @@ namespace ZalvaZo.Portable.Radio
             if (allcomment!="")
                 return await Task.FromResult(ret.MakeClass(allcomment).ThisReturnObject);
             else
-                return await Task.FromResult(new ObservableCollection<Radio.ClsRadio>());
+                return await Task.FromResult(new ObservableCollection<ClsRadio>());
 
         }
     }

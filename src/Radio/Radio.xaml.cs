@@ -1,6 +1,4 @@
-using CommunityToolkit.Maui.Views;
 using ZalvaZo.Portable.Component;
-using static ZalvaZo.Portable.Block.VmGlobal;
 
 namespace ZalvaZo.Portable.Radio;
 

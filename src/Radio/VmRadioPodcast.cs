@@ -2,7 +2,6 @@ using System.Collections.ObjectModel;
 using System.Net.Mail;
 using ZalvaZo.Portable.FetchBusiness;
 using ZalvaZo.Portable.UIModels;
-using MonkeyCache;
 using Applicaion = Microsoft.Maui.Controls.Application;
 namespace ZalvaZo.Portable.Radio
 {

@@ -2,7 +2,6 @@ using System.Collections.ObjectModel;
 using System.Net.Mail;
 using System.Windows.Input;
 using ZalvaZo.Portable.UIModels;
-using MonkeyCache;
 using Applicaion = Microsoft.Maui.Controls.Application;
 using ZalvaZo.Portable.FetchBusiness;
 

@@ -13,7 +13,7 @@ namespace ZalvaZo.Portable.SpeachToText
         private TaskCompletionSource<string> _recognitionTask;
         private bool _isListening;
         private CancellationTokenSource _cancellationTokenSource;
-        public async Task<string> StartSpeachToText(CancellationToken cancellationToken)
+        public async Task<string> StartSpeachToText(CancellationToken cancellationToken = default)
         {
             // Only one recognition at a time; a second call while listening returns an empty
             // string.

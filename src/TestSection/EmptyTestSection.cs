@@ -1,7 +1,6 @@
 using System.Runtime.CompilerServices;
 using ZalvaZo.Portable.CommonClass;
 using ZalvaZo.Portable.Utility;
-using CommunityToolkit.Maui.Media;
 
 using Microsoft.Maui.ApplicationModel;
 

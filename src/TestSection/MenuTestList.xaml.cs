@@ -1,5 +1,4 @@
 using ZalvaZo.Portable.Component;
-using ZalvaZo.Portable.Page.ClarificationSection;
 using Microsoft.Maui.Controls;
 using Microsoft.Maui.Controls.Xaml;
 

@@ -3,7 +3,6 @@ using ZalvaZo.Portable.UIModels;
 using System.Collections.ObjectModel;
 using System.Threading.Tasks;
 using System.Web;
-using ZalvaZo.Portable.Services;
 using Microsoft.Maui.ApplicationModel;
 using Microsoft.Maui.Controls;
 

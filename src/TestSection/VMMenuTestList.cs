@@ -2,7 +2,6 @@ using System.Collections.ObjectModel;
 using System.Linq;
 using System.Threading.Tasks;
 using System.Web;
-using ZalvaZo.Portable.Services;
 using ZalvaZo.Portable.UIModels;
 using ZalvaZo.Portable.FetchBusiness;
 using Microsoft.Maui.ApplicationModel;

@@ -1,15 +1,11 @@
 using System.Collections.ObjectModel;
 using System.Runtime.CompilerServices;
 using System.Windows.Input;
-using CommunityToolkit.Maui.Views;
 using ZalvaZo.Portable.AllDb;
 using ZalvaZo.Portable.CommonClass;
-using ZalvaZo.Portable.DbTables;
 using ZalvaZo.Portable.FetchBusiness;
 using ZalvaZo.Portable.UIModels;
 using ZalvaZo.Portable.Utility;
-using ZalvaZo.Portable.Pages;
-using ZalvaZo.Portable.Pages.Pages;
 
 using Microsoft.Extensions.DependencyInjection;
 

@@ -5,7 +5,6 @@ using Microsoft.Maui.Controls.Xaml;
 using Microsoft.Maui.Graphics;
 using Newtonsoft.Json;
 using ZalvaZo.Portable.Component;
-using ZalvaZo.Portable.Api;
 namespace ZalvaZo.Portable.Type1;
 
 [XamlCompilation(XamlCompilationOptions.Compile)]

@@ -2,7 +2,6 @@ using System.Collections.ObjectModel;
 using System.Windows.Input;
 using ZalvaZo.Portable.FetchBusiness;
 using ZalvaZo.Portable.Utility;
-using ZalvaZo.Portable.Pages.Pages;
 
 using Microsoft.Maui.ApplicationModel;
 

@@ -3,14 +3,9 @@ using ZalvaZo.Portable.FetchBusiness;
 using ZalvaZo.Portable.UIModels;
 using ZalvaZo.Portable.Utility;
 using System.Windows.Input;
-using ZalvaZo.Pages;
 using Microsoft.Maui.Controls.PlatformConfiguration;
-using ZalvaZo.Listening.ENGLISH_SPEAKING;
 using ZalvaZo.Portable.Component;
-using ZalvaZo.Portable.Korsontextbook;
 using ZalvaZo.Portable.CommonClass;
-using ZalvaZo.Portable.Helper;
-using ZalvaZo.Portable.Pages.Pages;
 
 using Microsoft.Maui.ApplicationModel;
 

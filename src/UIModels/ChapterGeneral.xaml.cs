@@ -1,11 +1,5 @@
-using CommunityToolkit.Maui.Behaviors;
-using ZalvaZo.Portable.Utilities;
 
-using MonkeyCache;
-using MonkeyCache.FileStore;
 
-using MediaAppModelNamespace;
-using MediaManager.Playback;
 
 
 namespace ZalvaZo.Portable.UIModels

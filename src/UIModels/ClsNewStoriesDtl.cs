@@ -1,5 +1,3 @@
-using ZalvaZo.Portable.Internet;
-using ZalvaZo.Portable.Models.Request;
 using ZalvaZo.Portable.Utility;
 
 namespace ZalvaZo.Portable.UIModels

@@ -1,7 +1,4 @@
 using ZalvaZo.Portable.Component;
-using ZalvaZo.Portable.DataModels;
-using ZalvaZo.Portable.Helpers;
-using ZalvaZo.Portable.Service;
 using Microsoft.Maui;
 using Microsoft.Maui.Controls;
 using Microsoft.Maui.Controls.Xaml;

@@ -2,12 +2,8 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Microsoft.Maui.Controls;
-using ClassApi1.Portable.ViewModel;
 using ZalvaZo.Portable;
-using ZalvaZo.Portable.tools;
 using ZalvaZo.Portable.Type1;
-using ZalvaZo.Portable.VideoGroup;
-using ReadChar.Portable.UIModels;
 using Microsoft.Maui.Controls.Xaml;
 
 namespace ZalvaZo.Portable.UIModels

@@ -1,5 +1,3 @@
-using CommunityToolkit.Maui.Core.Extensions;
-using CommunityToolkit.Maui.Views;
 using ZalvaZo.Portable.Type1;
 using ZalvaZo.Portable.Vocabulary;
 using ZalvaZo.Portable.Vocabulary._4000;

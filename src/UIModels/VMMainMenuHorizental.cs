@@ -17,7 +17,6 @@ using ZalvaZo.Portable.Type1;
 using ZalvaZo.Portable.Utility;
 using ZalvaZo.Portable.CommonClass;
 using ZalvaZo.Portable.Writing;
-using MonkeyCache;
 using MonkeyCache.FileStore;
 using Newtonsoft.Json;
 using System;

@@ -1,17 +1,10 @@
-using CommunityToolkit.Maui.Core;
-using CommunityToolkit.Maui.Views;
 using ZalvaZo.Portable.FetchBusiness;
 using ZalvaZo.Portable.NewSpeakingListening;
 using ZalvaZo.Portable.Vocabulary;
 using ZalvaZo.Portable.Vocabulary.NewVocabAll;
-using ZalvaZo.Portable.Vocabulary.NewVocabAll.DataAccess;
-using ZalvaZo.Portable.Vocabulary.NewVocabAll.Model;
-using ZalvaZo.Portable.Vocabulary.NewVocabAll.Model.PostSample;
-using ZalvaZo.Portable.Vocabulary.NewVocabAll.Model.ReturnGet;
 using Microsoft.Maui.Platform;
 using Newtonsoft.Json;
 using System.Collections.ObjectModel;
-using XamarinUi;
 
 
 namespace ZalvaZo.Portable.UIModels;

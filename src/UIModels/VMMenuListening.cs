@@ -1,11 +1,9 @@
 using ZalvaZo.Portable.AllDb;
 using ZalvaZo.Portable.BritishCouncil;
 using ZalvaZo.Portable.FetchBusiness;
-using ZalvaZo.Portable.LIstening.esl_bit;
 using ZalvaZo.Portable.LIstening.RealListening;
 using ZalvaZo.Portable.Listening.BBC;
 using ZalvaZo.Portable.Listening.Ancedotes;
-using ZalvaZo.Portable.Listening.EnglishAMinute;
 using ZalvaZo.Portable.Listening.Eslr;
 using ZalvaZo.Portable.Listening.EslpodCast;
 using ZalvaZo.Portable.LIstening.NewVoa;

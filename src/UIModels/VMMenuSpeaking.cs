@@ -3,7 +3,6 @@ using System.Threading.Tasks;
 using System.Collections.ObjectModel;
 using Microsoft.Maui.ApplicationModel;
 using Microsoft.Maui.Controls;
-using MonkeyCache.FileStore;
 using Newtonsoft.Json;
 using ZalvaZo.Portable.VoaVido;
 using ZalvaZo.Portable.Type1;

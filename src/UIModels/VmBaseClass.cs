@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using ZalvaZo.Portable.Type1;
 using ZalvaZo.Portable.Utility;
-using ZalvaZo.Portable.Writing;
 
 namespace ZalvaZo.Portable.UIModels;
 

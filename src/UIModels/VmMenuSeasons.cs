@@ -99,7 +99,7 @@ namespace ZalvaZo.Portable.UIModels
             if (ls.Count > 0)
             {
                 VmChapterGeneral<ClsNewDtls> VmContent =
-                    new VmChapterGeneral<ClsNewDtls>(ls, "NewSeriesAuth/FindThis/", ls[0].GroupName + " " + ls[0].SeasonName, isRtl: true);
+                    new VmChapterGeneral<ClsNewDtls>(ls, "NewSeriesAuth/FindThis/", ls[0].GroupName + " " + ls[0].SeasonName, _IsVideo: true);
                 Page.BindingContext = VmContent;
                 await Application.Current.MainPage.Navigation.PushAsync(Page);
             }

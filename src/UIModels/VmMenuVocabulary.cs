@@ -4,7 +4,6 @@ using System.Threading.Tasks;
 using System.Collections.ObjectModel;
 using Microsoft.Maui.ApplicationModel;
 using Microsoft.Maui.Controls;
-using MonkeyCache.FileStore;
 using Newtonsoft.Json;
 using ZalvaZo.Portable.Vocabulary;
 using ZalvaZo.Portable.Vocabulary.T504;

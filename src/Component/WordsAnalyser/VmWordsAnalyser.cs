@@ -1,12 +1,9 @@
-using zalvazo.portable.speachtotext;
 using ZalvaZo.Portable.CommonClass;
 using ZalvaZo.Portable.FetchBusiness;
 using ZalvaZo.Portable.GeneralDictionary;
 using ZalvaZo.Portable.Leitner;
-using ZalvaZo.Portable.Models;
 using ZalvaZo.Portable.SpeachToText;
 using ZalvaZo.Portable.UIModels;
-using ZalvaZo.Portable.UIModels.Pages.LeitnerAddWord;
 using ZalvaZo.Portable.Utility;
 using System.Collections.ObjectModel;
 using System.Windows.Input;

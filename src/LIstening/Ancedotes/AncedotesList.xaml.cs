@@ -1,5 +1,3 @@
-using ZalvaZo.Api;
-using ZalvaZo.Portable.Resources.Values;
 using Microsoft.Maui.Controls;
 using Microsoft.Maui.Controls.Xaml;
 

@@ -1,6 +1,5 @@
 using ZalvaZo.Portable.Listening.EslpodCast;
 using Microsoft.Maui.Controls.Xaml;
-using static ZalvaZo.Global;
 
 namespace ZalvaZo.Portable.Listening.EslpodCast;
 

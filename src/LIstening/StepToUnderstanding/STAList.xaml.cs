@@ -1,6 +1,4 @@
-using ZalvaZo.ViewModels;
 using System.Diagnostics.CodeAnalysis;
-using ZalvaZo.Models.Data;
 using Newtonsoft.Json;
 
 namespace ZalvaZo.Portable.LIstening.StepToUnderstanding;

@@ -1,7 +1,6 @@
 using ZalvaZo.Portable.CommonClass;
 using ZalvaZo.Portable.Component;
 using ZalvaZo.Portable.FetchBusiness;
-using ZalvaZo.Portable.Module;
 using ZalvaZo.Portable.UIModels;
 using ZalvaZo.Portable.Utility;
 using System.Collections.ObjectModel;

@@ -1,7 +1,6 @@
 using System;
 using Microsoft.Maui.Controls;
 using System.Reflection.Emit;
-using MonkeyCache.FileStore;
 using System.ComponentModel;
 using System.Collections.ObjectModel;
 using Microsoft.Maui;
@@ -16,13 +15,9 @@ using Newtonsoft.Json;
 using Microsoft.Maui.ApplicationModel;
 using Microsoft.Maui.Controls;
 using Microsoft.Maui.Controls.Xaml;
-using CommunityToolkit.Maui;
-using CommunityToolkit.Maui.Alerts;
 using System.Windows.Input;
-using CommunityToolkit.Maui.Core;
 using ZalvaZo.Portable.FetchBusiness;
 using ZalvaZo.Portable.CommonClass;
-using ZalvaZo.Portable.Model.General;
 
 namespace ZalvaZo.Portable.Reading.Books
 {

@@ -1,5 +1,4 @@
 using ZalvaZo.Portable.CommonClass;
-using MonkeyCache.FileStore;
 using ZalvaZo.Portable.Utility;
 namespace ZalvaZo.Portable.Reading.Books
 {

@@ -7,7 +7,6 @@ using System.Threading.Tasks;
 using ZalvaZo.Portable.CommonClass;
 using ZalvaZo.Portable.FetchBusiness;
 using ZalvaZo.Portable.Utility;
-using ZalvaZo.Portable.VM;
 using static System.Net.WebRequestMethods;
 namespace ZalvaZo.Portable.Speaking.SkeslBusinessConversationCourse
 {

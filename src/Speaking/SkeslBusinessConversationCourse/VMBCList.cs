@@ -5,7 +5,6 @@ using System.Threading.Tasks;
 using System.Windows.Input;
 using ZalvaZo.Portable.FetchBusiness;
 using System.Net.Http;
-using ZalvaZo.Portable.VM;
 using ZalvaZo.Portable.CommonClass;
 using ZalvaZo.Portable.Speaking.SkeslBusinessConversationCourse;
 using Microsoft.Maui.Controls;

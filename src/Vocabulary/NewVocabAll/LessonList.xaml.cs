@@ -1,5 +1,4 @@
 using ZalvaZo.Portable.Component;
-using ZalvaZo.Portable.DataAccess.Service_;
 using Microsoft.Maui.Controls;
 using Microsoft.Maui.Graphics;
 

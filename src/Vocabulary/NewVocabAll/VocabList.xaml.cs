@@ -1,13 +1,7 @@
 namespace ZalvaZo.Portable.Vocabulary.NewVocabAll;
 
-using CommunityToolkit.Maui.Alerts;
-using CommunityToolkit.Maui.Core;
-using CommunityToolkit.Maui.Views;
 using ZalvaZo.Portable.Component;
 using ZalvaZo.Portable.Component.WordsAnalyser;
-using ZalvaZo.Portable.UI.NativeTimerCountDown;
-using ZalvaZo.Portable.Vocabulary.NewVocabAll.TestOptions;
-using ZalvaZo.Portable.Vocabulary.Tools;
 using Microsoft.Maui.Controls.Xaml;
 
 using System.Numerics;
