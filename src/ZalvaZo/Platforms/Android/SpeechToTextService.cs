@@ -30,7 +30,7 @@ namespace ZalvaZo.Platforms.Android
             _speechIntent = new Intent(RecognizerIntent.ActionRecognizeSpeech);
             _speechIntent.PutExtra(RecognizerIntent.ExtraLanguageModel, RecognizerIntent.LanguageModelFreeForm);
             // Uses the device locale and prefers on-device recognition where available.
-            _speechIntent.PutExtra(RecognizerIntent.ExtraLanguage, Locale.Default);
+            _speechIntent.PutExtra(RecognizerIntent.ExtraLanguage, Java.Util.Locale.Default.ToLanguageTag());
 
             _speechIntent.PutExtra(RecognizerIntent.ExtraPartialResults, true);
 
