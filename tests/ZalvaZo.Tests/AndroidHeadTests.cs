@@ -2,6 +2,7 @@ using System.Reflection;
 using Android.Media;
 using Microsoft.Maui.ApplicationModel;
 using ZalvaZo.Android;
+using ZalvaZo.Android.CommonClass;
 using ZalvaZo.Platforms.Android;
 using ZalvaZo.Portable;
 
@@ -34,6 +35,20 @@ public class AndroidHeadTests
         Assert.Equal(TimeSpan.FromMilliseconds(50000), player.GetCurrentPosition());
         player.SeekToPercentage(3f);
         Assert.Equal(player.GetDuration(), player.GetCurrentPosition());
+    }
+
+    [Fact]
+    public void BootStrapHeadHoldsTheCssAndTheAudioScriptWhenAskedFor()
+    {
+        var css = new Css_Android();
+
+        var plain = css.GetAllBootStrap(false);
+        var withScript = css.GetAllBootStrap(true);
+
+        Assert.Contains("* Bootstrap", plain);
+        Assert.DoesNotContain("playmyaudio", plain);
+        Assert.StartsWith(plain, withScript);
+        Assert.Contains("function playmyaudio(thisaudio)", withScript);
     }
 
     [Fact]

@@ -42,13 +42,13 @@ namespace ZalvaZo.Android.CommonClass
 
         }
         /// <summary>
-        /// The first result is cached in a static field for the whole process, so byjavaload only
-        /// counts on the first call.
+        /// The css is read once and kept in a static field for the whole process; the script is
+        /// added on each call that asks for it.
         /// </summary>
         public string GetAllBootStrap(bool byjavaload = true)
         {
             if (!string.IsNullOrEmpty(BootStrapContent))
-            { return BootStrapContent; }
+            { return byjavaload ? BootStrapContent + GetAllJavaScript() : BootStrapContent; }
                 var assets = Microsoft.Maui.ApplicationModel.Platform.AppContext.Assets;
 
                 var result = "";
@@ -59,12 +59,12 @@ namespace ZalvaZo.Android.CommonClass
                     content = reader.ReadToEnd();
                 }
                 result = "<head> <style>" + content + "</style> </head>";
+            BootStrapContent = result;
 
             if (byjavaload)
                 result =  result+ GetAllJavaScript();
 
 
-            BootStrapContent = result;
                 return result;
             
         }
