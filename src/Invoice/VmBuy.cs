@@ -167,7 +167,7 @@ namespace ZalvaZo.Portable.Invoice
                               clsInvoice1.ShortDesc + "/" + clsInvoice1.UserEmail.Trim(),
                               ClsUrls.callbackurl + "/" + returnvalue + "/mobile", "", "");
                             var content2 = new StringContent(JsonConvert.SerializeObject(ClsRequestParameters), System.Text.Encoding.UTF8, "application/json");
-                            HttpResponseMessage response = await client.PostAsync("https://api.zarinpal.com/pg/v4/payment/request.json", content2);
+                            HttpResponseMessage response = await client.PostAsync(ClsUrls.requestUrl, content2);
                             var responseResult = await response.Content.ReadAsStringAsync();
                             var errors = JObject.Parse(responseResult)["errors"].ToString();
                             dynamic json = JObject.Parse(responseResult);
@@ -177,7 +177,7 @@ namespace ZalvaZo.Portable.Invoice
                             {
                                 authority = json["data"]["authority"].ToString();
 
-                                string gatewayUrl = "https://www.zarinpal.com/pg/StartPay/" + authority;
+                                string gatewayUrl = ClsUrls.gateWayUrl + authority;
 
                                 var rtn = await PrePay(clsInvoice1, authority);
                                 if (rtn.ErrorCode == 0)

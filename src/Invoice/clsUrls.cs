@@ -16,14 +16,14 @@ namespace ZalvaZo.Portable.Invoice
         /// The authority returned by the request call is appended to this address to send the user
         /// to payment.
         /// </summary>
-        public const string gateWayUrl = "https://www.zarinpal.com/pg/StartPay/";
+        public static string gateWayUrl = "https://www.zarinpal.com/pg/StartPay/";
 
         /// <summary>
         /// Static field, read once from FetchData.BaseAllAddressHTTP when the class is first used.
         /// </summary>
         public static string callbackurl = FetchData.BaseAllAddressHTTP;
 
-        public const string requestUrl = "https://api.zarinpal.com/pg/v4/payment/request.json";
+        public static string requestUrl = "https://api.zarinpal.com/pg/v4/payment/request.json";
         public const string verifyUrl = "https://api.zarinpal.com/pg/v4/payment/verify.json";
 
     }
