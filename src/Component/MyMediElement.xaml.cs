@@ -124,7 +124,7 @@ namespace ZalvaZo.Portable.Component
 			lock (lokme)
 			{
 			SliderValueChangeEnable = false;
-			ClsAllDtlDtl rowselected = ListDtlDtl.Where(d => (decimal)e.Position.TotalSeconds >= d.FromTime && (decimal)e.Position.TotalSeconds <= d.ToTime).FirstOrDefault();
+			ClsAllDtlDtl rowselected = ListDtlDtl?.Where(d => (decimal)e.Position.TotalSeconds >= d.FromTime && (decimal)e.Position.TotalSeconds <= d.ToTime).FirstOrDefault();
 
 			TimeSecondSlider = e.Position.TotalSeconds;
 			if (rowselected != null)

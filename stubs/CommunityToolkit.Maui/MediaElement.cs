@@ -19,7 +19,8 @@ namespace CommunityToolkit.Maui.Views
 {
     public class MediaElement : View
     {
-        public static readonly BindableProperty SourceProperty = BindableProperty.Create(nameof(Source), typeof(string), typeof(MediaElement));
+        public static readonly BindableProperty SourceProperty = BindableProperty.Create(nameof(Source), typeof(string), typeof(MediaElement),
+            propertyChanged: (b, o, n) => { if (!string.IsNullOrEmpty((string)n)) ((MediaElement)b).MediaOpened?.Invoke(b, EventArgs.Empty); });
         public static readonly BindableProperty ShouldAutoPlayProperty = BindableProperty.Create(nameof(ShouldAutoPlay), typeof(bool), typeof(MediaElement), false);
         public static readonly BindableProperty ShouldLoopPlaybackProperty = BindableProperty.Create(nameof(ShouldLoopPlayback), typeof(bool), typeof(MediaElement), false);
         public static readonly BindableProperty ShouldShowPlaybackControlsProperty = BindableProperty.Create(nameof(ShouldShowPlaybackControls), typeof(bool), typeof(MediaElement), true);
@@ -35,6 +36,8 @@ namespace CommunityToolkit.Maui.Views
         public TimeSpan Duration { get; set; }
 
         public event EventHandler<MediaPositionChangedEventArgs> PositionChanged;
+        /// <summary>The device opens a source as soon as it is set.</summary>
+        public event EventHandler MediaOpened;
 
         public void Play()
         {

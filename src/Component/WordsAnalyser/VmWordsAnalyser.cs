@@ -46,7 +46,7 @@ namespace ZalvaZo.Portable.Component.WordsAnalyser
         /// lookup returns null or the chosen URL is null, device text-to-speech is used. Exceptions
         /// thrown while playing a URL are swallowed with no fallback.
         /// </summary>
-        async Task PronounceThis(string Thisstring, int UsUk = 1)
+        internal static async Task PronounceThis(string Thisstring, int UsUk = 1)
         {
             if (string.IsNullOrEmpty(Thisstring))
                 return;
@@ -114,7 +114,7 @@ namespace ZalvaZo.Portable.Component.WordsAnalyser
 
         }
 
-        async Task txttospeachthis(string Thisstring)
+        static async Task txttospeachthis(string Thisstring)
         {
             try
             {
