@@ -130,7 +130,7 @@ namespace ZalvaZo.Portable.Type1 {
       wait = false;
     }
 
-    void NavigateDetail(int _id) {
+    protected virtual void NavigateDetail(int _id) {
       MainThread.BeginInvokeOnMainThread(async () => {
         var thispage = new PgType1Detail();
 

@@ -206,7 +206,7 @@ namespace ZalvaZo.Portable.Type1 {
     /// Builds the page on the calling thread, unlike the single-list version, which goes through
     /// the main thread.
     /// </summary>
-    async Task NavigateDetail(int _id) {
+    protected virtual async Task NavigateDetail(int _id) {
       wait = true;
       await Task.Delay(1);
       var thispage = new PgType1Detail();

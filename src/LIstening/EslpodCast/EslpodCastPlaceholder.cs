@@ -1,9 +1,0 @@
-namespace ZalvaZo.Portable.Listening.EslpodCast
-{
-    /// <summary>
-    /// An empty class with no members.
-    /// </summary>
-    class EslpodCastPlaceholder
-    {
-    }
-}

@@ -1,6 +1,0 @@
-namespace ZalvaZo.Portable.voaVido
-{
-    class VideoPlaceholder
-    {
-    }
-}
