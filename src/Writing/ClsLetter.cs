@@ -19,9 +19,11 @@ namespace ZalvaZo.Portable.Writing
     }
 
     /// <summary>
-    /// An essay category (tab): MyPropertyId is its key, MyProperty1 its name.
+    /// An essay category (tab): its Id is the key (MyPropertyId), its Name the tab text (MyProperty1).
     /// </summary>
     public class ClsEssayCategory : BookItem
     {
+        public new int Id { get => MyPropertyId; set => MyPropertyId = value; }
+        public string Name { get => MyProperty1; set => MyProperty1 = value; }
     }
 }

@@ -367,9 +367,7 @@ namespace ZalvaZo.Portable.Listening.Ancedotes
 			OnPropertyChanged(nameof(ListBookNew));
 
 
-			// The initial tab index is 1, not 0, whereas the list loaded above is the one for
-			// index 0.
-			DefaultSelectedIndex = 1;
+			DefaultSelectedIndex = 0;
 
 			wait = false;
 		}

@@ -311,8 +311,7 @@ namespace ZalvaZo.Portable.LIstening.StepToUnderstanding
                 ListBookNew.Add(new ClsTabView { Id = 0, _Description = item.booklevel });
             }
             OnPropertyChanged("ListBookNew");
-            // The default tab is index 1, not 0, even when only one category was returned.
-            DefaultSelectedIndex = 1;
+            DefaultSelectedIndex = 0;
             IsWaiting = false;
         }
 
