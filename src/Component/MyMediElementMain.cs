@@ -70,8 +70,6 @@ namespace ZalvaZo.Portable.Component
 
         void ShowParts()
         {
-            if (FixedTextView == null)
-                return;
             FixedTextView.Source = new HtmlWebViewSource { Html = FixedText ?? "" };
             FixedTextView.IsVisible = EnableTextArea && IsFixedText;
             LstChapter.IsVisible = EnableTextArea && !IsFixedText;
@@ -79,7 +77,7 @@ namespace ZalvaZo.Portable.Component
             player.IsVisible = VisibleAudioVideoSection && IsAudioVideo != 0;
             player.RowDefinitions[0].Height = IsAudioVideo == 2 ? 250 : 80;
             PrevButton.IsVisible = NextButton.IsVisible = EnableNextPrevious;
-            BackwardButton.IsVisible = ForwardButton.IsVisible = EnableBackwardForward && IsAudioVideo != 0;
+            BackwardButton.IsVisible = ForwardButton.IsVisible = EnableBackwardForward && player.IsVisible;
         }
 
         public void PauseIt() => MyVidem.Pause();
