@@ -1,14 +1,12 @@
+using ZalvaZo.Portable.Vocabulary.VocabularyInUse;
+
 namespace ZalvaZo.Portable.Vocabulary.T504
 {
     /// <summary>
-    /// One lesson of 504 Essential Words: its word list, reading and exercise.
+    /// One lesson of 504 Essential Words, shaped as a Vocabulary in Use lesson.
     /// </summary>
-    public class Cls504
+    public class Cls504 : ClsEnglishVocabularyInUse
     {
-        public int id { get; set; }
         public string LessonTxt { get; set; }
-        public string wordlist { get; set; }
-        public string reading { get; set; }
-        public string excercise { get; set; }
     }
 }
