@@ -25,6 +25,11 @@ namespace ZalvaZo.Portable.UIModels
 		private CollectionView CollView7;
 		private CollectionView CollView9;
 
+		public MainMenuHorizental()
+		{
+			InitializeComponent();
+		}
+
 		/// <summary>
 		/// Every section's CollectionView binds SelectedItem TwoWay to the same "ItemSelected", so
 		/// selecting in one list replaces the shared selection.

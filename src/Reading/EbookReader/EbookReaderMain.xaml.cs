@@ -12,6 +12,9 @@ namespace ZalvaZo.Portable.Reading.EbookReader
 {//ناحیه ای در برنامه ای که کتاب‌های مختلفی که می‌ود در  اینجا برای خواندن یک کتاب انتخاب می‌کنی
     public partial class EbookReaderMain : ContentPage
     {
+        private ActivityIndicator activityindicator;
+        private CollectionView CollView1, CollView2, CollView3, CollView4, CollView5, CollViewg;
+
         public EbookReaderMain()
         {
             InitializeComponent();
