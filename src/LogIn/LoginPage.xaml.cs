@@ -66,15 +66,7 @@ namespace ZalvaZo.Portable.LogIn
         }
         private async void GoToForgetPassWord(object sender, EventArgs e)
         {
-            var userinfo = await ClsUtil.GetUserDeviceInformation();
-            userinfo.UserEmail = UserName.Text.Trim().ToLower();
-            string userinfo2 = Newtonsoft.Json.JsonConvert.SerializeObject(userinfo);
-            // The device details are encrypted before they are posted with the reset request.
-            userinfo2 = EncDec.Encrypt5E(userinfo2, EncDec.KeyForEncryptClassess2);
-            var t = new ClsGeneralReturn<string>();
-            t.ThisReturnObject = userinfo2;
-            var clshttppost = new ClsHttpPost<ResponseStatus, ClsGeneralReturn<string>>();
-            await clshttppost.CallHttp("users/PushNotifyForgetPass", t);
+            await UserForgetPass.SendForgetPass(UserName.Text);
 
         }
         protected override bool OnBackButtonPressed()
