@@ -155,7 +155,7 @@ namespace ZalvaZo.Portable.Vocabulary._4000
                 _ItemSelected = value;
                 if (value != null)
                 {
-                    NavigateDetail(_ItemSelected.bookid);
+                    NavigateDetail(_ItemSelected.id);
                 }
                 // The selection is cleared right after navigating, so tapping the same lesson
                 // again still raises a change and opens it again.
