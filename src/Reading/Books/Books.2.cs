@@ -21,11 +21,6 @@ using ZalvaZo.Portable.CommonClass;
 
 namespace ZalvaZo.Portable.Reading.Books
 {
-	class BooksPlaceholder
-	{
-
-	}
-
     public class VmBooksDtl : VmBaseClass
     {
         private ObservableCollection<Component.ClsTabView> _listBookNew = new ObservableCollection<Component.ClsTabView>();
