@@ -171,7 +171,9 @@ public static class Program
         D("VocabBooks", "NewVocabAllAuth/ListNewVocabBook/{BookGroupId}");
         D("VocabLessons", "NewVocabAllAuth/ListNewVocabLesson/{BookGroupId}/{BookId}");
         D("Words", "NewVocabAllAuth/ListNewVocabDtlList/{BookGroupId}/{BookId}/{Lessonid}");
-        D("Units4000", "_4000Auth/_4000Main/{bookid}");
+        D("Units4000", "_4000Auth/_4000Main/{bookid}", "_4000Auth/findthis/{id}");
+        D("Lessons504", "T504Auth/List", "T504Auth/findthis/{id}");
+        D("VocabInUse", "VocabularyInUseAuth/ListThisBook/{bookid}", "VocabularyInUseAuth/findthis/{id}");
 
         D("SeriesGroups", "NewSeriesAuth/ListMainGroup");
         D("Seasons", "NewSeriesAuth/ListNewSeriesSeason/{GroupId}");
