@@ -173,7 +173,7 @@ public static class Program
         D("Words", "NewVocabAllAuth/ListNewVocabDtlList/{BookGroupId}/{BookId}/{Lessonid}");
         D("Units4000", "_4000Auth/_4000Main/{bookid}", "_4000Auth/findthis/{id}");
         D("Lessons504", "T504Auth/List", "T504Auth/findthis/{id}");
-        D("VocabInUse", "VocabularyInUseAuth/ListThisBook/{bookid}", "VocabularyInUseAuth/findthis/{id}");
+        D("VocabInUse", "VocabularyInUseAuth/ListThisCategory/{bookid}", "VocabularyInUseAuth/findthis/{id}");
 
         D("SeriesGroups", "NewSeriesAuth/ListMainGroup");
         D("Seasons", "NewSeriesAuth/ListNewSeriesSeason/{GroupId}");
@@ -194,6 +194,7 @@ public static class Program
         api.MapGet("Ancedotes/listcategory", () => Json(s.Distinct("Ancedotes", "booklevel").Select(v => new { booklevel = v })));
         api.MapGet("staauth/listcategory", () => Json(s.Distinct("Sta", "booklevel").Select(v => new { booklevel = v })));
         api.MapGet("SkeslBccAuth/listCategory", () => Json(s.Distinct("SkeslBc", "Category").Select((v, i) => new { Id = i + 1, MyPropertyId = i + 1, MyProperty1 = v })));
+        api.MapGet("VocabularyInUseAuth/ListCategory", () => Json(s.Distinct("VocabInUse", "bookid").Select(v => new { Id = int.Parse(v), MyPropertyId = int.Parse(v), MyProperty1 = "Book " + v })));
         foreach (var (col, prefix) in new[] { ("Ancedotes", "Ancedotes/"), ("Sta", "StaAuth/"), ("SkeslBc", "SkeslBccAuth/") })
             foreach (var (verb, dir) in new[] { ("FindNext", 1), ("FindPrev", -1) })
                 api.MapGet(prefix + verb + "/{id}/{booklevel?}", (HttpContext c) => s.Step(col, c.Request.RouteValues, dir) is { } o ? Json(o) : Results.NotFound());

@@ -7,6 +7,7 @@ namespace ZalvaZo.Portable.Vocabulary.T504
     /// </summary>
     public class Cls504 : ClsEnglishVocabularyInUse
     {
-        public string LessonTxt { get; set; }
+        string _LessonTxt;
+        public string LessonTxt { get => _LessonTxt; set { _LessonTxt = value; GTitle = value; } }
     }
 }

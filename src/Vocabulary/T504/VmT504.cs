@@ -1,28 +1,24 @@
-using System.Collections.ObjectModel;
+using ZalvaZo.Portable.Type1;
 
 namespace ZalvaZo.Portable.Vocabulary.T504
 {
     /// <summary>
-    /// The lessons of 504 Essential Words; a lesson opens in T504Dtl.
+    /// The lessons of 504 Essential Words (searchable by title); a tap opens T504Dtl.
     /// </summary>
-    public class VmT504List : VmLessonList<Cls504>
+    public class VmT504List : VMPgType1List<Cls504>
     {
-        public ObservableCollection<Cls504> ListPages => Lessons;
-
-        public VmT504List()
+        public VmT504List() : base("T504Auth/List")
         {
-            LoadList("T504Auth/List");
+            ApiDetail = "T504Auth/findthis/";
         }
 
-        protected override string TitleOf(Cls504 lesson) => lesson.LessonTxt;
-
-        protected override ContentPage DetailPage(Cls504 lesson, List<Cls504> lessons) =>
-            new T504Dtl { BindingContext = new VmT504Dtl(lesson.id) { Lessons = lessons } };
+        protected override void NavigateDetail(int _id) =>
+            MainThread.BeginInvokeOnMainThread(async () => await new VmT504Dtl(ApiDetail).Open(new T504Dtl(), ListPages, _id));
     }
 
     public class VmT504Dtl : VmLessonTabsDtl<Cls504>
     {
-        public VmT504Dtl() { }
-        public VmT504Dtl(int id) : base("T504Auth/findthis/", id) { }
+        public VmT504Dtl() : this("T504Auth/findthis/") { }
+        public VmT504Dtl(string apiDetail) : base(apiDetail) { }
     }
 }

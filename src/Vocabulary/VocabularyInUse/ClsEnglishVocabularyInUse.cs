@@ -1,18 +1,21 @@
 using System;
+using ZalvaZo.Portable.Utility;
 
 namespace ZalvaZo.Portable.Vocabulary.VocabularyInUse
 {
     /// <summary>
-    /// Plain data holder for one lesson entry; every property is settable and nothing is validated.
+    /// One lesson entry, as a generic lesson: id and en also set GId and GTitle; nothing is validated.
     /// </summary>
-    public class ClsEnglishVocabularyInUse
+    public class ClsEnglishVocabularyInUse : GeneralDetail
     {
-        public int id { get; set; }
+        int _id;
+        public int id { get => _id; set { _id = value; GId = value; } }
         public int bookid { get; set; }
         /// <summary>
         /// String properties are never initialized here, so each stays null until assigned.
         /// </summary>
-        public String en { get; set; }
+        string _en;
+        public String en { get => _en; set { _en = value; GTitle = value; } }
         public String desc { get; set; }
         public String excercise { get; set; }
         public String image { get; set; }

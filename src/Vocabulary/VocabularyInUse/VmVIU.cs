@@ -1,39 +1,21 @@
-using System.Windows.Input;
-using System.Collections.ObjectModel;
-using ZalvaZo.Portable.Component;
+using ZalvaZo.Portable.UIModels;
 
 namespace ZalvaZo.Portable.Vocabulary.VocabularyInUse
 {
     /// <summary>
-    /// The lessons of one Vocabulary in Use book, the books being tabs; a lesson opens in
+    /// Vocabulary in Use: the books as tabs, the book's lessons searchable by title; a tap opens
     /// VocabularyInUseDetailPage.
     /// </summary>
-    public class VMVIUList : VmLessonList<ClsEnglishVocabularyInUse>
+    public class VMVIUList : VmTabbedLessons<ClsEnglishVocabularyInUse>
     {
-        public ObservableCollection<ClsTabView> ListBookNew { get; } = new ObservableCollection<ClsTabView>();
-        public ICommand ListBookSelectCommand => new Command<object[]>(parameters => LoadBook(((ClsTabView)parameters[0]).Id));
+        public VMVIUList() : base("VocabularyInUseAuth/") { }
 
-        int _DefaultSelectedIndex;
-        public int DefaultSelectedIndex { get => _DefaultSelectedIndex; set { _DefaultSelectedIndex = value; OnPropertyChanged(); } }
-
-        public VMVIUList()
-        {
-            for (int i = 1; i <= 4; i++)
-                ListBookNew.Add(new ClsTabView { Id = i, _Description = "Book " + i });
-            LoadBook(1);
-        }
-
-        void LoadBook(int bookid) => LoadList("VocabularyInUseAuth/ListThisBook/" + bookid);
-
-        protected override string TitleOf(ClsEnglishVocabularyInUse lesson) => lesson.en;
-
-        protected override ContentPage DetailPage(ClsEnglishVocabularyInUse lesson, List<ClsEnglishVocabularyInUse> lessons) =>
-            new VocabularyInUseDetailPage { BindingContext = new VmVIUDtl(lesson.id) { Lessons = lessons } };
+        protected override Task NavigateDetail(int _id) => new VmVIUDtl(ApiDetail).Open(new VocabularyInUseDetailPage(), ListPages, _id);
     }
 
     public class VmVIUDtl : VmLessonTabsDtl<ClsEnglishVocabularyInUse>
     {
-        public VmVIUDtl() { }
-        public VmVIUDtl(int id) : base("VocabularyInUseAuth/findthis/", id) { }
+        public VmVIUDtl() : this("VocabularyInUseAuth/findthis/") { }
+        public VmVIUDtl(string apiDetail) : base(apiDetail) { }
     }
 }

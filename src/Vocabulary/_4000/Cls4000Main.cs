@@ -7,6 +7,7 @@ namespace ZalvaZo.Portable.Vocabulary._4000
     /// </summary>
     public class Cls4000Main : ClsEnglishVocabularyInUse
     {
-        public string UnitName { get; set; }
+        string _UnitName;
+        public string UnitName { get => _UnitName; set { _UnitName = value; GTitle = value; } }
     }
 }

@@ -5,7 +5,11 @@ namespace ZalvaZo.Portable.Vocabulary._4000
     /// </summary>
     public class LessonDetailViewModel : VmLessonTabsDtl<Cls4000Main>
     {
-        public LessonDetailViewModel() { }
-        public LessonDetailViewModel(int id) : base("_4000Auth/findthis/", id) { }
+        public LessonDetailViewModel() : base("_4000Auth/findthis/") { }
+
+        public LessonDetailViewModel(int id) : this()
+        {
+            _ = LoadThis(id);
+        }
     }
 }
