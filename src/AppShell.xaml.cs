@@ -1,0 +1,10 @@
+namespace ZalvaZo.Portable
+{
+    public partial class AppShell : Shell
+    {
+        public AppShell()
+        {
+            InitializeComponent();
+        }
+    }
+}
