@@ -3,11 +3,14 @@
 // command returns what the phone printed meanwhile. It holds no app logic.
 using System.Diagnostics;
 using System.Reflection;
+using Microsoft.AspNetCore.Builder;
 using Microsoft.Extensions.DependencyInjection;
 using Microsoft.Maui.Controls.Internals;
 using Microsoft.Maui.Dispatching;
 using Microsoft.Maui.Handlers;
 using ZalvaZo.Portable;
+using ZalvaZo.Portable.FetchBusiness;
+using ZalvaZo.Portable.Invoice;
 
 namespace ZalvaZo.Host
 {
@@ -23,6 +26,8 @@ namespace ZalvaZo.Host
         string answer;
         IShellContentController failed;
 
+        /// <summary>The web service's stand-in started in this process, if the setting left the default.</summary>
+        public WebApplication Server { get; }
         public IServiceProvider Services { get; private set; }
         public IApplication Application { get; private set; }
 
@@ -32,11 +37,18 @@ namespace ZalvaZo.Host
             System.Diagnostics.DiagnosticListener.AllListeners.Subscribe(http);
         }
 
-        /// <param name="server">The app's web service; null reads ZALVAZO_SERVER, else the default.</param>
+        /// <param name="server">The app's web service; null reads ZALVAZO_SERVER, else the default, which is started here.</param>
         /// <param name="home">The phone's storage folder; null reads ZALVAZO_HOME, else a folder under the user's data.</param>
         public Phone(string server = null, string home = null)
         {
-            server ??= Environment.GetEnvironmentVariable("ZALVAZO_SERVER") ?? DefaultServer;
+            server ??= Environment.GetEnvironmentVariable("ZALVAZO_SERVER");
+            var root = new Uri(new Uri(server ?? DefaultServer), "/").ToString();
+            if (server == null) Server = ZalvaZo.Server.Program.StartAsync(root.TrimEnd('/')).GetAwaiter().GetResult();
+            server ??= DefaultServer;
+            FetchData.BaseAllAddress = server;
+            FetchData.BaseAllAddressHTTP = ClsUrls.callbackurl = root + "VerifyPayZarinPal";
+            ClsUrls.requestUrl = root + "payment/request.json";
+            ClsUrls.gateWayUrl = root + "payment/StartPay/";
             home ??= Environment.GetEnvironmentVariable("ZALVAZO_HOME")
                 ?? Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "ZalvaZo");
             output.Clear();
@@ -267,6 +279,7 @@ namespace ZalvaZo.Host
         public void Dispose()
         {
             ui.Stop();
+            Server?.StopAsync().GetAwaiter().GetResult();
         }
 
         /// <summary>The app's services, plus the phone's answers to alerts, action sheets and prompts.</summary>
