@@ -183,7 +183,9 @@ namespace ZalvaZo.Host
 
         void Tap(string text)
         {
-            var line = Screen.Lines(CurrentPage()).FirstOrDefault(l => l.Text.Contains(text, StringComparison.OrdinalIgnoreCase));
+            var lines = Screen.Lines(CurrentPage());
+            var line = lines.FirstOrDefault(l => l.Text.Trim(' ', '[', ']').Equals(text, StringComparison.OrdinalIgnoreCase))
+                ?? lines.FirstOrDefault(l => l.Text.Contains(text, StringComparison.OrdinalIgnoreCase));
             if (line == null) { Console.WriteLine($"nothing on the screen reads \"{text}\""); return; }
             switch (line.Element)
             {

@@ -1,11 +1,9 @@
 // The screen stand-in: turns the page on display into lines of text, each tied to the element a
 // finger would touch there.
 using System.Collections;
-using System.Reflection;
 using System.Runtime.CompilerServices;
 using System.Text.RegularExpressions;
 using CommunityToolkit.Maui.Views;
-using Microsoft.Maui.Controls.Internals;
 
 namespace ZalvaZo.Host
 {
@@ -14,7 +12,7 @@ namespace ZalvaZo.Host
 
     public static class Screen
     {
-        /// <summary>Views made from a list's item template, one per item, kept so that taps reach them.</summary>
+        /// <summary>Views made from a list's item template, one per item, kept so that taps reach them; a new ItemsSource makes them anew.</summary>
         static readonly ConditionalWeakTable<Element, Dictionary<object, Element>> realized = new();
 
         public static List<Line> Lines(Page page)
@@ -60,7 +58,12 @@ namespace ZalvaZo.Host
         static void Items(Element owner, IEnumerable source, DataTemplate template, List<Line> lines)
         {
             if (source == null) return;
-            var views = realized.GetOrCreateValue(owner);
+            var views = realized.GetValue(owner, o =>
+            {
+                var made = new Dictionary<object, Element>();
+                o.PropertyChanged += (_, e) => { if (e.PropertyName == "ItemsSource") made.Clear(); };
+                return made;
+            });
             int number = 0;
             foreach (var item in source.Cast<object>().ToList())
             {
@@ -73,7 +76,8 @@ namespace ZalvaZo.Host
                 var itemLines = new List<Line>();
                 var line = new Line(null, root, item, owner, root);
                 if (root != null) Walk(root, itemLines, line);
-                var texts = itemLines.Where(l => l.Printed).Select(l => l.Text.Trim()).DefaultIfEmpty(item.ToString());
+                var texts = itemLines.Where(l => l.Printed && l.Element is not Image).Select(l => l.Text.Trim())
+                    .DefaultIfEmpty(itemLines.FirstOrDefault(l => l.Printed)?.Text ?? item.ToString());
                 lines.AddRange(itemLines.Select(l => l with { Printed = false }));
                 lines.Add(new Line($"  {number}. " + string.Join(" | ", texts), root ?? owner, item, owner, root));
             }
@@ -97,6 +101,7 @@ namespace ZalvaZo.Host
             RadioButton radio => $"({(radio.IsChecked ? "x" : " ")}) {radio.Content}",
             CheckBox check => $"[{(check.IsChecked ? "x" : " ")}] {Name(check)}",
             Switch toggle => $"{Name(toggle)}: {(toggle.IsToggled ? "on" : "off")}",
+            Entry { IsPassword: true } entry => $"[{Name(entry)}] = {new string('*', entry.Text?.Length ?? 0)}",
             InputView input => $"[{Name(input)}] = {input.Text}",
             Picker picker => $"{Name(picker)}: {picker.SelectedItem}",
             Slider slider => $"{Name(slider)}: {slider.Value}",
@@ -123,15 +128,12 @@ namespace ZalvaZo.Host
             return text.Length > 300 ? text[..300] + "..." : text;
         }
 
-        /// <summary>The x:Name an element was given, else its placeholder.</summary>
+        /// <summary>The x:Name an element was given (a field inside a control of the app goes by the control's name), else its placeholder.</summary>
         public static string Name(Element element)
         {
-            if (!string.IsNullOrEmpty(element.StyleId)) return element.StyleId;
-            for (var e = element; e != null; e = e.Parent)
-                if (NameScope.GetNameScope(e) is NameScope scope
-                    && ((Dictionary<object, string>)typeof(NameScope).GetField("_values", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(scope)).TryGetValue(element, out var name))
-                    return name;
-            return (element as InputView)?.Placeholder ?? (element as Picker)?.Title ?? "";
+            for (var e = element.Parent; e != null && e is not Page; e = e.Parent)
+                if (e is ContentView && !string.IsNullOrEmpty(e.StyleId)) return e.StyleId;
+            return !string.IsNullOrEmpty(element.StyleId) ? element.StyleId : (element as InputView)?.Placeholder ?? (element as Picker)?.Title ?? "";
         }
     }
 }

@@ -1,0 +1,36 @@
+using ZalvaZo.Host;
+
+namespace ZalvaZo.Tests;
+
+/// <summary>Tests that run the app on the host's phone; one phone at a time, since the app's state is static.</summary>
+[CollectionDefinition("Phone", DisableParallelization = true)]
+public class PhoneCollection;
+
+/// <summary>The app as the host starts it: MauiProgram, App, AppShell and the main menu.</summary>
+[Collection("Phone")]
+public class StartTests
+{
+    static readonly string[] Sections = ["Listening", "Reading", "Speaking", "Vocabulary", "Grammar", "Writing", "Series-Film", "Test", "Podcast And Radio"];
+
+    [Fact]
+    public void StartsOnTheMainMenuWithTheServersItemsInEachSection()
+    {
+        using var phone = new Phone(home: Directory.CreateTempSubdirectory().FullName);
+        var screen = phone.Run("show");
+        Assert.Contains("*Home*", screen);
+        foreach (var section in Sections) Assert.Contains(section, screen);
+        Assert.Contains("  1. ", screen);
+        Assert.DoesNotContain("[crash]", screen);
+    }
+
+    [Fact]
+    public void WithNoServerTheAppsNoInternetAlertShowsAndNothingCrashes()
+    {
+        using var phone = new Phone("http://127.0.0.1:9/api/", Directory.CreateTempSubdirectory().FullName);
+        var screen = phone.Run("show");
+        foreach (var section in Sections) Assert.Contains(section, screen);
+        var menu = phone.Run("tab Menu");
+        Assert.Contains("[alert] No Internet: Your Internet Connection Faild!", menu);
+        Assert.DoesNotContain("[crash]", screen + menu);
+    }
+}
