@@ -19,15 +19,15 @@ namespace ZalvaZo.Host
         {
             var lines = new List<Line>();
             foreach (var item in page.ToolbarItems) lines.Add(new Line($"[toolbar: {item.Text}]", item));
-            if (Shell.GetTitleView(page) is View shellTitle) Walk(shellTitle, lines, null);
-            if (NavigationPage.GetTitleView(page) is View navTitle) Walk(navTitle, lines, null);
-            Walk(page, lines, null);
+            var title = page.Parent is NavigationPage ? NavigationPage.GetTitleView(page) : Shell.GetTitleView(page);
+            if (title != null) Walk(title, lines, null);
+            Walk(page is ContentPage content ? content.Content : page, lines, null);
             return lines;
         }
 
         static void Walk(Element element, List<Line> lines, Line item)
         {
-            if (element is VisualElement { IsVisible: false }) return;
+            if (element is null or VisualElement { IsVisible: false }) return;
             var text = Describe(element);
             if (!string.IsNullOrWhiteSpace(text)) lines.Add(new Line(text, element, item?.Item, item?.Owner, item?.ItemRoot));
             switch (element)
@@ -128,12 +128,14 @@ namespace ZalvaZo.Host
             return text.Length > 300 ? text[..300] + "..." : text;
         }
 
-        /// <summary>The x:Name an element was given (a field inside a control of the app goes by the control's name), else its placeholder.</summary>
+        /// <summary>The x:Name an element was given, else its placeholder; a field inside one of the app's controls goes by the control's x:Name first.</summary>
         public static string Name(Element element)
         {
-            for (var e = element.Parent; e != null && e is not Page; e = e.Parent)
-                if (e is ContentView && !string.IsNullOrEmpty(e.StyleId)) return e.StyleId;
-            return !string.IsNullOrEmpty(element.StyleId) ? element.StyleId : (element as InputView)?.Placeholder ?? (element as Picker)?.Title ?? "";
+            string control = null;
+            for (var e = element.Parent; e != null && e is not Page && control == null; e = e.Parent)
+                if (e is ContentView && e.GetType() != typeof(ContentView)) control = e.StyleId ?? "";
+            var placeholder = (element as InputView)?.Placeholder ?? (element as Picker)?.Title;
+            return new[] { control, control == null ? element.StyleId : null, placeholder, element.StyleId }.FirstOrDefault(n => !string.IsNullOrWhiteSpace(n))?.Trim() ?? "";
         }
     }
 }
