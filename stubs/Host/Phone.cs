@@ -34,6 +34,7 @@ namespace ZalvaZo.Host
         static Phone()
         {
             Console.SetOut(output);
+            ThreadPool.SetMinThreads(32, 32);
             System.Diagnostics.DiagnosticListener.AllListeners.Subscribe(http);
         }
 
@@ -121,7 +122,7 @@ namespace ZalvaZo.Host
             return output.Clear();
         }
 
-        /// <summary>Waits until the UI thread and the app's web requests have been quiet for a moment.</summary>
+        /// <summary>Waits until the UI thread, the app's web requests and its background work have been quiet for a moment.</summary>
         void Settle()
         {
             var total = Stopwatch.StartNew();
@@ -130,7 +131,7 @@ namespace ZalvaZo.Host
             {
                 try { ui.Send(_ => Present(), null); }
                 catch (Exception e) { Console.WriteLine("[crash] " + e); }
-                if (ui.Pending > 0 || http.InFlight > 0) quiet.Restart();
+                if (ui.Pending > 0 || http.InFlight > 0 || ThreadPool.PendingWorkItemCount > 0) quiet.Restart();
                 else if (quiet.ElapsedMilliseconds >= 200) return;
                 Thread.Sleep(10);
             }
