@@ -34,8 +34,9 @@ namespace ZalvaZo.Host
         static Phone()
         {
             Console.SetOut(output);
+            // The app blocks pool threads with .Wait(); a phone's pool has room enough that its other work still starts at once.
             ThreadPool.SetMinThreads(32, 32);
-            System.Diagnostics.DiagnosticListener.AllListeners.Subscribe(http);
+            DiagnosticListener.AllListeners.Subscribe(http);
         }
 
         /// <param name="server">The app's web service; null reads ZALVAZO_SERVER, else the default, which is started here.</param>
@@ -273,8 +274,8 @@ namespace ZalvaZo.Host
 
         Task<string> Prompt(Page page, PromptArguments a)
         {
-            var text = answer ?? a.InitialValue ?? "";
-            Console.WriteLine($"[prompt] {a.Title}: {a.Message} -> {text}");
+            var text = answer == a.Cancel && answer != null ? null : answer ?? a.InitialValue ?? "";
+            Console.WriteLine($"[prompt] {a.Title}: {a.Message} -> {text ?? a.Cancel}");
             answer = null;
             return Task.FromResult(text);
         }

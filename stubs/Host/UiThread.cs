@@ -50,13 +50,6 @@ namespace ZalvaZo.Host
             if (error != null) System.Runtime.ExceptionServices.ExceptionDispatchInfo.Throw(error);
         }
 
-        public T Invoke<T>(Func<T> f)
-        {
-            T result = default;
-            Send(_ => result = f(), null);
-            return result;
-        }
-
         public void Stop() => queue.CompleteAdding();
 
         public override SynchronizationContext CreateCopy() => this;
