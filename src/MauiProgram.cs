@@ -8,6 +8,9 @@ using ZalvaZo.Portable.CommonClass;
 using ZalvaZo.Portable.DownloadNewVersion;
 using ZalvaZo.Portable.GeneralDictionary;
 using ZalvaZo.Portable.SpeachToText;
+#if ANDROID
+using Microsoft.Maui.Controls.Compatibility.Hosting;
+#endif
 
 namespace ZalvaZo.Portable
 {
@@ -27,10 +30,12 @@ namespace ZalvaZo.Portable
             builder.Services.AddSingleton<IFindLongmanWordTask, FindLongmanWordTask_android>();
             builder.Services.AddSingleton<MySpeachToText>();
 #if ANDROID
+            builder.UseMauiCompatibility();
             builder.ConfigureMauiHandlers(handlers =>
             {
                 handlers.AddHandler<Entry, CustomEntryRenderer>();
                 handlers.AddHandler<Utility.CustomWebView, CustomWebViewHandler>();
+                handlers.AddCompatibilityRenderer(typeof(Utility.JWebView), typeof(JWebViewRend));
             });
 #endif
             return builder.Build();
