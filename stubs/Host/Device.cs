@@ -1,6 +1,7 @@
 // Stand-ins for the phone's device services that MAUI Essentials reaches (preferences, secure
 // storage, connectivity, device info and display, file system, app info, text to speech, browser).
-// They keep their data in the phone's folder and print what a person would see or hear.
+// They keep their data in the phone's folder and print what a person would see or hear; the permission
+// dialogs are answered "allow".
 using System.Net.Sockets;
 using System.Reflection;
 using Microsoft.Maui.ApplicationModel;
@@ -40,6 +41,17 @@ namespace ZalvaZo.Host
             Set(typeof(AppInfo), "SetCurrent", this);
             Set(typeof(TextToSpeech), "SetDefault", this);
             Set(typeof(Browser), "SetDefault", this);
+            // The permission dialogs (microphone...) answered "allow": MAUI has no platform code for them here.
+            var harmony = new HarmonyLib.Harmony("ZalvaZo.Host");
+            if (!HarmonyLib.Harmony.HasAnyPatches(harmony.Id))
+                foreach (var name in new[] { "CheckStatusAsync", "RequestAsync" })
+                    harmony.Patch(typeof(Permissions.BasePlatformPermission).GetMethod(name), prefix: new HarmonyLib.HarmonyMethod(typeof(Device).GetMethod(nameof(Granted), BindingFlags.Static | BindingFlags.NonPublic)));
+        }
+
+        static bool Granted(ref Task<PermissionStatus> __result)
+        {
+            __result = Task.FromResult(PermissionStatus.Granted);
+            return false;
         }
 
         static void Set(Type type, string setter, object value) =>

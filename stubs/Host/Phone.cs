@@ -16,7 +16,7 @@ namespace ZalvaZo.Host
 {
     public sealed class Phone : IPlatformApplication, IDisposable
     {
-        public const string DefaultServer = "http://127.0.0.1:5332/api/";
+        public static readonly string DefaultServer = $"http://127.0.0.1:{Environment.GetEnvironmentVariable("ZALVAZO_PORT") ?? "5332"}/api/";
         static readonly Tee output = new(Console.Out);
         static readonly HttpWatch http = new();
 

@@ -4,7 +4,18 @@ namespace ZalvaZo.Tests;
 
 /// <summary>Tests that run the app on the host's phone; one phone at a time, since the app's state is static.</summary>
 [CollectionDefinition("Phone", DisableParallelization = true)]
-public class PhoneCollection;
+public class PhoneCollection
+{
+    /// <summary>The phones' server stand-in listens on a free port, so test runs side by side don't collide.</summary>
+    [System.Runtime.CompilerServices.ModuleInitializer]
+    internal static void PickPort()
+    {
+        var listener = new System.Net.Sockets.TcpListener(System.Net.IPAddress.Loopback, 0);
+        listener.Start();
+        Environment.SetEnvironmentVariable("ZALVAZO_PORT", ((System.Net.IPEndPoint)listener.LocalEndpoint).Port.ToString());
+        listener.Stop();
+    }
+}
 
 /// <summary>The app as the host starts it: MauiProgram, App, AppShell and the main menu.</summary>
 [Collection("Phone")]
