@@ -37,6 +37,8 @@ namespace ZalvaZo.Portable.Utility
 
         public static string VersionMobile = "3.31";
 
+        public static string TranslateAddress = "https://translate.googleapis.com/";
+
         public static String EncryptMessage(string ThisMessage)
         {
             return CommonClass.EncDec.Encrypt2(msgkey, ThisMessage);
@@ -468,7 +470,7 @@ namespace ZalvaZo.Portable.Utility
             try
             {
                 var fromLanguage = "en";
-                var url = String.Format("https://translate.googleapis.com/translate_a/single?client=gtx&sl={0}&tl={1}&dt=t&q={2}", fromLanguage, "fa", HttpUtility.UrlEncode(sourceText));
+                var url = String.Format(TranslateAddress + "translate_a/single?client=gtx&sl={0}&tl={1}&dt=t&q={2}", fromLanguage, "fa", HttpUtility.UrlEncode(sourceText));
                 try
                 {
 

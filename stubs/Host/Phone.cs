@@ -51,6 +51,7 @@ namespace ZalvaZo.Host
             FetchData.BaseAllAddressHTTP = ClsUrls.callbackurl = root + "VerifyPayZarinPal";
             ClsUrls.requestUrl = root + "payment/request.json";
             ClsUrls.gateWayUrl = root + "payment/StartPay/";
+            ZalvaZo.Portable.Utility.ClsUtil.TranslateAddress = root;
             home ??= Environment.GetEnvironmentVariable("ZALVAZO_HOME")
                 ?? Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "ZalvaZo");
             output.Clear();
