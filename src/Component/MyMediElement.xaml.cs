@@ -101,12 +101,12 @@ namespace ZalvaZo.Portable.Component
 		}
 		private async void SetMyAudio()
 		{
-			if (string.IsNullOrEmpty(Mp3Path))
-				return;
 			if (MyVidem.CurrentState == MediaElementState.Playing)
 			{
 				MyVidem.Stop();
 			}
+			if (string.IsNullOrEmpty(Mp3Path))
+				return;
 			MyVidem.Source = Mp3Path;
 			// The handler is removed before it is added, so repeated source changes keep exactly
 			// one subscription.
