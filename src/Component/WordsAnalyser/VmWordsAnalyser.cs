@@ -215,12 +215,8 @@ namespace ZalvaZo.Portable.Component.WordsAnalyser
           .Select(g => new { Word = g.Key, Count = g.Count() })
           .OrderByDescending(x => x.Count)
           .ToList();
-            // The loop stops one short of the last group, so the group sorted last is never
-            // listed. The trailing space added above makes an empty token, but it only lands last
-            // if no other group has a lower count; with "a b a " the groups are a(2), b(1), ""(1),
-            // and the empty one is skipped. Ties keep first-seen order because OrderByDescending
-            // is a stable sort.
-            for (int i = 0; i < t.Count() - 1; i++)
+            // Ties keep first-seen order because OrderByDescending is a stable sort.
+            for (int i = 0; i < t.Count(); i++)
             {
                 if (!string.IsNullOrEmpty(t[i].Word.Trim()))
                     ListPages.Add(new ClsWordAnalyser()

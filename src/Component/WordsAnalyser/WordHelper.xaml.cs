@@ -47,7 +47,13 @@ namespace ZalvaZo.Portable.Component.WordsAnalyser
 
         async void Listen_Clicked(object sender, EventArgs e) => await Wait(() => VmWordsAnalyser.PronounceThis(Text));
 
-        async void Dictionary_Clicked(object sender, EventArgs e) => await Wait(() => ClsUtil.ShowDic(Text.Trim(), true));
+        /// <summary>Opens the dictionary, then translates the word when it has no answer yet.</summary>
+        async void Dictionary_Clicked(object sender, EventArgs e) => await Wait(async () =>
+        {
+            await ClsUtil.ShowDic(Text.Trim(), true);
+            if (string.IsNullOrWhiteSpace(Answer))
+                Answer = await ClsUtil.Translate(Text);
+        });
 
         async void InMedia_Clicked(object sender, EventArgs e) => await Wait(() => ClsUtil.SearchWordInAll(Text.Trim()));
 
