@@ -96,6 +96,7 @@ public class VMMainMenu : VmBaseClass
         ListPages.Add(new ClsPageIndex() { _Name = "Writing", _Description = "Writing", _Img = "imgwriting.jpg" });
         ListPages.Add(new ClsPageIndex() { _Name = "Series", _Description = "Series" ,_Img="imgseries.jpg"} );
         ListPages.Add(new ClsPageIndex() { _Name = "AllTest", _Description = "Tests", _Extra = "test" ,_Img="imgtest.png"} );
+        ListPages.Add(new ClsPageIndex() { _Name = "Dictionary", _Description = "Dictionary", _Img = "imgdictionary.png" });
         ListPages = ListPages;
         OnPropertyChanged("ListPages");
 
@@ -139,7 +140,6 @@ public class VMMainMenu : VmBaseClass
             wait = true;
             switch (current)
             {
-                // No entry in ListPages uses this name, so it is reached only if one is added.
                 case "Dictionary":
                     await Application.Current.MainPage.Navigation.PushAsync(new DicAll());
                     break;
