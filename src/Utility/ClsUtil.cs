@@ -733,8 +733,8 @@ namespace ZalvaZo.Portable.Utility
                 Platform = DeviceInfo.Platform.ToString(),
                 Idiom = DeviceInfo.Idiom.ToString(),
                 DeviceType = DeviceInfo.DeviceType.ToString(),
-                FCMToken = "",
-                AndroidId = ""
+                FCMToken = await ServiceHelper.GetService<IDevice>().GetPushNotificationToken(),
+                AndroidId = ServiceHelper.GetService<IDevice>().GetDeviceID()
             };
 
 
