@@ -126,6 +126,12 @@ public static class Program
         D("ListenAMinute", "ListenAMinuteAuth/list", "ListenAMinuteAuth/findthis/{id}");
         D("BritishCouncil", "BBCAuth/BritishCouncil/ListAll", "BBCAuth/BritishCouncil/findthis/{id}");
         D("EslPodcast", "EslPodCastAuth/list", "EslPodCastAuth/findthis/{id}");
+        foreach (var (col, prefix) in new[] { ("Bbc", "BBCAuth/"), ("Voa", "NewVoaAuth/"), ("EnglishPod", "EnglishPodAuth/") })
+        {
+            D(col + "Cats", prefix + "ListCategory");
+            D(col, prefix + "ListThisCategory/{CategoryId}", prefix + "findthis/{id}");
+        }
+        D("VoaVideo", "VoaVideoAuth/List/{Kind}", "VoaVideoAuth/findthis/{Id}");
         D("TalkEnglish", "TalkEnglishMainAuth/ListTalkEnglishListening/{PackageGroup}/{Level}",
             "talkenglishmainAuth/ListAllThisPackageGroup/{PackageGroup}", "talkenglishmainAuth/findthis/{Id}");
         D("Ancedotes", "Ancedotes/ListThisCategory/{booklevel}", "Ancedotes/findthis/{id}");

@@ -87,6 +87,7 @@ public class Store
     {
         ["EslBit"] = "Mycontent:2E", ["RealListening"] = "Mycontent:2E", ["Eslr"] = "Title:2E",
         ["ListenAMinute"] = "Mycontent:2E", ["BritishCouncil"] = "Mycontent:2E", ["EslPodcast"] = "Mycontent:2E",
+        ["Bbc"] = "Mycontent:2E", ["Voa"] = "Mycontent:2E", ["EnglishPod"] = "Mycontent:2E",
         ["TalkEnglish"] = "MyContent:2E", ["Ancedotes"] = "text:2E", ["Sta"] = "text:2E",
         ["NewLSDtl"] = "conversation:3E mainConversation_dec:3E", ["NewStoriesDtl"] = "conversation:2E mainConversation_dec:2E",
         ["ShortStories"] = "Description:4E", ["NovelChapters"] = "Content:4E", ["Books"] = "chapter_text:4E",
