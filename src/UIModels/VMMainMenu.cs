@@ -143,6 +143,9 @@ public class VMMainMenu : VmBaseClass
                 case "Dictionary":
                     await Application.Current.MainPage.Navigation.PushAsync(new DicAll());
                     break;
+                case "Listening":
+                    await Application.Current.MainPage.Navigation.PushAsync(new MenuGeneral { BindingContext = new VMMenuListening() });
+                    break;
                 case "Reading":
                     await Application.Current.MainPage.Navigation.PushAsync(new MenuReading());
                     break;
