@@ -186,9 +186,7 @@ namespace ZalvaZo.Portable.Grammar.PracticalEnglishUsage
                 wait = false;
                 return;
             }
-            // _CurrentId is taken from the server reply, so Next and Prev step from the id the
-            // server returned.
-            _CurrentId = ThisContent.id;
+            _CurrentId = id;
             var ccc = Css1.GetAllBootStrap(true);
             var ccc2= ClsUtil.SetFontSizeAndTheme(ThisContent.description, false);
 
