@@ -212,12 +212,17 @@ public class Store
         return Status(0);
     }
 
-    /// <summary>A wrong e-mail or password gives ErrorCode 2 and no token, which the app shows as a notice.</summary>
+    /// <summary>
+    /// A wrong e-mail or password gives ErrorCode 2 and no token, which the app shows as a notice; an app
+    /// older than the lowest version allowed, ErrorCode 1 and no token; an account not activated, ErrorCode 200 with the token.
+    /// </summary>
     public ClsGeneralReturn<object> Login(string email, string pass, string version)
     {
         User u;
         lock (gate) u = Users.FirstOrDefault(x => x.UserEmail == email?.Trim().ToLower() && x.UserPassWord == pass);
         if (u == null) return R(null, 2, "The e-mail or the password is wrong.");
+        if (System.Version.TryParse(version, out var v) && v < System.Version.Parse((string)Version["LowestVersion"]))
+            return R(null, 1, "This version of the app is no longer served: please download the new version.");
         var token = Guid.NewGuid().ToString();
         lock (gate) tokens[token] = u;
         return R(new
@@ -226,7 +231,7 @@ public class Store
             Token = new { Token = token, CachForHours = 24, ErrorCode = 0, ErrorDescription = "" },
             LastPaymentValidation = PaidUntil(u) ?? DateTime.MinValue, CurrentMobileVersion = version,
             LastPublishedMobileVersion = (string)Version["LastVersionPublished"], LastPublishedVersionApkPath = (string)Version["LastVersionApkPath"]
-        });
+        }, u.UserIsActive ? 0 : 200, u.UserIsActive ? "" : "The account is not activated.");
     }
 
     /// <summary>The device JSON (encrypted by the app) is kept on the user whose id it names.</summary>
