@@ -36,7 +36,7 @@ namespace ZalvaZo.Portable.FetchBusiness
     public class ClsHttpCallA<T>
     {
         string BaseAdd = FetchData.BaseAllAddress;
-        private static string ExcludeFromCach = "Users/;/UserProfile;GetAllMenu/GetAll;RadioAuth";
+        private static string ExcludeFromCach = "Users/;/UserProfile;GetAllMenu/GetAll;RadioAuth;LeitnerAuth";
         public HttpResponseMessage Response;
         public List<Header> ExtraHeaders;
         public async Task<T> CallHttp(string thisaddres, string auth = "", string addheaderkamran = "", string MainAddressWithNoEncrypt = "")
