@@ -108,12 +108,14 @@ namespace ZalvaZo.Portable.MakeTest
                 if (ItemBack != null)
                 {
                     // Duplicate sentences, compared after trimming, are not added and do not count
-                    // toward the total.
+                    // toward the total; each one costs a retry.
                     if (PreparedList.Where(e => e.Txt.Trim() == ItemBack.Txt.Trim()).Count()<=0)
                     {
                         wasIn++;
                         PreparedList.Add(ItemBack);
                     }
+                    else if (--error < 0)
+                        goto end;
                 }
                 goto rebuild;
             }
