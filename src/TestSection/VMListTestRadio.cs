@@ -109,7 +109,8 @@ namespace ZalvaZo.Portable.TestSection
             }
         }
         /// <summary>
-        /// Counts a question as right only when the trimmed chosen answer equals RAnswer exactly.
+        /// Counts a question as right only when the trimmed chosen answer equals RAnswer exactly, or
+        /// when RAnswer is the chosen option's number.
         /// An unanswered question with a null RYourAnswer throws here.
         /// </summary>
         int GetScore()
@@ -118,11 +119,18 @@ namespace ZalvaZo.Portable.TestSection
 
             foreach (var v in _listPages)
             {
-                if (v.RYourAnswer.Trim() == v.RAnswer)
+                if (v.RYourAnswer.Trim() == v.RAnswer || ChosenNumber(v) == v.RAnswer)
                     a++;
             }
             return a;
         }
+
+        /// <summary>
+        /// The radio buttons hold the option text; this is the number ("1".."5") of the chosen one,
+        /// as a numeric RAnswer names it, or "0".
+        /// </summary>
+        static string ChosenNumber(ClsRadioButton v) =>
+            (Array.IndexOf(new[] { v.RRadioButton1, v.RRadioButton2, v.RRadioButton3, v.RRadioButton4, v.RRadioButton5 }, v.RYourAnswer.Trim()) + 1).ToString();
 
         /// <summary>
         /// RAnswer holds either an option number from 1 to 5 or the option text itself; each form
@@ -139,9 +147,9 @@ namespace ZalvaZo.Portable.TestSection
                 if (v.RAnswer == "1" || v.RAnswer == "2" || v.RAnswer == "3" || v.RAnswer == "4" || v.RAnswer == "5")
                 {
 
-                    // Builds the property name from the chosen option number, so a choice of "3"
-                    // turns DefaultColor3 red; a name with no such property is skipped.
-                    var prop11 = v.GetType().GetProperty("DefaultColor" + v.RYourAnswer.Trim());
+                    // Builds the property name from the chosen option number, so a choice of the
+                    // third option turns DefaultColor3 red; a name with no such property is skipped.
+                    var prop11 = v.GetType().GetProperty("DefaultColor" + ChosenNumber(v));
                     if (prop11 != null)
                     {
                         prop11.SetValue(v, Colors.Red, null);
