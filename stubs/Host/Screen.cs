@@ -61,7 +61,13 @@ namespace ZalvaZo.Host
             var views = realized.GetValue(owner, o =>
             {
                 var made = new Dictionary<object, Element>();
-                o.PropertyChanged += (_, e) => { if (e.PropertyName == "ItemsSource") made.Clear(); };
+                // As on the phone, item views are the list's children, and a new ItemsSource lets the old ones go.
+                o.PropertyChanged += (_, e) =>
+                {
+                    if (e.PropertyName != "ItemsSource") return;
+                    foreach (var view in made.Values.OfType<Element>()) { o.RemoveLogicalChild(view); view.BindingContext = null; }
+                    made.Clear();
+                };
                 return made;
             });
             int number = 0;
@@ -89,7 +95,7 @@ namespace ZalvaZo.Host
             if (template?.CreateContent() is not Element content) return null;
             if (content is ViewCell cell) content = cell.View;
             content.BindingContext = item;
-            content.Parent = owner;
+            owner.AddLogicalChild(content);
             return content;
         }
 
