@@ -1,0 +1,108 @@
+extern alias server;
+using CommunityToolkit.Maui.Media;
+using ZalvaZo.Host;
+using Server = server::ZalvaZo.Server;
+
+namespace ZalvaZo.Tests;
+
+/// <summary>A phone whose new user registered and logged in through the app's pages, made paid by the test's own call on the server's store.</summary>
+public sealed class PaidPhone : IDisposable
+{
+    public Phone Phone { get; } = new(home: Directory.CreateTempSubdirectory().FullName);
+    public string Email { get; } = $"u{Guid.NewGuid():N}"[..12] + "@test.example";
+    public Server.Store Store => (Server.Store)Phone.Server.Services.GetService(typeof(Server.Store));
+    public Server.User User => Store.Users.First(u => u.UserEmail == Email);
+
+    public PaidPhone()
+    {
+        Run("tab User", "tab New Registration", "type UserName Test", "type UserFamily User", "type UserEmail " + Email,
+            "type UserPass1 secret1", "type UserPass2 secret1", "tap register");
+        Store.GivePaidInvoice(Email);
+        Assert.Contains("your are Login Now", Run("tab Login", "type UserName " + Email, "type Pass secret1", "tap Login"));
+    }
+
+    /// <summary>Runs the commands in turn; returns what the phone printed.</summary>
+    public string Run(params string[] commands) => string.Concat(commands.Select(Phone.Run));
+
+    /// <summary>Runs the commands from the home menu, back on its root page first.</summary>
+    public string Home(params string[] commands)
+    {
+        for (var i = 0; i < 5 && !Run("tab Home", "show").Contains("== MainMenuHorizental =="); i++) Run("back");
+        return Run(commands);
+    }
+
+    /// <summary>Adds a card through the Leitner tab's Add page.</summary>
+    public string AddCard(string question, string answer, string ipa = "") =>
+        Run("tab Leitner", "tab Add", "type QuestionTxt " + question, "type Example: دیدن " + answer, "type Example: siː " + ipa, "tap Save");
+
+    public void Dispose() => Phone.Dispose();
+}
+
+/// <summary>The Leitner tab: cards added, listed, edited and deleted; study with the card's helpers; what the answers send.</summary>
+[Collection("Phone")]
+public class LeitnerTests
+{
+    [Fact]
+    public void CardsAreAddedWithThePagesChecksListedEditedAndDeletedAtOnce()
+    {
+        using var p = new PaidPhone();
+        Assert.DoesNotContain("apple", p.Run("tab Leitner", "show"));
+        Assert.Contains("[alert] : Data Is not valid! try again", p.Run("tab Add", "type QuestionTxt apple", "tap Save"));
+        Assert.Contains("[toast] apple was added", p.AddCard("apple", "سیب", "ˈæpəl"));
+
+        Assert.Contains("1. apple | سیب", p.Run("tab Word's List", "show"));
+        Assert.Contains("[Example: siː] = ˈæpəl", p.Run("tap apple", "show"));
+        var edited = p.Run("type QuestionTxt apples", "tap Save", "show");
+        Assert.Contains("[toast] apples was updated", edited);
+        Assert.Contains("== LeitnerEdit ==", edited);
+        Assert.Contains("1. apples | سیب", edited);
+
+        Assert.Contains("1. apples", p.Run("answer No", "tap delete.png", "show"));
+        Assert.Contains("[toast] apples Deleted", p.Run("tap delete.png"));
+        Assert.DoesNotContain("apples", p.Run("tab Study", "tab Word's List", "show"));
+    }
+
+    [Fact]
+    public void TheStudyCardHidesTheAnswerAndPronouncesShowsSpeaksBackLooksUpAndSearchesTheWord()
+    {
+        using var p = new PaidPhone();
+        p.AddCard("hello", "سلام", "həˈloʊ");
+        var card = p.Run("tab Study", "show");
+        Assert.Contains("hello\n/həˈloʊ/\n", card);
+        Assert.Contains("image: Microsoft.Maui.Controls.StreamImageSource", card);
+        Assert.DoesNotContain("سلام", card);
+        Assert.Contains("[media] play http://127.0.0.1:", p.Run("tap playnew.png"));
+        Assert.Contains("سلام", p.Run("tap hello", "show"));
+
+        SpeechToText.Heard = "Hello!";
+        Assert.Contains("Correct : Hello!", p.Run("tap microphone.png", "show"));
+        SpeechToText.Heard = "yellow";
+        Assert.Contains("Incorrect : yellow # hello", p.Run("tap microphone.png", "show"));
+        SpeechToText.Heard = "";
+
+        Assert.Contains("hello /həˈloʊ/ a word you say when you meet someone", p.Run("tap Show In Dictionary", "show"));
+        var media = p.Run("back", "tap hello", "tap In Media", "show");
+        Assert.Contains("== PgSearchWordInSrt ==", media);
+        Assert.Contains("| Hello, I am Sam.", media);
+    }
+
+    [Fact]
+    public void IKnowItMovesTheCardUpAndDontKnowBackToTheFirstBoxThenNothingIsLeftToStudy()
+    {
+        using var p = new PaidPhone();
+        p.AddCard("hello", "سلام");
+        p.AddCard("book", "کتاب");
+        Assert.Contains("book", p.Run("tab Study", "tap I Know It", "show"));
+        Assert.Contains("There is nothing to study !", p.Run("tap Don't Know", "show"));
+
+        var box = ((IEnumerable<Server.Box>)p.Store.Boxes(p.User).ThisReturnObject).Single().LeinterBoxesId;
+        var cards = ((List<Server.Card>)p.Store.Cards(p.User, box, false).ThisReturnObject).ToDictionary(c => c.Question);
+        Assert.Equal((2, DateTime.Today.AddDays(2)), (cards["hello"].SubBoxNumber, cards["hello"].DueDate.Date));
+        Assert.Equal(1, cards["book"].SubBoxNumber);
+        Assert.True(cards["book"].DueDate <= DateTime.Now);
+
+        var again = p.Run("tab Word's List", "tab Study", "show");
+        Assert.Contains("book", again);
+        Assert.DoesNotContain("hello", again);
+    }
+}
