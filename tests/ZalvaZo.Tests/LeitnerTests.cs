@@ -1,25 +1,16 @@
 extern alias server;
 using CommunityToolkit.Maui.Media;
 using ZalvaZo.Host;
+using ZalvaZo.Portable.LogIn;
 using Server = server::ZalvaZo.Server;
 
 namespace ZalvaZo.Tests;
 
-/// <summary>A phone whose new user registered and logged in through the app's pages, made paid by the test's own call on the server's store.</summary>
+/// <summary>LessonTests' paid phone, with the commands these tests repeat.</summary>
 public sealed class PaidPhone : IDisposable
 {
-    public Phone Phone { get; } = new(home: Directory.CreateTempSubdirectory().FullName);
-    public string Email { get; } = $"u{Guid.NewGuid():N}"[..12] + "@test.example";
-    public Server.Store Store => (Server.Store)Phone.Server.Services.GetService(typeof(Server.Store));
-    public Server.User User => Store.Users.First(u => u.UserEmail == Email);
-
-    public PaidPhone()
-    {
-        Run("tab User", "tab New Registration", "type UserName Test", "type UserFamily User", "type UserEmail " + Email,
-            "type UserPass1 secret1", "type UserPass2 secret1", "tap register");
-        Store.GivePaidInvoice(Email);
-        Assert.Contains("your are Login Now", Run("tab Login", "type UserName " + Email, "type Pass secret1", "tap Login"));
-    }
+    public Phone Phone { get; } = LessonTests.PaidPhone();
+    public Server.User User => Phone.Store().Users.Single(u => u.Id == ClsLoginedUser.Id);
 
     /// <summary>Runs the commands in turn; returns what the phone printed.</summary>
     public string Run(params string[] commands) => string.Concat(commands.Select(Phone.Run));
@@ -95,8 +86,8 @@ public class LeitnerTests
         Assert.Contains("book", p.Run("tab Study", "tap I Know It", "show"));
         Assert.Contains("There is nothing to study !", p.Run("tap Don't Know", "show"));
 
-        var box = ((IEnumerable<Server.Box>)p.Store.Boxes(p.User).ThisReturnObject).Single().LeinterBoxesId;
-        var cards = ((List<Server.Card>)p.Store.Cards(p.User, box, false).ThisReturnObject).ToDictionary(c => c.Question);
+        var box = ((IEnumerable<Server.Box>)p.Phone.Store().Boxes(p.User).ThisReturnObject).Single().LeinterBoxesId;
+        var cards = ((List<Server.Card>)p.Phone.Store().Cards(p.User, box, false).ThisReturnObject).ToDictionary(c => c.Question);
         Assert.Equal((2, DateTime.Today.AddDays(2)), (cards["hello"].SubBoxNumber, cards["hello"].DueDate.Date));
         Assert.Equal(1, cards["book"].SubBoxNumber);
         Assert.True(cards["book"].DueDate <= DateTime.Now);
