@@ -463,7 +463,6 @@ function playVideo(thisscr,fromthistime, tothistime)
             TxtSelected = Regex.Replace((string)itemSelected.Text, "<[^>]*>", "").Replace("/", " ").Replace("'", " ").Replace(".", ",");
 
             OnPropertyChanged("TextWebView");
-            backuplist = ListPages;
             if (BeforeitemSelected != null)
             {
                 // The old row takes the new row's colour as it was before this row is turned green
