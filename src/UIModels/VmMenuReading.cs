@@ -77,8 +77,8 @@ namespace ZalvaZo.Portable.UIModels
                 // built.
                 wait = true;
                 await Task.Delay(1);
-                // Section codes match the _Name values set in the constructor; "4" and unknown
-                // codes push nothing here.
+                // Section codes match the _Name values set in the constructor; unknown codes push
+                // nothing here.
                 switch (current._Name)
                 {
                     case ("1"):
@@ -107,6 +107,7 @@ namespace ZalvaZo.Portable.UIModels
 
                         break;
                     case ("4"):
+                        await Application.Current.MainPage.Navigation.PushAsync(new Reading.EbookReader.EbookReaderMain());
                         break;
                     default:
                         break;
