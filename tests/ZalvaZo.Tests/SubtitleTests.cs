@@ -1,0 +1,45 @@
+using ZalvaZo.Portable.AllDb;
+using ZalvaZo.Portable.MakeTest;
+
+namespace ZalvaZo.Tests;
+
+/// <summary>The subtitle rules the lesson players rest on: cue times of each subtitle form, and the fill-in test built from the lines.</summary>
+public class SubtitleTests
+{
+    static List<(double From, double To, string Txt)> Lines(int audioVideo, string type, string subtitle)
+    {
+        var lesson = new ClsAllDtl { Id = 7, IsAudioVideo = audioVideo, SubtitleType = type, conversation_a = "a.mp3", mainConversation_dec = subtitle };
+        lesson = lesson.OkThisSubtitles(lesson);
+        return lesson.Subtitle.LstTimeTxt.Select(l => (l.FromTime, l.Totime, l.Txt.Trim())).ToList();
+    }
+
+    [Fact]
+    public void AudioCueTimesOfTheNonSrtAndLeftForms()
+    {
+        Assert.Equal([(0.5, 2.5, "Good morning."), (2.5, 75.25, "Here you are.")],
+            Lines(1, "non", "<sen bounds=\"0.5,2.5\">Good <b>morning</b>.</sen><sen bounds=\"2.5,75.25\">Here you are.</sen>"));
+        Assert.Equal([(1, 3, "Is this the bus to town?"), (63, 66.5, "No, take the next one.")],
+            Lines(1, "srt", "1\n00:00:01,000 --> 00:00:03,000\nIs this the bus\nto town?\n\n2\n00:01:03,000 --> 00:01:06,500\nNo, take the next one.\n"));
+        var left = Lines(1, "left", "[00:01]Hello, is that Mark?[00:04]Yes, speaking.[01:07]Can we meet?[01:10]");
+        Assert.Equal([(1.005, 4, "Hello, is that Mark?"), (4.005, 67, "Yes, speaking.")], left.Take(2));
+        Assert.Equal((67.005, "Can we meet?"), (left[2].From, left[2].Txt));
+    }
+
+    [Fact]
+    public void AVideosNonSubtitlesAreConvertedToSrtCuesWithTheirTimes()
+    {
+        Assert.Equal([(0.5, 2.5, "Look at the flowers."), (75.25, 77, "They are beautiful.")],
+            Lines(2, "non", "<sen bounds=\"0.5,2.5\">Look at the <i>flowers</i>.</sen><sen bounds=\"75.25,77\">They are beautiful.</sen>"));
+    }
+
+    [Fact]
+    public void AFillInTestOfALessonWithFewerLinesThanTestsEndsWithABlankInEachLine()
+    {
+        var lines = new System.Collections.ObjectModel.ObservableCollection<ClsAllDtlDtl>(
+            new[] { "Good morning, two rolls please.", "Here you are, that is one pound." }.Select(t => new ClsAllDtlDtl { Txt = t }));
+        var test = Task.Run(() => new ClsMakeTest().MakeTestMe(lines));
+        Assert.True(test.Wait(TimeSpan.FromSeconds(10)), "the test maker never ended");
+        Assert.NotEmpty(test.Result);
+        Assert.All(test.Result, l => Assert.Matches(@"^\w+ .*\*\*\*\w+\]\]\]", l.Txt));
+    }
+}
