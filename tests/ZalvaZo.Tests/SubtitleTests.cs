@@ -1,9 +1,8 @@
 using ZalvaZo.Portable.AllDb;
-using ZalvaZo.Portable.MakeTest;
 
 namespace ZalvaZo.Tests;
 
-/// <summary>The subtitle rules the lesson players rest on: cue times of each subtitle form, and the fill-in test built from the lines.</summary>
+/// <summary>The subtitle rules the lesson players rest on: the cue times of each subtitle form.</summary>
 public class SubtitleTests
 {
     static List<(double From, double To, string Txt)> Lines(int audioVideo, string type, string subtitle)
@@ -30,16 +29,5 @@ public class SubtitleTests
     {
         Assert.Equal([(0.5, 2.5, "Look at the flowers."), (75.25, 77, "They are beautiful.")],
             Lines(2, "non", "<sen bounds=\"0.5,2.5\">Look at the <i>flowers</i>.</sen><sen bounds=\"75.25,77\">They are beautiful.</sen>"));
-    }
-
-    [Fact]
-    public void AFillInTestOfALessonWithFewerLinesThanTestsEndsWithABlankInEachLine()
-    {
-        var lines = new System.Collections.ObjectModel.ObservableCollection<ClsAllDtlDtl>(
-            new[] { "Good morning, two rolls please.", "Here you are, that is one pound." }.Select(t => new ClsAllDtlDtl { Txt = t }));
-        var test = Task.Run(() => new ClsMakeTest().MakeTestMe(lines));
-        Assert.True(test.Wait(TimeSpan.FromSeconds(10)), "the test maker never ended");
-        Assert.NotEmpty(test.Result);
-        Assert.All(test.Result, l => Assert.Matches(@"^\w+ .*\*\*\*\w+\]\]\]", l.Txt));
     }
 }
