@@ -574,8 +574,10 @@ public class VMMainMenuHorizental : VmBaseClass
                 chh4.BindingContext = chhh4;
                 await App.Current.MainPage.Navigation.PushAsync(chh4);
                 break;
-            // Case "5" opens nothing.
             case "5":
+                var p4 = new ZalvaZo.Portable.VoaVido.VoaVideoList();
+                p4.BindingContext = new ZalvaZo.Portable.VoaVido.VmVoaVideoList(4) { MainTitle = "Voa EveryDay Grammar TV" };
+                await App.Current.MainPage.Navigation.PushAsync(p4);
                 break;
         }
     }

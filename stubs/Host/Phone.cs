@@ -52,6 +52,7 @@ namespace ZalvaZo.Host
             ClsUrls.requestUrl = root + "payment/request.json";
             ClsUrls.gateWayUrl = root + "payment/StartPay/";
             ZalvaZo.Portable.Utility.ClsUtil.TranslateAddress = root;
+            ZalvaZo.Portable.Utility.ClsUtil.PathForPictures = root + "media/";
             home ??= Environment.GetEnvironmentVariable("ZALVAZO_HOME")
                 ?? Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "ZalvaZo");
             output.Clear();
