@@ -1,4 +1,3 @@
-extern alias server;
 using ZalvaZo.Host;
 
 namespace ZalvaZo.Tests;
@@ -10,12 +9,12 @@ public class LessonTests
     /// <summary>A phone whose user registered and logged in through the app's pages, then was paid by the server's store.</summary>
     internal static Phone PaidPhone()
     {
-        var phone = new Phone(home: Directory.CreateTempSubdirectory().FullName);
+        var phone = Phones.Start();
         var email = $"u{Guid.NewGuid():N}@test.example";
         foreach (var c in new[] { "tab New Registration", "type UserName Test", "type UserFamily User", "type UserEmail " + email, "type UserPass1 secret1",
             "type UserPass2 secret1", "tap register", "tab Login", "type UserName " + email, "type Pass secret1", "tap Login", "tab Home" })
             phone.Run(c);
-        ((server::ZalvaZo.Server.Store)phone.Server.Services.GetService(typeof(server::ZalvaZo.Server.Store))).GivePaidInvoice(email);
+        phone.Store().GivePaidInvoice(email);
         return phone;
     }
 

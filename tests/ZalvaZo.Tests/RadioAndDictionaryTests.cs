@@ -1,12 +1,9 @@
-extern alias server;
 using CommunityToolkit.Maui.Media;
-using Microsoft.Extensions.DependencyInjection;
 using ZalvaZo.Android;
 using ZalvaZo.Android.CommonClass;
 using ZalvaZo.Host;
 using ZalvaZo.Portable.Component.WordsAnalyser;
 using ZalvaZo.Portable.Utility;
-using Store = server::ZalvaZo.Server.Store;
 
 namespace ZalvaZo.Tests;
 
@@ -14,32 +11,18 @@ namespace ZalvaZo.Tests;
 [Collection("Phone")]
 public class RadioAndDictionaryTests
 {
-    const string Email = "listener@test.example";
-
-    /// <summary>A phone on the main menu whose user registered and logged in through the app's pages, and was paid through the server's store.</summary>
-    static Phone PaidPhone()
-    {
-        var phone = new Phone(home: Directory.CreateTempSubdirectory().FullName);
-        foreach (var command in new[] { "tab New Registration", "type UserName Test", "type UserFamily User", "type UserEmail " + Email, "type UserPass1 secret1",
-                     "type UserPass2 secret1", "tap register", "tab Login", "type UserName " + Email, "type Pass secret1", "tap Login" })
-            phone.Run(command);
-        phone.Server.Services.GetRequiredService<Store>().GivePaidInvoice(Email);
-        phone.Run("tab Home");
-        return phone;
-    }
-
     [Fact]
     public void LoginSendsTheDevicesAndroidId()
     {
-        using var phone = PaidPhone();
-        var device = phone.Server.Services.GetRequiredService<Store>().Users.Single(u => u.UserEmail == Email).Device;
+        using var phone = LessonTests.PaidPhone();
+        var device = phone.Store().Users.Single(u => u.Id == ZalvaZo.Portable.LogIn.ClsLoginedUser.Id).Device;
         Assert.Contains($"\"AndroidId\":\"{new DeviceHelper().GetDeviceID()}\"", device);
     }
 
     [Fact]
     public void RadioFindsAStationByNamePlaysItOnATapAndStopsItOnTheNext()
     {
-        using var phone = PaidPhone();
+        using var phone = LessonTests.PaidPhone();
         phone.Run("tap Radio");
         var found = phone.Run("type Search MUSIC") + phone.Run("show");
         Assert.Contains("1. Music and Talk", found);
@@ -53,7 +36,7 @@ public class RadioAndDictionaryTests
     [Fact]
     public void PodcastCategoryOpensItsEpisodesPlayingTheFirstAndStepsThroughThem()
     {
-        using var phone = PaidPhone();
+        using var phone = LessonTests.PaidPhone();
         phone.Run("tap Podcasts");
         var opened = phone.Run("tap Podcasts for Beginners") + phone.Run("show");
         Assert.Contains("== Beginners ==", opened);
@@ -74,7 +57,7 @@ public class RadioAndDictionaryTests
     [Fact]
     public void DictionaryOpensOnALessonWordAndFromTheMenu()
     {
-        using var phone = PaidPhone();
+        using var phone = LessonTests.PaidPhone();
         foreach (var command in new[] { "tap Everyday English Words", "tap Starter Words", "tap Lesson 1", "tap Dictionary" }) phone.Run(command);
         var html = DictionaryHtml();
         Assert.StartsWith(new Css_Android().GetCssForLongman(), html);
@@ -96,7 +79,7 @@ public class RadioAndDictionaryTests
     [Fact]
     public void WordsAnalyserListsALinesWordsEachToSpeakHearLookUpAndAddToLeitner()
     {
-        using var phone = PaidPhone();
+        using var phone = LessonTests.PaidPhone();
         foreach (var command in new[] { "tap Everyday English Words", "tap Starter Words", "tap Lesson 1", "tap In Media" }) phone.Run(command);
         var words = phone.Run("tap mindmap") + phone.Run("show");
         Assert.Contains("== Word Analyser ==", words);
