@@ -191,6 +191,7 @@ namespace ZalvaZo.Host
             var line = lines.FirstOrDefault(l => l.Text.Trim(' ', '[', ']').Equals(text, StringComparison.OrdinalIgnoreCase))
                 ?? lines.FirstOrDefault(l => l.Text.Contains(text, StringComparison.OrdinalIgnoreCase));
             if (line == null) { Console.WriteLine($"nothing on the screen reads \"{text}\""); return; }
+            if (line.Element is VisualElement { IsEnabled: false } or MenuItem { IsEnabled: false }) { Console.WriteLine($"\"{line.Text.Trim()}\" is disabled"); return; }
             switch (line.Element)
             {
                 case IButton button: button.Pressed(); button.Released(); button.Clicked(); return;
