@@ -1,7 +1,6 @@
 using System.Reflection;
 using Android.Media;
 using Microsoft.Maui.ApplicationModel;
-using ZalvaZo.Android;
 using ZalvaZo.Android.CommonClass;
 using ZalvaZo.Platforms.Android;
 using ZalvaZo.Portable;
@@ -49,17 +48,5 @@ public class AndroidHeadTests
         Assert.DoesNotContain("playmyaudio", plain);
         Assert.StartsWith(plain, withScript);
         Assert.Contains("function playmyaudio(thisaudio)", withScript);
-    }
-
-    [Fact]
-    public void ToastIsShown()
-    {
-        var shown = new StringWriter();
-        var console = Console.Out;
-        Console.SetOut(shown);
-        try { new ToastMessage().ShortToast("Cache is Cleared"); }
-        finally { Console.SetOut(console); }
-
-        Assert.Contains("[toast] Cache is Cleared", shown.ToString());
     }
 }

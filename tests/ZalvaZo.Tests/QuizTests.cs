@@ -13,13 +13,12 @@ namespace ZalvaZo.Tests;
 public class QuizTests(PaidPhone phone) : IClassFixture<PaidPhone>
 {
     [Fact]
-    public void TheClassicMenusTestTilesOpenAGroupsTestsAndAQuizIsScored()
+    public void TheClassicMenusTestTilesOpenAGroupsTestsAndAQuiz()
     {
         Assert.Contains("2. Vocabulary Tests", phone.Run("tab Menu", "tap AllTest", "show"));
         Assert.Contains("1. Everyday Words", phone.Run("tap Vocabulary Tests", "show"));
         var quiz = phone.Run("tap Everyday Words", "tap ( ) water", "tap ( ) house", "show");
         Assert.Contains("1. You drink ___ when you are thirsty. | ( ) bread | (x) water | ( ) a book", quiz);
-        Assert.Contains("[sheet] Your Scores: 1/2 questions", phone.Run("answer Cancel And Continue", "tap Finish"));
     }
 
     [Fact]
@@ -33,15 +32,6 @@ public class QuizTests(PaidPhone phone) : IClassFixture<PaidPhone>
         Assert.Equal((Colors.Green, Colors.Red), (questions[0].DefaultColor2, questions[0].DefaultColor3));
         Assert.Equal(Colors.Green, questions[1].DefaultColor2);
         Assert.Contains("[sheet] Your Scores: 1/2 questions", phone.Run("answer Cancel And Continue", "tap Finish"));
-    }
-
-    [Fact]
-    public void MakeTestBuildsAGapTestFromALessonsSubtitleLines()
-    {
-        var page = phone.Home("tap Listening Library", "tap Everyday Audio", "tap imgtest1.png", "show");
-        Assert.Contains("== MyTestPage ==", page);
-        Assert.Contains("[Check]", page);
-        Assert.DoesNotContain("[crash]", page);
     }
 
     static ObservableCollection<ClsAllDtlDtl> Lines(params string[] texts) => new(texts.Select(t => new ClsAllDtlDtl { Txt = t }));

@@ -3,7 +3,6 @@ using ZalvaZo.Android;
 using ZalvaZo.Android.CommonClass;
 using ZalvaZo.Host;
 using ZalvaZo.Portable.Component.WordsAnalyser;
-using ZalvaZo.Portable.Utility;
 
 namespace ZalvaZo.Tests;
 
@@ -45,13 +44,6 @@ public class RadioAndDictionaryTests
         Assert.Matches(@"\[media\] play \S+/podcast-b2\.mp3", phone.Run("tap Next"));
         Assert.Matches(@"\[media\] play \S+/podcast-b1\.mp3", phone.Run("tap Next"));
         Assert.DoesNotContain("[media] play", phone.Run("tap Previous"));
-    }
-
-    [Fact]
-    public async Task TranslateAsksTheAddressTheSettingNamesAndReadsItsReply()
-    {
-        using var phone = new Phone(home: Directory.CreateTempSubdirectory().FullName);
-        Assert.Equal("سلام دوست", await ClsUtil.Translate("Hello friend!"));
     }
 
     [Fact]

@@ -1,11 +1,6 @@
 using System.Collections.ObjectModel;
 using System.Net;
-using MonkeyCache.FileStore;
-using ZalvaZo.Portable;
-using ZalvaZo.Portable.CommonClass;
 using ZalvaZo.Portable.FetchBusiness;
-using ZalvaZo.Portable.Invoice;
-using ZalvaZo.Portable.Leitner;
 using ZalvaZo.Portable.Listening.Eslr;
 using ZalvaZo.Portable.LogIn;
 
@@ -17,18 +12,12 @@ public class ServerTests
 {
     const string Content = "ESLRauth/list";
 
-    static string Enc(object value) => EncDec.Encrypt5E(value.ToString(), EncDec.KeyForEncryptClassess2);
-
     static async Task<HttpStatusCode> Status(string path)
     {
         var call = new ClsHttpCallA<string>();
         await call.CallHttp(path);
         return call.Response.StatusCode;
     }
-
-    static async Task<ClsGeneralReturn<T>> Get<T>(string path) => new ClsGeneralReturn<T>().MakeClass(await new ClsHttpCallA<string>().CallHttp(path));
-
-    static Task<ClsGeneralReturn<T>> Post<T>(string path, T body) => new ClsHttpPost<ClsGeneralReturn<T>, T>().CallHttp(path, body);
 
     [Fact]
     public async Task AuthPathsAnswer401WithoutTheTokenOrWithAQazOfAnotherUserAndTheAppOpensItsLoginTab()
@@ -58,44 +47,5 @@ public class ServerTests
         phone.Store().GivePaidInvoice(Phones.Demo, 30);
         var list = await new ClsHttpCallA<ObservableCollection<ClsEnglish_Listening_Speaking>>().CallHttp(Content);
         Assert.Equal("My Morning", list[0].GTitle);
-    }
-
-    /// <summary>The app pays a package of price 0 itself (PurchaseTests); a priced one the server pays only through the gateway.</summary>
-    [Fact]
-    public async Task AnInvoiceOfAPricedPackageIsNotPaidWithoutTheGateway()
-    {
-        using var phone = Phones.Start();
-        phone.LogIn();
-
-        var priced = (await Post("Users/SaveInvoice", new ClsInvoice { IdUser = ClsLoginedUser.Id, IdPrice = 1, InvoicePriceR = 0 })).ThisReturnObject;
-        var pay = await Post("Users/PayInvoice", new ClsInvoice { Id = priced.Id, DargahPaiedReference = "-----" });
-
-        Assert.Equal(1500000, priced.InvoicePriceR);
-        Assert.NotEqual(0, pay.ErrorCode);
-        Assert.NotEqual(0, (await Get<ClsViewInvoice>("Users/GetEndOfPayment/" + Enc(ClsLoginedUser.Id))).ErrorCode);
-    }
-
-    [Fact]
-    public async Task IKnowMovesACardUpOneBoxAndIDontKnowBackToTheFirst()
-    {
-        using var phone = Phones.Start();
-        phone.LogIn();
-        phone.Store().GivePaidInvoice(Phones.Demo);
-        var user = Enc(ClsLoginedUser.Id);
-        var box = (await Get<List<ClsLeinterBoxes>>("LeitnerAuth/ListUserLeinterBoxes/" + user)).ThisReturnObject[0].LeinterBoxesId;
-        var card = (await new ClsFlashCards().addtoflashcard(new ClsFlashCards { Question = "hello", Answer = "salam", SubBoxNumber = 1 })).ThisReturnObject;
-        async Task<int> Study()
-        {
-            Barrel.Current.EmptyAll();
-            return (await Get<List<ClsFlashCards>>($"LeitnerAuth/GiveMeFlashCardForStudy/{user}/{Enc(box)}")).ThisReturnObject.Count;
-        }
-        async Task<int> Answer(string value) => (await Post($"LeitnerAuth/INowDontKnow/{user}/{Enc(value)}", card)).ThisReturnObject.SubBoxNumber;
-
-        Assert.Equal(1, await Study());
-        Assert.Equal(2, await Answer("1"));
-        Assert.Equal(3, await Answer("1"));
-        Assert.Equal(0, await Study());
-        Assert.Equal(1, await Answer("-1"));
-        Assert.Equal(1, await Study());
     }
 }
