@@ -300,6 +300,7 @@ namespace ZalvaZo.Portable.AllDb
             IsAudioVideo = ThisContent.IsAudioVideo.Value;
 
             DetailItems = _DtlDTl1;
+            OnPropertyChanged("ThisContent");
             OnPropertyChanged("DetailItems");
             OnPropertyChanged("Mp3Path");
             OnPropertyChanged("IsAudioVideo");

@@ -466,14 +466,11 @@ BindableProperty.Create("AnswerLabelIsVisible", typeof(bool), typeof(Button), fa
     }
 
     /// <summary>
-    /// Each assignment goes through a bindable property, so OnPropertyChanged updates the labels,
-    /// and a new question also reloads the image.
+    /// The labels follow the study list's bindings, so the edit goes into the card shown there.
     /// </summary>
     public void FlashCardChanged(ClsFlashCards flashcards)
     {
-        this.QuestionLabelTxt = flashcards.Question;
-        this.IpaLabelTxt = flashcards.IPA;
-        this.AnswerLabelTxt = flashcards.Answer;
+        (BindingContext as VmLeitnerList)?.FlashCardChanged(flashcards);
     }
 
     /// <summary>

@@ -148,8 +148,6 @@ class VMLeitnerEdit : VmBaseClass{
         if (await CurrentPage.DisplayAlert("Confirm Delete", "Are you sure you want Delete [ " + item.Question + " ] ?", "Yes", "No"))
         {
             ClsHttpPost<string, ClsFlashCards> hp = new ClsHttpPost<string, ClsFlashCards>();
-            // The card is only removed from the visible list, not from flashCardsBakup, so
-            // clearing the search can show the deleted card again.
             await hp.CallHttp("LeitnerAuth/DeleteThisFlashcard/" + id1, itemFlashCard);
 
             var toastErro = ServiceHelper.GetService<IToast>();
@@ -158,6 +156,7 @@ class VMLeitnerEdit : VmBaseClass{
             if (item != null)
             {
                 flashCards.RemoveAt(flashCards.IndexOf(item));
+                flashCardsBakup.Remove(item);
                 OnPropertyChanged(nameof(flashCards));
             }
         }

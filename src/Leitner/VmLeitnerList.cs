@@ -232,6 +232,19 @@ namespace ZalvaZo.Portable.Leitner
             }
         }
 
+        /// <summary>
+        /// Writes an edit made from the study card into the card shown.
+        /// </summary>
+        public void FlashCardChanged(ClsFlashCards flashcard)
+        {
+            CurrentFlashCard.Question = flashcard.Question;
+            CurrentFlashCard.IPA = flashcard.IPA;
+            CurrentFlashCard.Answer = flashcard.Answer;
+            Ipa = "/" + CurrentFlashCard.IPA + "/";
+            OnPropertyChanged(nameof(CurrentFlashCard));
+            OnPropertyChanged(nameof(Ipa));
+        }
+
         public bool _AnswerLabelIsVisible;
         public bool AnswerLabelIsVisible
         {

@@ -78,8 +78,9 @@ namespace ZalvaZo.Portable.MakeTest
                 var rndFound = new System.Random();
                 var randomWord = eligbleRndPars[rndFound.Next(eligbleRndPars.Length)];
 
-                int index = Array.FindIndex(words, w => w.Equals(randomWord, StringComparison.OrdinalIgnoreCase));
-                // An index of 0 is skipped, so the first word of a sentence is never hidden.
+                // The search starts at the second word, so the first word of a sentence is never
+                // hidden, and a word that also stands first is hidden where it stands later.
+                int index = Array.FindIndex(words, 1, w => w.Equals(randomWord, StringComparison.OrdinalIgnoreCase));
                 if(index < 1)
                 {
                 }
@@ -99,7 +100,8 @@ namespace ZalvaZo.Portable.MakeTest
                     }
                 }
                 
-                // This loop only exits once enough words are hidden; there is no retry limit here.
+                // This loop exits once enough words are hidden; the length check above leaves more
+                // eligible words after the first than are needed.
                 goto wordsDone;
 
 

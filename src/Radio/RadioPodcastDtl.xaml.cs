@@ -10,6 +10,7 @@ public partial class RadioPodcastDtl : ContentPage
     }
     protected override void OnDisappearing()
     {
+        Media11.PauseIt();
         base.OnDisappearing();
     }
 }

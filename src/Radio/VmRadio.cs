@@ -81,10 +81,14 @@ namespace ZalvaZo.Portable.Radio
                 {
                     int i = ListPages.IndexOf(BeforeitemSelected);
                     BeforeitemSelected.SorceNameOfImage = "playnew.png";
-                    ListPages[i] = null;
-                    OnPropertyChanged("ListPages");
-                    ListPages[i] = BeforeitemSelected;
-                    OnPropertyChanged("ListPages");
+                    // The playing station may be filtered out by a search, as below.
+                    if (i >= 0)
+                    {
+                        ListPages[i] = null;
+                        OnPropertyChanged("ListPages");
+                        ListPages[i] = BeforeitemSelected;
+                        OnPropertyChanged("ListPages");
+                    }
                     mp3 = "";
                     TxtSelected = "";
                 }

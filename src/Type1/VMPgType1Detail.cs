@@ -286,6 +286,9 @@ namespace ZalvaZo.Portable.Type1
             NextTapCommand = new Command(NextCommand);
             PrevTapCommand = new Command(PrevCommand);
             wait = true;
+            // Lets the caller show the page first: a cached reply comes back at once, and
+            // FindMedia looks for the player on the page being shown.
+            await Task.Yield();
             ThisContent = await new FetchBusiness.ClsHttpCallA<T>().CallHttp(this.ApiDetail + id.ToString(), "", "", "");
             if (ThisContent == null)
             {
@@ -302,8 +305,6 @@ namespace ZalvaZo.Portable.Type1
             // other sources use the media element and the timed list.
             if (akak.Contains("talkenglish") || akak.StartsWith("esp") || akak.StartsWith("ecp"))
             {
-                // Unlike the branch below, these two lines do not check for null, so both named
-                // controls must exist on the current page.
                 mymedia.IsVisible = false;
                 mywebview.IsVisible = true;
                 NextPrev = "findthis";

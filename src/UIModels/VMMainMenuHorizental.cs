@@ -373,14 +373,14 @@ public class VMMainMenuHorizental : VmBaseClass
             case "2":
                 var chh = new PgType2List();
                 var chh1 = new VMPgType2List<ClsEslFastConversations, ClsEslFastCategories1>("EslFastAuth/ListCategories1/", "EslFastAuth/ListEslFastConversations/")
-                { Ttitle_ = "Natural English conversations", ApiDetail = "EslFastAuth/FindThis/" };
+                { Ttitle_ = "Esl Fast Learning", ApiDetail = "EslFastAuth/FindThis/" };
                 chh.BindingContext = chh1;
                 await App.Current.MainPage.Navigation.PushAsync(chh);
                 break;
             case "3":
                 var cr = new PgType2List();
                 var cr1 = new VMPgType2List<ClsElloLessonDetail, BookItem>("EllloAuth/ListCategory/", "EllloAuth/ListThisCategory/")
-                { Ttitle_ = "Esl Fast Learning", ApiDetail = "EllloAuth/findthis/" };
+                { Ttitle_ = "Natural English conversations", ApiDetail = "EllloAuth/findthis/" };
 
                 cr.BindingContext = cr1;
                 await App.Current.MainPage.Navigation.PushAsync(cr);

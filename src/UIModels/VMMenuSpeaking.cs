@@ -252,9 +252,7 @@ namespace ZalvaZo.Portable.UIModels
                             VMPgType2List<ClsEslFastConversations,ClsEslFastCategories1> myVM2 =
                                 new VMPgType2List<ClsEslFastConversations, ClsEslFastCategories1>
                                     ("EslFastAuth/ListCategories1/", "EslFastAuth/ListEslFastConversations/");
-                            // The title says "Natural" while entry "2" is described as Esl Fast;
-                            // the titles of "2" and "3" look swapped against the menu text.
-                            myVM2.Ttitle_= "Natural English conversations";
+                            myVM2.Ttitle_= "Esl Fast Learning";
                             myVM2.ApiDetail = "EslFastAuth/FindThis/";
                             myPage2.BindingContext = myVM2;
 
@@ -268,7 +266,7 @@ namespace ZalvaZo.Portable.UIModels
                         VMPgType2List<ClsElloLessonDetail, BookItem> myVM2 =
                             new VMPgType2List<ClsElloLessonDetail, BookItem>
                                 ("EllloAuth/ListCategory/", "EllloAuth/ListThisCategory/");
-                        myVM2.Ttitle_= "Esl Fast Learning";
+                        myVM2.Ttitle_= "Natural English conversations";
                         myVM2.ApiDetail = "EllloAuth/findthis/";
                         myPage2.BindingContext = myVM2;
 

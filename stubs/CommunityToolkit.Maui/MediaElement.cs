@@ -1,6 +1,6 @@
 // Stand-in for CommunityToolkit.Maui's MediaElement (package not served here). A device stand-in:
-// it plays nothing, it keeps its source, state and position, raises PositionChanged and prints
-// what it is asked to play.
+// it plays nothing, it keeps its source, state and position (which runs on with the clock while
+// playing), raises PositionChanged and prints what it is asked to play.
 using CommunityToolkit.Maui.Core.Primitives;
 
 [assembly: XmlnsDefinition("http://schemas.microsoft.com/dotnet/2022/maui/toolkit", "CommunityToolkit.Maui.Views")]
@@ -31,7 +31,9 @@ namespace CommunityToolkit.Maui.Views
         public bool ShouldShowPlaybackControls { get => (bool)GetValue(ShouldShowPlaybackControlsProperty); set => SetValue(ShouldShowPlaybackControlsProperty, value); }
 
         public MediaElementState CurrentState { get; private set; } = MediaElementState.None;
-        public TimeSpan Position { get; private set; }
+        TimeSpan position;
+        long playingSince;
+        public TimeSpan Position => CurrentState == MediaElementState.Playing ? position + System.Diagnostics.Stopwatch.GetElapsedTime(playingSince) : position;
         /// <summary>Nothing is decoded here, so the length stays unknown (zero) unless the device sets it.</summary>
         public TimeSpan Duration { get; set; }
 
@@ -41,12 +43,14 @@ namespace CommunityToolkit.Maui.Views
 
         public void Play()
         {
+            (position, playingSince) = (Position, System.Diagnostics.Stopwatch.GetTimestamp());
             CurrentState = MediaElementState.Playing;
             Console.WriteLine($"[media] play {Source}");
         }
 
         public void Pause()
         {
+            position = Position;
             CurrentState = MediaElementState.Paused;
             Console.WriteLine($"[media] pause {Source}");
         }
@@ -54,14 +58,15 @@ namespace CommunityToolkit.Maui.Views
         public void Stop()
         {
             CurrentState = MediaElementState.Stopped;
-            Position = TimeSpan.Zero;
+            position = TimeSpan.Zero;
             Console.WriteLine($"[media] stop {Source}");
         }
 
         public Task SeekTo(TimeSpan position, CancellationToken token = default)
         {
-            Position = position;
-            PositionChanged?.Invoke(this, new MediaPositionChangedEventArgs(position));
+            (this.position, playingSince) = (position, System.Diagnostics.Stopwatch.GetTimestamp());
+            // As a device's player: the position is reported after the seek has returned.
+            Dispatcher.Dispatch(() => PositionChanged?.Invoke(this, new MediaPositionChangedEventArgs(Position)));
             return Task.CompletedTask;
         }
     }

@@ -48,9 +48,9 @@ public class LeitnerTests
         Assert.Contains("== LeitnerEdit ==", edited);
         Assert.Contains("1. apples | سیب", edited);
 
-        Assert.Contains("1. apples", p.Run("answer No", "tap delete.png", "show"));
+        Assert.Contains("1. apples", p.Run("type Search app", "answer No", "tap delete.png", "show"));
         Assert.Contains("[toast] apples Deleted", p.Run("tap delete.png"));
-        Assert.DoesNotContain("apples", p.Run("tab Study", "tab Word's List", "show"));
+        Assert.DoesNotContain("apples", p.Run("type Search ", "show") + p.Run("tab Study", "tab Word's List", "show"));
     }
 
     [Fact]
@@ -83,17 +83,18 @@ public class LeitnerTests
         using var p = new PaidPhone();
         p.AddCard("hello", "سلام");
         p.AddCard("book", "کتاب");
-        Assert.Contains("book", p.Run("tab Study", "tap I Know It", "show"));
+        Assert.Contains("hi\n//\n", p.Run("tab Study", "tap edit.png", "type QuestionTxt hi", "tap Save", "show"));
+        Assert.Contains("book\n//\n", p.Run("tap I Know It", "show"));
         Assert.Contains("There is nothing to study !", p.Run("tap Don't Know", "show"));
 
         var box = ((IEnumerable<Server.Box>)p.Phone.Store().Boxes(p.User).ThisReturnObject).Single().LeinterBoxesId;
         var cards = ((List<Server.Card>)p.Phone.Store().Cards(p.User, box, false).ThisReturnObject).ToDictionary(c => c.Question);
-        Assert.Equal((2, DateTime.Today.AddDays(2)), (cards["hello"].SubBoxNumber, cards["hello"].DueDate.Date));
+        Assert.Equal((2, DateTime.Today.AddDays(2)), (cards["hi"].SubBoxNumber, cards["hi"].DueDate.Date));
         Assert.Equal(1, cards["book"].SubBoxNumber);
         Assert.True(cards["book"].DueDate <= DateTime.Now);
 
         var again = p.Run("tab Word's List", "tab Study", "show");
         Assert.Contains("book", again);
-        Assert.DoesNotContain("hello", again);
+        Assert.DoesNotContain("hi\n", again);
     }
 }

@@ -40,6 +40,17 @@ public class LessonTests
     }
 
     [Fact]
+    public void ASpeakingListIsTitledAsItsMenuEntryAndALessonOpensAgainWithItsText()
+    {
+        using var phone = PaidPhone();
+        Assert.Contains("Esl Fast Learning\n", Run(phone, "tap Esl Fast Conversation", "show"));
+        Assert.Contains("Natural English conversations\n", Run(phone, "back", "tab Menu", "tap Speaking", "tap Natural English Conversation", "show"));
+        var again = Run(phone, "tab Home", "tap English Speaking Basics", "tap I would like", "back", "tap I would like", "show");
+        Assert.Contains("I would like a glass of water.", again);
+        Assert.DoesNotContain("[crash]", again);
+    }
+
+    [Fact]
     public void TheClassicListeningTileOpensATabbedListWhoseTabsLoadTheirLessons()
     {
         using var phone = PaidPhone();

@@ -32,6 +32,8 @@ public class PurchaseTests
     public void TheInvoiceListShowsThePaidInvoicesNewestFirstWithTheirDates()
     {
         using var phone = Phones.Start();
+        phone.Run("tab Pay");
+        phone.Run("tab لیست خرید");
         phone.LogIn();
         var store = phone.Store();
         store.GivePaidInvoice(Phones.Demo, 30);

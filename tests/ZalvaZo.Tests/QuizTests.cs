@@ -58,5 +58,8 @@ public class QuizTests(PaidPhone phone) : IClassFixture<PaidPhone>
         var make = Task.Run(() => new ClsMakeTest().MakeTestMe(Lines("Is this the bus to town?", "We are going home now.")));
         Assert.True(make.Wait(TimeSpan.FromSeconds(10)), "MakeTestMe did not end");
         Assert.InRange(make.Result.Count, 1, 2);
+        var repeated = Task.Run(() => new ClsMakeTest().MakeTestMe(Lines("Yes yes yes.")));
+        Assert.True(repeated.Wait(TimeSpan.FromSeconds(10)), "MakeTestMe did not end on a word that also stands first");
+        Assert.Equal("Yes ***yes]]] yes", repeated.Result.Single().Txt.Trim());
     }
 }

@@ -23,11 +23,15 @@ public class RadioAndDictionaryTests
     {
         using var phone = LessonTests.PaidPhone();
         phone.Run("tap Radio");
+        Assert.Matches(@"\[media\] play http://\S+/radio-1\.mp3", phone.Run("tap Learner Radio"));
+        phone.Run("wait 1600");
         var found = phone.Run("type Search MUSIC") + phone.Run("show");
         Assert.Contains("1. Music and Talk", found);
-        Assert.DoesNotContain("Learner Radio", found);
+        Assert.DoesNotContain(". Learner Radio", found);
 
-        Assert.Matches(@"\[media\] play http://\S+/radio-2\.mp3", phone.Run("tap Songs"));
+        var other = phone.Run("tap Songs");
+        Assert.Matches(@"\[media\] stop http://\S+/radio-1\.mp3", other);
+        Assert.Matches(@"\[media\] play http://\S+/radio-2\.mp3", other);
         phone.Run("wait 1600");
         Assert.Matches(@"\[media\] stop http://\S+/radio-2\.mp3", phone.Run("tap Songs"));
     }
@@ -44,6 +48,7 @@ public class RadioAndDictionaryTests
         Assert.Matches(@"\[media\] play \S+/podcast-b2\.mp3", phone.Run("tap Next"));
         Assert.Matches(@"\[media\] play \S+/podcast-b1\.mp3", phone.Run("tap Next"));
         Assert.DoesNotContain("[media] play", phone.Run("tap Previous"));
+        Assert.Matches(@"\[media\] pause \S+/podcast-b\d\.mp3", phone.Run("back"));
     }
 
     [Fact]

@@ -1,4 +1,5 @@
 using CommunityToolkit.Maui.Media;
+using ZalvaZo.Portable.AllDb;
 
 namespace ZalvaZo.Tests;
 
@@ -56,9 +57,14 @@ public class ReadingAndSeriesTests(PaidPhone phone) : IClassFixture<PaidPhone>
     public void TheCatalogueLeadsToLessonsWithSubtitleRowsNextPreviousAndAFillInTest()
     {
         var lesson = phone.Home("tap Listening Library", "tap Everyday Audio", "tap At the Bakery", "show");
-        Assert.Contains("== PageDtlMedia ==", lesson);
+        Assert.Contains("== At the Bakery ==", lesson);
         Assert.Contains("2. Here you are, that is one pound.", lesson);
-        Assert.Contains("2. No, take the next one.", phone.Run("tap toolbar: >", "show"));
+        var next = phone.Run("tap toolbar: >", "show");
+        Assert.Contains("== At the Bus Stop ==", next);
+        Assert.Contains("2. No, take the next one.", next);
+        Assert.True(Task.Run(() => phone.Run("tap No, take the next one.", "wait 300")).Wait(TimeSpan.FromSeconds(30)), "the row's replay did not end");
+        var rows = Shell.Current.CurrentPage.GetVisualTreeDescendants().OfType<CollectionView>().Single();
+        Assert.Equal("No, take the next one.", ((ClsAllDtlDtl)rows.SelectedItem).Txt);
         Assert.Contains("1. Good morning, two rolls please.", phone.Run("tap toolbar: <", "show"));
         var test = phone.Run("tap toolbar:", "show");
         Assert.Contains("== MyTestPage ==", test);
