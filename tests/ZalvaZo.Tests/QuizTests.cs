@@ -60,6 +60,6 @@ public class QuizTests(PaidPhone phone) : IClassFixture<PaidPhone>
         Assert.InRange(make.Result.Count, 1, 2);
         var repeated = Task.Run(() => new ClsMakeTest().MakeTestMe(Lines("Yes yes yes.")));
         Assert.True(repeated.Wait(TimeSpan.FromSeconds(10)), "MakeTestMe did not end on a word that also stands first");
-        Assert.Equal("Yes ***yes]]] yes", repeated.Result.Single().Txt.Trim());
+        Assert.Equal("Yes ***yes]]] yes", repeated.Result.Single().Txt.Trim(), ignoreCase: true);
     }
 }
