@@ -694,7 +694,7 @@ namespace ZalvaZo.Portable.Utility
                     sh.CurrentItem = sh.Items[0].Items[2].Items[0];
                     break;
                 case "pay":
-                    sh.CurrentItem = sh.Items[0].Items[5];
+                    sh.CurrentItem = sh.Items[0].Items[5].Items[0];
                     break;
 
 

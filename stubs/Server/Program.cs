@@ -67,6 +67,8 @@ public static class Program
     internal static Delegate Async(Func<HttpContext, Task<IResult>> f) => f;
     static async Task<T> Body<T>(HttpContext c) => JsonConvert.DeserializeObject<T>(await new StreamReader(c.Request.Body).ReadToEndAsync());
     static User Me(HttpContext c) => (User)c.Items["user"];
+    // A word with no recording has no address (null), not an empty one.
+    static string Recording(JObject word, string accent) => (string)word?[accent] is { Length: > 0 } url ? url : null;
     static long? Id(string encrypted) => long.TryParse(encrypted?.Decrypt5E(), out var v) ? v : null;
 
     /// <summary>Runs <paramref name="f"/> when the encrypted id in the path is the caller's own; 401 otherwise.</summary>
@@ -209,7 +211,7 @@ public static class Program
 
         api.MapGet("NewSeriesAuth/GetWordsInSrt/{word}", (string word) => Env(s.WordsInSubtitles(word.Decrypt5E())));
         api.MapGet("GeneralDicAuth/FindAllDictionary/{word}", (string word) => Json(s.Dictionary(word)));
-        api.MapGet("GeneralDicAuth/FindSound/{word}", (string word) => Json(new { UsSound = (string)s.Word(word)?["UsSound"], UkSound = (string)s.Word(word)?["UkSound"] }));
+        api.MapGet("GeneralDicAuth/FindSound/{word}", (string word) => Json(new { UsSound = Recording(s.Word(word), "UsSound"), UkSound = Recording(s.Word(word), "UkSound") }));
         api.MapGet("NewVocabAllAuth/GetImageForThisWord/{word}", (string word) => Json((string)s.Word(word.Decrypt5E())?["Image"] ?? ""));
     }
 }

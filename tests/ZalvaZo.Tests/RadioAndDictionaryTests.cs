@@ -89,6 +89,8 @@ public class RadioAndDictionaryTests
         Assert.Contains("1. hello | سلام |", phone.Run("tap Close") + phone.Run("show"));
         phone.Run("tap Leitner");
         Assert.Contains("[toast] hello was added", phone.Run("tap Save"));
+        foreach (var command in new[] { "back", "back", "back", "back", "back", "tap The Flat Next Door", "tap Season 1", "tap Moving In", "tap Search And Show", "type Search good", "tap mindmap" }) phone.Run(command);
+        Assert.Equal("[speech] good", phone.Run("tap Listen").Trim());
 
         Assert.Equal(["wait", "what"], new VmWordsAnalyser("Wait  - what? Wait").ListPages.Select(w => w.Text));
     }

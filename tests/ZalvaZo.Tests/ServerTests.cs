@@ -42,6 +42,10 @@ public class ServerTests
 
         Assert.Equal(HttpStatusCode.PaymentRequired, await Status(Content));
         Assert.Contains("*Pay*", phone.Run("show"));
+        phone.Run("tab لیست خرید");
+        phone.Run("tab Home");
+        await Status(Content);
+        Assert.Contains("== Buy ==", phone.Run("show"));
         phone.Store().GivePaidInvoice(Phones.Demo, 0);
         Assert.Equal(HttpStatusCode.PaymentRequired, await Status(Content));
         phone.Store().GivePaidInvoice(Phones.Demo, 30);
