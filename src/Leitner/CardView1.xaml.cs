@@ -312,8 +312,8 @@ BindableProperty.Create("AnswerLabelIsVisible", typeof(bool), typeof(Button), fa
 
     /// <summary>
     /// One permit shared by pronounce, dictionary, media and edit, so only one of these card
-    /// actions runs at a time. onPronounce waits for it asynchronously; the others block the
-    /// calling thread with Wait.
+    /// actions runs at a time. Each waits for it asynchronously, so the UI thread stays free for
+    /// the action that holds it.
     /// </summary>
     private System.Threading.SemaphoreSlim semaphore = new System.Threading.SemaphoreSlim(1, 1);
 
@@ -388,9 +388,9 @@ BindableProperty.Create("AnswerLabelIsVisible", typeof(bool), typeof(Button), fa
         }
         activityindicatorset(false);
     }
-    private void onShowInDictionary(object sender, EventArgs e)
+    private async void onShowInDictionary(object sender, EventArgs e)
     {
-        semaphore.Wait();
+        await semaphore.WaitAsync();
         try
         {
             activityindicatorset(true);
@@ -409,7 +409,7 @@ BindableProperty.Create("AnswerLabelIsVisible", typeof(bool), typeof(Button), fa
         if (this.ShowMedia.IsEnabled)
         {
 
-            semaphore.Wait();
+            await semaphore.WaitAsync();
             try
             {
                 this.ShowMedia.IsEnabled = false;
@@ -434,7 +434,7 @@ BindableProperty.Create("AnswerLabelIsVisible", typeof(bool), typeof(Button), fa
         // The indicator's IsEnabled flag serves as a busy check, so an edit is not opened while
         // another action is running.
         if (this.activityindicator.IsEnabled) return;
-        semaphore.Wait();
+        await semaphore.WaitAsync();
         try
         {
             activityindicatorset(true);
