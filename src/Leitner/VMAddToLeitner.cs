@@ -25,7 +25,7 @@ public class VMAddToLeitner : VmBaseClass
 
     /// <summary>
     /// Edit mode: fetches the card synchronously by its encrypted id. If the response is null or
-    /// empty, FlashCarditem stays null, and saving in edit mode then throws on the null item.
+    /// empty, FlashCarditem stays null, and saving in edit mode then says the card was not loaded.
     /// </summary>
     public VMAddToLeitner(long Flashcardid) {
         wait = true;
@@ -96,8 +96,8 @@ public class VMAddToLeitner : VmBaseClass
         }
 
 
-        // The toast and the callback run whatever the add call returned. onAfterAdd receives
-        // rslt.ThisReturnObject, which can be null, and FlashCardAdded ignores null.
+        // The toast and the callback run only when the service returned the added card; else the
+        // form keeps what was typed. onAfterAdd receives that card.
         if (EditNewMode == 2) {
             ClsFlashCards flashCard = new ClsFlashCards();
             flashCard.Answer = this.Answer;
@@ -105,6 +105,12 @@ public class VMAddToLeitner : VmBaseClass
             flashCard.Question = this.Question;
             flashCard.SubBoxNumber = 1;
             var rslt = await flashCard.addtoflashcard(flashCard);
+            if (rslt?.ErrorCode != 0 || rslt.ThisReturnObject == null)
+            {
+                wait = false;
+                await Application.Current.MainPage.DisplayAlert("", flashCard.Question + " was not added! try again", "OK");
+                return;
+            }
             
             var toastErro = ServiceHelper.GetService<IToast>();
             toastErro.ShortToast(flashCard.Question + " was added");
@@ -139,11 +145,22 @@ public class VMAddToLeitner : VmBaseClass
             onAfterAdd?.Invoke(rslt.ThisReturnObject);
         }
         else { //Edit
-            
+            if (FlashCarditem == null)
+            {
+                wait = false;
+                await Application.Current.MainPage.DisplayAlert("", "This card was not loaded! try again", "OK");
+                return;
+            }
             FlashCarditem.Answer = this.Answer;
             FlashCarditem.IPA = this.IPA;
             FlashCarditem.Question = this.Question;
-            await FlashCarditem.UpdateThisFlashCard(FlashCarditem.FlashCardId, FlashCarditem);
+            var rslt = await FlashCarditem.UpdateThisFlashCard(FlashCarditem.FlashCardId, FlashCarditem);
+            if (rslt?.ErrorCode != 0 || rslt.ThisReturnObject == null)
+            {
+                wait = false;
+                await Application.Current.MainPage.DisplayAlert("", FlashCarditem.Question + " was not updated! try again", "OK");
+                return;
+            }
             var toastErro = ServiceHelper.GetService<IToast>();
             toastErro.ShortToast(FlashCarditem.Question + " was updated");
             await Task.Delay(2);

@@ -26,6 +26,9 @@ public sealed class PaidPhone : IDisposable
     public string AddCard(string question, string answer, string ipa = "") =>
         Run("tab Leitner", "tab Add", "type QuestionTxt " + question, "type Example: دیدن " + answer, "type Example: siː " + ipa, "tap Save");
 
+    /// <summary>Ends the user's paid time, as when it runs out (content then answers 402), or gives it back.</summary>
+    public void Paid(bool paid) => ((List<Server.Invoice>)Phone.Store().Invoices(User).ThisReturnObject).ForEach(i => i.InvoiceExpireAfterDays = paid ? 30 : 0);
+
     public void Dispose() => Phone.Dispose();
 }
 
@@ -39,11 +42,17 @@ public class LeitnerTests
         using var p = new PaidPhone();
         Assert.DoesNotContain("apple", p.Run("tab Leitner", "show"));
         Assert.Contains("[alert] : Data Is not valid! try again", p.Run("tab Add", "type QuestionTxt apple", "tap Save"));
-        Assert.Contains("[toast] apple was added", p.AddCard("apple", "سیب", "ˈæpəl"));
+        p.Paid(false);
+        Assert.Contains("[alert] : apple was not added! try again", p.AddCard("apple", "سیب", "ˈæpəl"));
+        p.Paid(true);
+        Assert.Contains("[toast] apple was added", p.Run("tab Leitner", "tab Add", "tap Save"));
 
         Assert.Contains("1. apple | سیب", p.Run("tab Word's List", "show"));
         Assert.Contains("[Example: siː] = ˈæpəl", p.Run("tap apple", "show"));
-        var edited = p.Run("type QuestionTxt apples", "tap Save", "show");
+        p.Paid(false);
+        Assert.Contains("[alert] : apples was not updated! try again", p.Run("type QuestionTxt apples", "tap Save"));
+        p.Paid(true);
+        var edited = p.Run("tab Leitner", "tab Word's List", "tap apple", "type QuestionTxt apples", "tap Save", "show");
         Assert.Contains("[toast] apples was updated", edited);
         Assert.Contains("== LeitnerEdit ==", edited);
         Assert.Contains("1. apples | سیب", edited);
