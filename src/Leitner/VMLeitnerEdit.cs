@@ -147,8 +147,13 @@ class VMLeitnerEdit : VmBaseClass{
 
         if (await CurrentPage.DisplayAlert("Confirm Delete", "Are you sure you want Delete [ " + item.Question + " ] ?", "Yes", "No"))
         {
-            ClsHttpPost<string, ClsFlashCards> hp = new ClsHttpPost<string, ClsFlashCards>();
-            await hp.CallHttp("LeitnerAuth/DeleteThisFlashcard/" + id1, itemFlashCard);
+            ClsHttpPost<ClsGeneralReturn<ClsFlashCards>, ClsFlashCards> hp = new ClsHttpPost<ClsGeneralReturn<ClsFlashCards>, ClsFlashCards>();
+            var rslt = await hp.CallHttp("LeitnerAuth/DeleteThisFlashcard/" + id1, itemFlashCard);
+            if (hp.Response?.IsSuccessStatusCode != true || rslt?.ErrorCode != 0)
+            {
+                Utility.ClsUtil.ShowMessageMe(itemFlashCard.Question + " was not deleted! try again");
+                return;
+            }
 
             var toastErro = ServiceHelper.GetService<IToast>();
             toastErro.ShortToast(itemFlashCard.Question +" Deleted ");
@@ -214,14 +219,14 @@ class VMLeitnerEdit : VmBaseClass{
     }
 
     /// <summary>
-    /// After this, flashCardsBakup points to the same collection as flashCards, so later changes to
-    /// one also change the other.
+    /// The card goes into flashCardsBakup too when a search shows a filtered list, so clearing the
+    /// search still shows it.
     /// </summary>
     private void FlashCardAdded(ClsFlashCards flashcard1) {
         if (flashcard1 != null)
         {
             flashCards.Add(flashcard1);
-            flashCardsBakup = flashCards;
+            if (flashCardsBakup != flashCards) flashCardsBakup.Add(flashcard1);
         }
     }
 
@@ -234,6 +239,7 @@ class VMLeitnerEdit : VmBaseClass{
         if (item != null)
         {
             flashCards[flashCards.IndexOf(item)] = flashcard1;
+            if (flashCardsBakup != flashCards) flashCardsBakup[flashCardsBakup.IndexOf(item)] = flashcard1;
             OnPropertyChanged(nameof(flashCards));
         }
 

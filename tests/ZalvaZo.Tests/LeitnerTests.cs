@@ -58,7 +58,10 @@ public class LeitnerTests
         Assert.Contains("1. apples | سیب", edited);
 
         Assert.Contains("1. apples", p.Run("type Search app", "answer No", "tap delete.png", "show"));
-        Assert.Contains("[toast] apples Deleted", p.Run("tap delete.png"));
+        p.Paid(false);
+        Assert.Contains("[alert] : apples was not deleted! try again", p.Run("tap delete.png"));
+        p.Paid(true);
+        Assert.Contains("[toast] apples Deleted", p.Run("tab Leitner", "tab Word's List", "type Search app", "tap delete.png"));
         Assert.DoesNotContain("apples", p.Run("type Search ", "show") + p.Run("tab Study", "tab Word's List", "show"));
     }
 
