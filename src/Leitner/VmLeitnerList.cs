@@ -198,6 +198,12 @@ namespace ZalvaZo.Portable.Leitner
                 // The answer is posted and awaited before the index moves, so the next card only
                 // appears after the server call returns.
                 var fvResult = await httpGet.CallHttp($"LeitnerAuth/INowDontKnow/{EncDec.Encrypt5E(ClsLoginedUser.Id.ToString().Trim(), EncDec.KeyForEncryptClassess2)}/{EncDec.Encrypt5E(value.ToString().Trim(), EncDec.KeyForEncryptClassess2)}", CurrentFlashCard);
+                if (string.IsNullOrEmpty(fvResult))
+                {
+                    wait = false;
+                    Utility.ClsUtil.ShowMessageMe("Your answer was not saved! try again");
+                    return;
+                }
 
                 // The index stops at the last card; answering it again re-posts that same card and
                 // re-shows the empty state instead of running past the end.
@@ -229,6 +235,7 @@ namespace ZalvaZo.Portable.Leitner
             }
             catch (Exception e)
             {
+                wait = false;
             }
         }
 

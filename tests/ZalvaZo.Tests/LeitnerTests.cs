@@ -96,7 +96,10 @@ public class LeitnerTests
         p.AddCard("hello", "سلام");
         p.AddCard("book", "کتاب");
         Assert.Contains("hi\n//\n", p.Run("tab Study", "tap edit.png", "type QuestionTxt hi", "tap Save", "show"));
-        Assert.Contains("book\n//\n", p.Run("tap I Know It", "show"));
+        p.Paid(false);
+        Assert.Contains("[alert] : Your answer was not saved! try again", p.Run("tap I Know It"));
+        p.Paid(true);
+        Assert.Contains("book\n//\n", p.Run("tab Leitner", "tab Study", "tap I Know It", "show"));
         Assert.Contains("There is nothing to study !", p.Run("tap Don't Know", "show"));
 
         var box = ((IEnumerable<Server.Box>)p.Phone.Store().Boxes(p.User).ThisReturnObject).Single().LeinterBoxesId;
