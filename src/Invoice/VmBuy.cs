@@ -103,10 +103,10 @@ namespace ZalvaZo.Portable.Invoice
             ClsHttpPost<ClsGeneralReturn<ClsInvoice>, ClsInvoice> httpcall = new ClsHttpPost<ClsGeneralReturn<ClsInvoice>, ClsInvoice>();
             ClsGeneralReturn<ClsInvoice> rtn1234 = await httpcall.CallHttp("Users/SaveInvoice", inv);
             rtn1 = rtn1234;
-            if (rtn1.ErrorCode != 0)
+            if (rtn1.ErrorCode != 0 || rtn1.ThisReturnObject == null)
             {
                 await Application.Current.MainPage.DisplayAlert(
-                "Attention", rtn1.ErrorDescription, "exit");
+                "Attention", rtn1.ErrorDescription ?? "No answer from the server", "exit");
                 wait = false;
                 this.EnableCollection = true;
                 return;
@@ -146,6 +146,12 @@ namespace ZalvaZo.Portable.Invoice
                 ClsGeneralReturn<ClsInvoice> rtnPrePost = new ClsGeneralReturn<ClsInvoice>();
                 var httpcallPrePost = new ClsHttpPost<ClsGeneralReturn<ClsInvoice>, ClsInvoice>();
                 var rtn1234PrePost = await httpcallPrePost.CallHttp("Users/PayInvoice", inv);
+                if (rtn1234PrePost.ErrorCode != 0 || rtn1234PrePost.ThisReturnObject == null)
+                {
+                    await Application.Current.MainPage.DisplayAlert(
+                    "Attention", rtn1234PrePost.ErrorDescription ?? "No answer from the server", "exit");
+                    return;
+                }
 
                 await Application.Current.MainPage.DisplayAlert(
                 "Attention", "شما میتوانید از امکانات سایت استفاده نمایید", "exit");
@@ -211,7 +217,8 @@ namespace ZalvaZo.Portable.Invoice
                 }
                 catch (Exception ex)
                 {
-                    throw new Exception(ex.Message);
+                    await Application.Current.MainPage.DisplayAlert(
+                    "Attention", ex.Message, "exit");
                 }
             }
         }

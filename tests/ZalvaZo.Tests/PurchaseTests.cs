@@ -1,3 +1,4 @@
+using ZalvaZo.Portable.FetchBusiness;
 using ZalvaZo.Portable.Utility;
 
 namespace ZalvaZo.Tests;
@@ -16,6 +17,12 @@ public class PurchaseTests
         phone.Store().Prices.Add(new() { id = 9, ShortDesc = "trial week", ExpireAfterDays = 7, IsActive = true });
         var prices = phone.Run("tab Pay") + phone.Run("show");
         var priced = phone.Run("tap one month") + phone.Run("show");
+        var (address, gateway) = (FetchData.BaseAllAddress, Portable.Invoice.ClsUrls.requestUrl);
+        Portable.Invoice.ClsUrls.requestUrl = "http://127.0.0.1:9/payment/request.json";
+        var noGateway = phone.Run("tap one month");
+        FetchData.BaseAllAddress = "http://127.0.0.1:9/api/";
+        var noService = phone.Run("tap one month");
+        (FetchData.BaseAllAddress, Portable.Invoice.ClsUrls.requestUrl) = (address, gateway);
         var free = phone.Run("tap trial week") + phone.Run("show");
 
         Assert.Contains("150,000 تومان one month", prices);
@@ -24,6 +31,9 @@ public class PurchaseTests
         Assert.Contains(NoPayment, prices);
         Assert.Contains("[browser] " + Portable.Invoice.ClsUrls.gateWayUrl, priced);
         Assert.Contains(NoPayment, priced);
+        Assert.Contains("[alert] Attention: ", noGateway);
+        Assert.Contains("[alert] Attention: ", noService);
+        Assert.DoesNotContain("[crash]", noGateway + noService);
         Assert.Contains("شما میتوانید از امکانات سایت استفاده نمایید", free);
         Assert.Contains("منتهی به تاریخ :" + ClsUtil.DateToPersian(DateTime.Now.AddDays(7)), free);
     }
