@@ -92,6 +92,10 @@ public partial class PgNewRegisteration
             catch (ValidationException)
             {
             }
+            catch (Exception ex)
+            {
+                await Application.Current.MainPage.DisplayAlert("registeration Problem", ex.Message, "OK");
+            }
         }
 
         activityindicator.IsEnabled = false;

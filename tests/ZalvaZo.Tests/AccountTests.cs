@@ -2,6 +2,7 @@ extern alias server;
 using Microsoft.Extensions.DependencyInjection;
 using MonkeyCache.FileStore;
 using ZalvaZo.Host;
+using ZalvaZo.Portable.FetchBusiness;
 using ZalvaZo.Portable.LogIn;
 using ZalvaZo.Portable.Utility;
 using Store = server::ZalvaZo.Server.Store;
@@ -44,12 +45,18 @@ public class AccountTests
         var bad = phone.Run("tap register");
         foreach (var fields in new[] { "UserName Jo", "UserFamily Doe", "UserEmail Jo@Test.example", "UserPass1 secret1", "UserPass2 secret1" })
             phone.Run("type " + fields);
+        var address = FetchData.BaseAllAddress;
+        FetchData.BaseAllAddress = "http://127.0.0.1:9/api/";
+        var offline = phone.Run("tap register");
+        FetchData.BaseAllAddress = address;
         var good = phone.Run("tap register");
 
         Assert.Contains("Your Email address Is Not Valid", bad);
         Assert.Contains("Your Password and Re-password is Not Equal", bad);
         Assert.Contains("Your Password lenght is less than 6", bad);
         Assert.Contains("Your Name In Not Valid", bad);
+        Assert.Contains("[alert] registeration Problem", offline);
+        Assert.DoesNotContain("[crash]", offline);
         Assert.Contains("[alert] registeration ok", good);
         Assert.Contains("your are Login Now", phone.LogIn("jo@test.example", "secret1"));
     }
