@@ -124,12 +124,18 @@ public class VmUserProfiles : VmBaseClass
         IsBusy = true;
         ClsHttpPost<ResponseStatus, UserProfileDto> _http = 
             new ClsHttpPost<ResponseStatus, UserProfileDto>();
-        var saveme = new UserProfileDto {UserName = UserName, UserFamily = UserFamily, UserMobile = UserMobile
+        var saveme = new UserProfileDto {UserName = UserName ?? "", UserFamily = UserFamily ?? "", UserMobile = UserMobile
            , UserEmail = UserEmail, Token = ClsLoginedUser.UserToken } ;
         var ChkStr = saveme.ChkAll();
         if (string.IsNullOrEmpty(ChkStr))
             {
-            await _http.CallHttp("UserProfileAuth/UpdateUserProfile", saveme);
+            var rtn = await _http.CallHttp("UserProfileAuth/UpdateUserProfile", saveme);
+            if (rtn.ErrorCode != 0 || _http.Response?.IsSuccessStatusCode != true)
+            {
+                ClsUtil.ShowMessageMe(rtn.ErrorDescription ?? "اطلاعات بروز رسانی نشد");
+                IsBusy = false;
+                return;
+            }
             ClsUtil.ShowMessageMe("اطلاعات بروز رسانی گردید");
             // ConfigureAwait(false) means IsBusy below may be set off the main thread, which the
             // setter handles.

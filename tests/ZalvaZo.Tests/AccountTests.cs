@@ -127,13 +127,26 @@ public class AccountTests
         phone.Run("type Your Name Alice");
         phone.Run("type Your Mobile 09121234567");
         var good = phone.Run("tap Save");
+        var saved = (phone.Store().Users[0].UserName, phone.Store().Users[0].UserMobile);
+        phone.Store().Users[0].UserName = null;
+        var nameless = phone.Run("tap اطلاعات کاربر") + phone.Run("tap Save");
+        phone.Run("type Your Name Bob");
+        var address = FetchData.BaseAllAddress;
+        FetchData.BaseAllAddress = "http://127.0.0.1:9/api/";
+        var offline = phone.Run("tap Save") + phone.Run("show");
+        FetchData.BaseAllAddress = address;
 
         Assert.Contains("[Your Name] = Demo", shown);
         Assert.Contains("[Your Family] = Learner", shown);
         Assert.Contains("شماره موبایل", bad);
         Assert.Contains("نام را تصحیح کنید", bad);
         Assert.Contains("اطلاعات بروز رسانی گردید", good);
-        Assert.Equal(("Alice", "09121234567"), (phone.Store().Users[0].UserName, phone.Store().Users[0].UserMobile));
+        Assert.Equal(("Alice", "09121234567"), saved);
+        Assert.Contains("نام را تصحیح کنید", nameless);
+        Assert.DoesNotContain("اطلاعات بروز رسانی گردید", offline);
+        Assert.Contains("[Your Name] = Bob", offline);
+        Assert.Null(phone.Store().Users[0].UserName);
+        Assert.DoesNotContain("[crash]", nameless + offline);
     }
 
     [Fact]
