@@ -46,8 +46,7 @@ namespace ZalvaZo.Portable.TestSection
 
         }
         /// <summary>
-        /// Loads the list straight away; the call blocks the constructing thread until the service
-        /// answers.
+        /// Loads the list straight away; the waiting indicator shows until the service answers.
         /// </summary>
         public VMMenuTest(int parrentid)
         {
@@ -84,16 +83,15 @@ namespace ZalvaZo.Portable.TestSection
             MainThread.BeginInvokeOnMainThread(async () =>
             {
                 wait = true;
-                // The short delay lets the waiting indicator draw before the blocking web call
-                // below.
+                // The short delay lets the waiting indicator draw before the web call below.
                 await Task.Delay(10);
                 ObservableCollection<ClsNewTestGroup> tst = new ObservableCollection<ClsNewTestGroup>();
                 ClsHttpCallA<ObservableCollection<ClsNewTestGroup>> ch = new ClsHttpCallA<ObservableCollection<ClsNewTestGroup>>();
 
                 ObservableCollection<ClsPageIndex> __ll = new ObservableCollection<ClsPageIndex>();
-                Task.Run(async () => tst = await
+                tst = await
                 ch.CallHttp("NewTestAuth/ListNewTestParrent/" + current._MainId.ToString(), "", "", ""
-                )).Wait();
+                );
 
                 // An empty reply pushes no page and simply hides the waiting indicator.
                 if (tst.Count > 0)
@@ -139,9 +137,9 @@ namespace ZalvaZo.Portable.TestSection
             ClsHttpCallA<ObservableCollection<ClsNewTestGroup>> ch = new ClsHttpCallA<ObservableCollection<ClsNewTestGroup>>();
 
 
-            Task.Run(async () => tst = await
+            tst = await
             ch.CallHttp("NewTestAuth/ListNewTestParrent/" + thisparentid.ToString(), "", "", ""
-            )).Wait();
+            );
 
             foreach (var it in tst)
             {

@@ -71,7 +71,7 @@ namespace ZalvaZo.Portable.TestSection
             set
             {
                 _ItemSelected = value;
-                if (value != null) Task.Run(async () => await NavigateDetail(_ItemSelected)).Wait();
+                if (value != null) _ = Task.Run(async () => await NavigateDetail(value));
 
                 _ItemSelected = null;
                 OnPropertyChanged("ItemSelected");
