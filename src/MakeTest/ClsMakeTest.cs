@@ -41,6 +41,8 @@ namespace ZalvaZo.Portable.MakeTest
                 {
                     NumberOfTests = 30;
                 }
+                if (DtlDTl.Count == 0)
+                    goto end;
             rebuild:
                 var rnd = new System.Random();
                 var item = DtlDTl[rnd.Next(DtlDTl.Count)];
@@ -127,6 +129,9 @@ namespace ZalvaZo.Portable.MakeTest
         private void CalCulateAllParameters(string txt)
         {
             var words = txt.Split(new char[] { ' ' }, StringSplitOptions.RemoveEmptyEntries);
+            // A blank line leaves the values as they were; its sentence has no eligible word.
+            if (words.Length == 0)
+                return;
             MinimumCharacterInWord = words.Min(w => w.Length);
             MaximumCharacterInWord = words.Max(w => w.Length);
 

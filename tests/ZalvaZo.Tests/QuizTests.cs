@@ -61,5 +61,6 @@ public class QuizTests(PaidPhone phone) : IClassFixture<PaidPhone>
         var repeated = Task.Run(() => new ClsMakeTest().MakeTestMe(Lines("Yes yes yes.")));
         Assert.True(repeated.Wait(TimeSpan.FromSeconds(10)), "MakeTestMe did not end on a word that also stands first");
         Assert.Equal("Yes ***yes]]] yes", repeated.Result.Single().Txt.Trim(), ignoreCase: true);
+        Assert.All(new[] { Lines(), Lines(" ") }, lines => Assert.Empty(new ClsMakeTest().MakeTestMe(lines)));
     }
 }
