@@ -56,10 +56,10 @@ namespace ZalvaZo.Portable.AllDb
 			var cc = new ClsHttpCallA<string>();
 			// The response body arrives encrypted and is decrypted before it is parsed as JSON.
 			var rtn1 = await cc.CallHttp("AllDbAuth/GetAllDbDtl2/" + ThisId.ToString().Trim());
-			rtn1 = ZalvaZo.Portable.CommonClass.EncDec.Decrypt5E(rtn1);
+			rtn1 = ZalvaZo.Portable.CommonClass.EncDec.Decrypt5E(rtn1) ?? "";
 			var rtn = Newtonsoft.Json.JsonConvert.DeserializeObject<ClsGeneralReturn<ClsAllDtl>>(rtn1);
-			// A null deserialization becomes an empty wrapper, but its ThisReturnObject is then
-			// passed on without a null check.
+			// A null deserialization becomes an empty wrapper; a wrapper without a lesson gives
+			// null, which the callers take as no content.
 			if (rtn == null)
 			{
 				rtn = new ClsGeneralReturn<ClsAllDtl>();
@@ -67,7 +67,7 @@ namespace ZalvaZo.Portable.AllDb
 			System.Diagnostics.Stopwatch stopWatch1 = new System.Diagnostics.Stopwatch();
 			stopWatch1.Start();
 			ClsAllDtl thisAllDtl = rtn.ThisReturnObject;
-			thisAllDtl = thisAllDtl.OkThisSubtitles(thisAllDtl);
+			thisAllDtl = thisAllDtl?.OkThisSubtitles(thisAllDtl);
 			stopWatch1.Stop();
 			TimeSpan ts1 = stopWatch1.Elapsed;
 

@@ -170,12 +170,13 @@ namespace ZalvaZo.Portable.AllDb
         }
 
         /// <summary>
-        /// Loads the full lesson first because LoadDataToDtlDtl reads ThisContent.
+        /// Loads the full lesson first because LoadDataToDtlDtl reads ThisContent; when no lesson
+        /// comes back, the one shown stays.
         /// </summary>
         async void LoadThis2(long id)
         {
             wait = true;
-            ThisContent = await new ClsAllDtl().GetAllDbDtl(id);
+            ThisContent = await new ClsAllDtl().GetAllDbDtl(id) ?? ThisContent;
             LoadThis(id);
             wait = false;
         }

@@ -104,7 +104,7 @@ namespace ZalvaZo.Portable.AllDb
                 {
                     ClsAllDtl ccls = await clsAllDtl.GetAllDbDtl(current.ThisId);
                     VMPageDtlMedia vm = new VMPageDtlMedia(ccls, Lessons);
-                    if (ccls.SubtitleType == "fix")
+                    if (ccls?.SubtitleType == "fix")
                     {
                         vm.IsEnableSearchAndShow = false;
                     }

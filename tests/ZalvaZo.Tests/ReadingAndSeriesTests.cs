@@ -73,5 +73,16 @@ public class ReadingAndSeriesTests(PaidPhone phone) : IClassFixture<PaidPhone>
         var text = phone.Home("tap Reading Library", "tap Reading Corner", "tap A Letter Home", "show");
         Assert.Contains("web: Dear Mum, the city is big", text);
         Assert.DoesNotContain("[crash]", lesson + test + text);
+
+        // Another account, unpaid, on the same phone: the lists come from the phone's cache, and a lesson
+        // the server will not give it (or the next one from a lesson opened before) opens the Pay tab.
+        var me = phone.User.UserEmail;
+        Phones.LogIn(phone.Phone);
+        var unpaid = phone.Home("tap Listening Library", "tap Everyday Audio", "tap A Phone Call", "show");
+        Assert.Contains("== Buy ==", unpaid);
+        var further = phone.Home("tap Listening Library", "tap Everyday Audio", "tap At the Bus Stop", "tap toolbar: >", "show");
+        Assert.Contains("== Buy ==", further);
+        Assert.DoesNotContain("[crash]", unpaid + further);
+        Phones.LogIn(phone.Phone, me, "secret1");
     }
 }
