@@ -51,7 +51,7 @@ namespace ZalvaZo.Portable.AllDb
 			{
 				rtn1 = await ch.CallHttp("AllDbAuth/GroupAll/"+ InWhichSection + "/" + ThisparrntId.ToString().Trim()); 
 			}).Wait();
-			rtn1 = ZalvaZo.Portable.CommonClass.EncDec.Decrypt5E(rtn1);
+			rtn1 = ZalvaZo.Portable.CommonClass.EncDec.Decrypt5E(rtn1) ?? "";
 			var rtn = JsonConvert.DeserializeObject<ClsGeneralReturn<List<ClsAllGroup>>>(rtn1);
 			if (rtn == null)
 			{
@@ -72,112 +72,115 @@ namespace ZalvaZo.Portable.AllDb
 				return;
 			}
 			this.Inprocess = true;
-
-			if(itemselected.IsThisLastLevel)
-			{//----list
-				var ch1 = new ClsHttpCallA<string>();
-				var rtn1 = await ch1.CallHttp("AllDbAuth/GetAllListDtl/" + itemselected.ThisId.ToString().Trim());
-				rtn1 = EncDec.Decrypt5E(rtn1);
-				ClsGeneralReturn<List<ClsListAllDtl>> idAllDtl = Newtonsoft.Json.JsonConvert.DeserializeObject<ClsGeneralReturn<List<ClsListAllDtl>>>(rtn1);
-				ObservableCollection<ClsPageIndex> ListPages;
-				ListPages = new ObservableCollection<ClsPageIndex>();
-				if (idAllDtl != null)
-				{
-					// The loop runs before the null check below, so a wrapper holding a null list
-					// throws here.
-					foreach (ClsListAllDtl itajd in idAllDtl.ThisReturnObject)
-					{					
-						ListPages.Add(new ClsPageIndex()
-						{
-							_Name = "AllDb" + itajd.Id.ToString(),
-							_Description = itajd.Name,
-							IsFromAllDb = true,
-							ThisId = itajd.Id,
-							IsAudioVideo = itajd.IsAudioVideo,
-							SubtitleType = itajd.SubtitleType
-						});
-					}
-					if (idAllDtl.ThisReturnObject != null)
+			try
+			{
+				if(itemselected.IsThisLastLevel)
+				{//----list
+					var ch1 = new ClsHttpCallA<string>();
+					var rtn1 = await ch1.CallHttp("AllDbAuth/GetAllListDtl/" + itemselected.ThisId.ToString().Trim());
+					rtn1 = EncDec.Decrypt5E(rtn1) ?? "";
+					ClsGeneralReturn<List<ClsListAllDtl>> idAllDtl = Newtonsoft.Json.JsonConvert.DeserializeObject<ClsGeneralReturn<List<ClsListAllDtl>>>(rtn1);
+					ObservableCollection<ClsPageIndex> ListPages;
+					ListPages = new ObservableCollection<ClsPageIndex>();
+					if (idAllDtl?.ThisReturnObject != null)
 					{
-						var apg = new ListChapterAllDb();
-						// Parent is null only while the page is not in a navigation stack, which
-						// stops the same page being pushed twice.
-						if (apg.Parent == null)
+						foreach (ClsListAllDtl itajd in idAllDtl.ThisReturnObject)
+						{					
+							ListPages.Add(new ClsPageIndex()
+							{
+								_Name = "AllDb" + itajd.Id.ToString(),
+								_Description = itajd.Name,
+								IsFromAllDb = true,
+								ThisId = itajd.Id,
+								IsAudioVideo = itajd.IsAudioVideo,
+								SubtitleType = itajd.SubtitleType
+							});
+						}
+						if (idAllDtl.ThisReturnObject != null)
 						{
-							var vmListChapterAllDb = new VmListChapterAllDb(ListPages, idAllDtl.ThisReturnObject, InWhichSection);
-							apg.BindingContext = vmListChapterAllDb;
+							var apg = new ListChapterAllDb();
+							// Parent is null only while the page is not in a navigation stack, which
+							// stops the same page being pushed twice.
 							if (apg.Parent == null)
 							{
-								await Microsoft.Maui.Controls.Application.Current.MainPage.Navigation.PushAsync(apg);
+								var vmListChapterAllDb = new VmListChapterAllDb(ListPages, idAllDtl.ThisReturnObject, InWhichSection);
+								apg.BindingContext = vmListChapterAllDb;
+								if (apg.Parent == null)
+								{
+									await Microsoft.Maui.Controls.Application.Current.MainPage.Navigation.PushAsync(apg);
+								}
+							}
+						}
+					}
+				}
+				else
+				{//-----------menue
+					var ch1 = new ClsHttpCallA<string>();
+					var rtn1 = await ch1.CallHttp("AllDbAuth/GroupAll/" + InWhichSection + "/" + itemselected.ThisId.ToString().Trim());
+					rtn1 = EncDec.Decrypt5E(rtn1) ?? "";
+					ClsGeneralReturn<List<ClsAllGroup>> idAllDtl = Newtonsoft.Json.JsonConvert.DeserializeObject<ClsGeneralReturn<List<ClsAllGroup>>>(rtn1);
+					ObservableCollection<ClsPageIndex> ListPages;
+					ListPages = new ObservableCollection<ClsPageIndex>();
+					if (idAllDtl?.ThisReturnObject != null)
+					{
+					foreach (ClsAllGroup itajd in idAllDtl.ThisReturnObject)
+						{
+							ListPages.Add(new ClsPageIndex()
+							{
+								_Name = "AllDb" + itajd.Id.ToString(),
+								_Img = itajd.Picture,
+								_Description = itajd.Name,
+								IsFromAllDb = true,
+								ThisId = itajd.Id,
+								IsThisLastLevel = itajd.IsThisLastLevel
+							});
+						}
+						if (idAllDtl.ThisReturnObject != null && idAllDtl.ThisReturnObject.Count >= 1)
+						{
+
+							// The first item's MenueList decides the layout for the whole level: 1
+							// reuses the shared MenuAllDb page, anything else makes a new ListAllDb
+							// page.
+							if (idAllDtl.ThisReturnObject[0].MenueList == 1)
+							{
+								// Navigation is queued on the main thread, so onWait(false) below can
+								// run before the page appears.
+								MainThread.BeginInvokeOnMainThread(async () =>
+								{
+									if (this.apg.Parent == null)
+									{
+										var vMMenuAllDb = new VMMenuAllDb(ListPages, InWhichSection);
+										this.apg.BindingContext = vMMenuAllDb;
+										if (this.apg.Parent == null)
+										{
+											//-------شروع ناوبری------------
+											await Microsoft.Maui.Controls.Application.Current.MainPage.Navigation.PushAsync(this.apg);
+										}
+									}
+								});
+
+							}
+							else
+							{
+								// A new page is made every time, so repeated taps can push several
+								// copies of this page.
+								ListAllDb apg = new ListAllDb();
+								VMMenuAllDb vMMenuAllDb = new VMMenuAllDb(ListPages, InWhichSection);
+								apg.BindingContext = vMMenuAllDb;
+								MainThread.BeginInvokeOnMainThread(async () =>
+								{
+									await Microsoft.Maui.Controls.Application.Current.MainPage.Navigation.PushAsync(apg);
+								});
 							}
 						}
 					}
 				}
 			}
-			else
-			{//-----------menue
-				var ch1 = new ClsHttpCallA<string>();
-				var rtn1 = await ch1.CallHttp("AllDbAuth/GroupAll/" + InWhichSection + "/" + itemselected.ThisId.ToString().Trim());
-				rtn1 = EncDec.Decrypt5E(rtn1);
-				ClsGeneralReturn<List<ClsAllGroup>> idAllDtl = Newtonsoft.Json.JsonConvert.DeserializeObject<ClsGeneralReturn<List<ClsAllGroup>>>(rtn1);
-				ObservableCollection<ClsPageIndex> ListPages;
-				ListPages = new ObservableCollection<ClsPageIndex>();
-				if (idAllDtl != null)
-				{
-				foreach (ClsAllGroup itajd in idAllDtl.ThisReturnObject)
-					{
-						ListPages.Add(new ClsPageIndex()
-						{
-							_Name = "AllDb" + itajd.Id.ToString(),
-							_Img = itajd.Picture,
-							_Description = itajd.Name,
-							IsFromAllDb = true,
-							ThisId = itajd.Id,
-							IsThisLastLevel = itajd.IsThisLastLevel
-						});
-					}
-					if (idAllDtl.ThisReturnObject != null && idAllDtl.ThisReturnObject.Count >= 1)
-					{
-
-						// The first item's MenueList decides the layout for the whole level: 1
-						// reuses the shared MenuAllDb page, anything else makes a new ListAllDb
-						// page.
-						if (idAllDtl.ThisReturnObject[0].MenueList == 1)
-						{
-							// Navigation is queued on the main thread, so onWait(false) below can
-							// run before the page appears.
-							MainThread.BeginInvokeOnMainThread(async () =>
-							{
-								if (this.apg.Parent == null)
-								{
-									var vMMenuAllDb = new VMMenuAllDb(ListPages, InWhichSection);
-									this.apg.BindingContext = vMMenuAllDb;
-									if (this.apg.Parent == null)
-									{
-										//-------شروع ناوبری------------
-										await Microsoft.Maui.Controls.Application.Current.MainPage.Navigation.PushAsync(this.apg);
-									}
-								}
-							});
-
-						}
-						else
-						{
-							// A new page is made every time, so repeated taps can push several
-							// copies of this page.
-							ListAllDb apg = new ListAllDb();
-							VMMenuAllDb vMMenuAllDb = new VMMenuAllDb(ListPages, InWhichSection);
-							apg.BindingContext = vMMenuAllDb;
-							MainThread.BeginInvokeOnMainThread(async () =>
-							{
-								await Microsoft.Maui.Controls.Application.Current.MainPage.Navigation.PushAsync(apg);
-							});
-						}
-					}
-				}
+			finally
+			{
+				onWait?.Invoke(false);
+				this.Inprocess = false;
 			}
-			onWait?.Invoke(false);
-			this.Inprocess = false;
 		}
 		/// <summary>
 		/// One menu page per ClsAllGroup instance, reused across loads; the Parent checks stop it
