@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Linq;
 using System.Text;
 using System.Text.RegularExpressions;
@@ -41,12 +42,12 @@ namespace ZalvaZo.Portable.SubTitles
 
                 string[] f = chunk.Split(new string[] { "," }, StringSplitOptions.None);
 
-                // Seconds are parsed with the current culture, so a comma decimal locale reads
-                // "1.5" differently. For example, 75.25 seconds becomes 00:01:15.250.
-                var timefrom = TimeSpan.FromSeconds(Convert.ToDouble(f[0]));
+                // The bounds hold seconds with a period, read so whatever the phone's culture. For
+                // example, 75.25 seconds becomes 00:01:15.250.
+                var timefrom = TimeSpan.FromSeconds(Convert.ToDouble(f[0], CultureInfo.InvariantCulture));
                 string timeStartforJson = string.Format("{0:D2}:{1:D2}:{2:D2}.{3:D3}", timefrom.Hours, timefrom.Minutes, timefrom.Seconds, timefrom.Milliseconds);
 
-                var timeTo = TimeSpan.FromSeconds(Convert.ToDouble(f[1]));
+                var timeTo = TimeSpan.FromSeconds(Convert.ToDouble(f[1], CultureInfo.InvariantCulture));
                 string timeEndforJson = string.Format("{0:D2}:{1:D2}:{2:D2}.{3:D3}", timeTo.Hours, timeTo.Minutes, timeTo.Seconds, timeTo.Milliseconds);
 
 
@@ -123,10 +124,10 @@ namespace ZalvaZo.Portable.SubTitles
 
                         string[] f = chunk.Split(new string[] { "," }, StringSplitOptions.None);
 
-                        var timefrom = TimeSpan.FromSeconds(Convert.ToDouble(f[0]));
+                        var timefrom = TimeSpan.FromSeconds(Convert.ToDouble(f[0], CultureInfo.InvariantCulture));
                         string timeStartforJson = string.Format("{0:D2}:{1:D2}:{2:D2}.{3:D3}", timefrom.Hours, timefrom.Minutes, timefrom.Seconds, timefrom.Milliseconds);
 
-                        var timeTo = TimeSpan.FromSeconds(Convert.ToDouble(f[1]));
+                        var timeTo = TimeSpan.FromSeconds(Convert.ToDouble(f[1], CultureInfo.InvariantCulture));
                         string timeEndforJson = string.Format("{0:D2}:{1:D2}:{2:D2}.{3:D3}", timeTo.Hours, timeTo.Minutes, timeTo.Seconds, timeTo.Milliseconds);
 
 

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Linq;
 using System.Text;
 using System.Text.RegularExpressions;
@@ -243,11 +244,11 @@ namespace ZalvaZo.Portable.Utility
                         if (id_to_this < 1)
                             id_to_this = id;
                         //Making Output:
-                        forReturnOutput.Append("<span id='jump_to_this_location" + id.ToString().Trim() + "' style=\"font-weight: normal;\" class='MyClass' onclick=\"playfrom(" + nextClsTimeText.FromTime.ToString().Trim() + "); \" >");
+                        forReturnOutput.Append("<span id='jump_to_this_location" + id.ToString().Trim() + "' style=\"font-weight: normal;\" class='MyClass' onclick=\"playfrom(" + nextClsTimeText.FromTime.ToString(CultureInfo.InvariantCulture).Trim() + "); \" >");
                         forReturnOutput.Append(nextClsTimeText.Txt);
                         forReturnOutput.Append("</span><br/><br/>");
                        forifJump.Append(Environment.NewLine + 
-                            " if (vid.currentTime >=" + nextClsTimeText.FromTime.ToString().Trim() + " && vid.currentTime <= " + nextClsTimeText.Totime.ToString().Trim() + " )"
+                            " if (vid.currentTime >=" + nextClsTimeText.FromTime.ToString(CultureInfo.InvariantCulture).Trim() + " && vid.currentTime <= " + nextClsTimeText.Totime.ToString(CultureInfo.InvariantCulture).Trim() + " )"
                             );
                             forifJump.Append(IfJump+
                             Environment.NewLine +
@@ -300,8 +301,8 @@ namespace ZalvaZo.Portable.Utility
                 {
                     b = from.IndexOf("\"", a);
                     string[] components = from.Substring(a, b - a).Split(new[] { "," }, StringSplitOptions.None);
-                    var fromtime = TimeSpan.FromSeconds(Convert.ToDouble(components[0])).TotalSeconds;
-                    var totime = TimeSpan.FromSeconds(Convert.ToDouble(components[1])).TotalSeconds;
+                    var fromtime = TimeSpan.FromSeconds(Convert.ToDouble(components[0], CultureInfo.InvariantCulture)).TotalSeconds;
+                    var totime = TimeSpan.FromSeconds(Convert.ToDouble(components[1], CultureInfo.InvariantCulture)).TotalSeconds;
 
                     c = (a - "sen bounds=\"".Length) - 1;
                     e = from.IndexOf("</sen>", a) + "</sen>".Length;
@@ -314,14 +315,14 @@ namespace ZalvaZo.Portable.Utility
                         id_to_this = id;
                     txt = txt +
                         this.MakeJumpButt(fromtime.ToString().Trim()) +
-                        "<span id='jump_to_this_location" + id.ToString().Trim() + "' style=\"font-weight: normal;\" class='MyClass' onclick=\"playfrom(" + fromtime.ToString().Trim() + "); \" >" +
+                        "<span id='jump_to_this_location" + id.ToString().Trim() + "' style=\"font-weight: normal;\" class='MyClass' onclick=\"playfrom(" + fromtime.ToString(CultureInfo.InvariantCulture).Trim() + "); \" >" +
                         cleanedsen_bounds +
                         "</span><br/><br/>"
                         ;
                     this.LstTimeTxt.Add(new ClsTimeText { FromTime = fromtime, Totime = totime, IdLink = id, Txt = cleanedsen_bounds });
 
                     IfJump = IfJump + Environment.NewLine +
-                            " if (vid.currentTime >=" + fromtime.ToString().Trim() + " && vid.currentTime <= " + totime.ToString().Trim() + " )"
+                            " if (vid.currentTime >=" + fromtime.ToString(CultureInfo.InvariantCulture).Trim() + " && vid.currentTime <= " + totime.ToString(CultureInfo.InvariantCulture).Trim() + " )"
                             ;
                     IfJump = IfJump + Environment.NewLine +
                         "{" +
@@ -438,12 +439,12 @@ namespace ZalvaZo.Portable.Utility
 
                     returnThis = returnThis +
                         this.MakeJumpButt(nextitem.FromTime.ToString().Trim()) +
-                        "<span id='jump_to_this_location" + id.ToString().Trim() + "' style=\"font-weight: normal;\" class='MyClass' onclick=\"playfrom(" + nextitem.FromTime.ToString().Trim() + "); \" >" +
+                        "<span id='jump_to_this_location" + id.ToString().Trim() + "' style=\"font-weight: normal;\" class='MyClass' onclick=\"playfrom(" + nextitem.FromTime.ToString(CultureInfo.InvariantCulture).Trim() + "); \" >" +
                         nextitem.Txt +
                         "</span><br/><br/>"
                         ;
                     IfJump = IfJump + Environment.NewLine +
-                            " if (vid.currentTime >=" + nextitem.FromTime.ToString().Trim() + " && vid.currentTime <= " + nextitem.Totime.ToString().Trim() + " )"
+                            " if (vid.currentTime >=" + nextitem.FromTime.ToString(CultureInfo.InvariantCulture).Trim() + " && vid.currentTime <= " + nextitem.Totime.ToString(CultureInfo.InvariantCulture).Trim() + " )"
                             ;
                     IfJump = IfJump + Environment.NewLine +
                         "{" +

@@ -1,3 +1,4 @@
+using System.Globalization;
 using ZalvaZo.Portable.AllDb;
 
 namespace ZalvaZo.Tests;
@@ -5,29 +6,44 @@ namespace ZalvaZo.Tests;
 /// <summary>The subtitle rules the lesson players rest on: the cue times of each subtitle form.</summary>
 public class SubtitleTests
 {
-    static List<(double From, double To, string Txt)> Lines(int audioVideo, string type, string subtitle)
+    /// <summary>The lesson built as on a phone of the given culture (the current one if null).</summary>
+    static ClsAllDtl Lesson(int audioVideo, string type, string subtitle, string culture = null)
     {
-        var lesson = new ClsAllDtl { Id = 7, IsAudioVideo = audioVideo, SubtitleType = type, conversation_a = "a.mp3", mainConversation_dec = subtitle };
-        lesson = lesson.OkThisSubtitles(lesson);
-        return lesson.Subtitle.LstTimeTxt.Select(l => (l.FromTime, l.Totime, l.Txt.Trim())).ToList();
+        var before = CultureInfo.CurrentCulture;
+        CultureInfo.CurrentCulture = culture == null ? before : new CultureInfo(culture);
+        try
+        {
+            var lesson = new ClsAllDtl { Id = 7, IsAudioVideo = audioVideo, SubtitleType = type, conversation_a = "a.mp3", mainConversation_dec = subtitle };
+            return lesson.OkThisSubtitles(lesson);
+        }
+        finally { CultureInfo.CurrentCulture = before; }
     }
+
+    static List<(double From, double To, string Txt)> Lines(int audioVideo, string type, string subtitle, string culture = null) =>
+        Lesson(audioVideo, type, subtitle, culture).Subtitle.LstTimeTxt.Select(l => (l.FromTime, l.Totime, l.Txt.Trim())).ToList();
 
     [Fact]
     public void AudioCueTimesOfTheNonSrtAndLeftForms()
     {
-        Assert.Equal([(0.5, 2.5, "Good morning."), (2.5, 75.25, "Here you are.")],
-            Lines(1, "non", "<sen bounds=\"0.5,2.5\">Good <b>morning</b>.</sen><sen bounds=\"2.5,75.25\">Here you are.</sen>"));
-        Assert.Equal([(1, 3, "Is this the bus to town?"), (63, 66.5, "No, take the next one.")],
-            Lines(1, "srt", "1\n00:00:01,000 --> 00:00:03,000\nIs this the bus\nto town?\n\n2\n00:01:03,000 --> 00:01:06,500\nNo, take the next one.\n"));
+        var non = "<sen bounds=\"0.5,2.5\">Good <b>morning</b>.</sen><sen bounds=\"2.5,75.25\">Here you are.</sen>";
+        Assert.Equal([(0.5, 2.5, "Good morning."), (2.5, 75.25, "Here you are.")], Lines(1, "non", non));
+        // A phone whose culture writes a decimal comma reads the same times and calls the player with a period.
+        Assert.Equal([(0.5, 2.5, "Good morning."), (2.5, 75.25, "Here you are.")], Lines(1, "non", non, "de-DE"));
+        Assert.Contains("onclick=\"playfrom(0.5); \"", Lesson(1, "non", non, "de-DE").TxtHtml);
+        var srt = "1\n00:00:01,000 --> 00:00:03,000\nIs this the bus\nto town?\n\n2\n00:01:03,000 --> 00:01:06,500\nNo, take the next one.\n";
+        Assert.Equal([(1, 3, "Is this the bus to town?"), (63, 66.5, "No, take the next one.")], Lines(1, "srt", srt));
         var left = Lines(1, "left", "[00:01]Hello, is that Mark?[00:04]Yes, speaking.[01:07]Can we meet?[01:10]");
         Assert.Equal([(1.005, 4, "Hello, is that Mark?"), (4.005, 67, "Yes, speaking.")], left.Take(2));
         Assert.Equal((67.005, "Can we meet?"), (left[2].From, left[2].Txt));
+        Assert.Contains("onclick=\"playfrom(1.005); \"", Lesson(1, "left", "[00:01]Hello, is that Mark?[00:04]Yes, speaking.", "de-DE").TxtHtml);
     }
 
     [Fact]
     public void AVideosNonSubtitlesAreConvertedToSrtCuesWithTheirTimes()
     {
-        Assert.Equal([(0.5, 2.5, "Look at the flowers."), (75.25, 77, "They are beautiful.")],
-            Lines(2, "non", "<sen bounds=\"0.5,2.5\">Look at the <i>flowers</i>.</sen><sen bounds=\"75.25,77\">They are beautiful.</sen>"));
+        var non = "<sen bounds=\"0.5,2.5\">Look at the <i>flowers</i>.</sen><sen bounds=\"75.25,77\">They are beautiful.</sen>";
+        Assert.Equal([(0.5, 2.5, "Look at the flowers."), (75.25, 77, "They are beautiful.")], Lines(2, "non", non));
+        Assert.Equal([(0.5, 2.5, "Look at the flowers."), (75.25, 77, "They are beautiful.")], Lines(2, "non", non, "de-DE"));
+        Assert.Contains("onclick=\"playfrom(0.5); \"", Lesson(2, "non", non, "de-DE").TxtHtml);
     }
 }
