@@ -163,8 +163,8 @@ namespace ZalvaZo.Portable.SubTitles
 
         }
         /// <summary>
-        /// Parses SRT blocks into timed text, then writes WEBVTT cues; the lines must be split by
-        /// Environment.NewLine.
+        /// Parses SRT blocks into timed text, then writes WEBVTT cues; lines may end in "\r\n" or
+        /// "\n".
         /// </summary>
         static string MakeSubtitleForSrt(string from)
         {
@@ -173,7 +173,7 @@ namespace ZalvaZo.Portable.SubTitles
 
 
             List<ClsTimeText> linear = new List<ClsTimeText>();
-            string[] lines = from.Split(new[] { Environment.NewLine }, StringSplitOptions.None);
+            string[] lines = from.Split(new[] { "\r\n", "\n" }, StringSplitOptions.None);
             int gg = 0;
             int i = 0;
             // Lines without "-->" are skipped, so index numbers and stray lines are ignored.

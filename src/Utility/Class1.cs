@@ -135,7 +135,7 @@ namespace ZalvaZo.Portable.Utility
         public List<ClsTimeText> MakeLstTimeForSrt(string from)
         {
             this.LstTimeTxt.Clear();
-            string[] txtsLine = from.Split(new[] { Environment.NewLine }, StringSplitOptions.None);
+            string[] txtsLine = from.Split(new[] { "\r\n", "\n" }, StringSplitOptions.None);
             var id = 0; var j = 0;
             string txt1 = "";
             do {
@@ -199,7 +199,7 @@ namespace ZalvaZo.Portable.Utility
             this.LstTimeTxt.Clear();
             
             //Parsing the SRT file sentences and times:
-            string[] txtsLine = from.Split(new[] { Environment.NewLine }, StringSplitOptions.None);
+            string[] txtsLine = from.Split(new[] { "\r\n", "\n" }, StringSplitOptions.None);
             var id = 0; var j = 0;
             IfJump = "";
             StringBuilder forReturnOutput = new StringBuilder();
@@ -470,7 +470,7 @@ namespace ZalvaZo.Portable.Utility
             this.LstTimeTxt.Clear();
 
             //Parsing the SRT file sentences and times:
-            string[] txtsLine = from1.Split(new[] { Environment.NewLine }, StringSplitOptions.None);
+            string[] txtsLine = from1.Split(new[] { "\r\n", "\n" }, StringSplitOptions.None);
 
             var id = 0; var j = 0;
 

@@ -32,6 +32,7 @@ public class SubtitleTests
         Assert.Contains("onclick=\"playfrom(0.5); \"", Lesson(1, "non", non, "de-DE").TxtHtml);
         var srt = "1\n00:00:01,000 --> 00:00:03,000\nIs this the bus\nto town?\n\n2\n00:01:03,000 --> 00:01:06,500\nNo, take the next one.\n";
         Assert.Equal([(1, 3, "Is this the bus to town?"), (63, 66.5, "No, take the next one.")], Lines(1, "srt", srt));
+        Assert.Equal([(1, 3, "Is this the bus to town?"), (63, 66.5, "No, take the next one.")], Lines(1, "srt", srt.Replace("\n", "\r\n")));
         var left = Lines(1, "left", "[00:01]Hello, is that Mark?[00:04]Yes, speaking.[01:07]Can we meet?[01:10]");
         Assert.Equal([(1.005, 4, "Hello, is that Mark?"), (4.005, 67, "Yes, speaking.")], left.Take(2));
         Assert.Equal((67.005, "Can we meet?"), (left[2].From, left[2].Txt));
@@ -45,5 +46,6 @@ public class SubtitleTests
         Assert.Equal([(0.5, 2.5, "Look at the flowers."), (75.25, 77, "They are beautiful.")], Lines(2, "non", non));
         Assert.Equal([(0.5, 2.5, "Look at the flowers."), (75.25, 77, "They are beautiful.")], Lines(2, "non", non, "de-DE"));
         Assert.Contains("onclick=\"playfrom(0.5); \"", Lesson(2, "non", non, "de-DE").TxtHtml);
+        Assert.Equal([(0.5, 2.5, "Look at the flowers.")], Lines(2, "srt", "1\r\n00:00:00,500 --> 00:00:02,500\r\nLook at\r\nthe flowers.\r\n"));
     }
 }
