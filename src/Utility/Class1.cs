@@ -112,14 +112,14 @@ namespace ZalvaZo.Portable.Utility
         {
             StringBuilder sb_new_srt = new StringBuilder();
             String[] should_differ = from.Split(new string[] { "[" }, StringSplitOptions.RemoveEmptyEntries);
-            for (int i = 0; i < should_differ.Length - 1; i++)
+            for (int i = 0; i < should_differ.Length; i++)
             {
                 int indx = should_differ[i].IndexOf("]");
-                if (indx >= 0)
+                if (indx >= 0 && should_differ[i].Substring(indx + 1).Trim() != "")
                 {
                     sb_new_srt.Append((i + 1).ToString().Trim() + Environment.NewLine);
                     sb_new_srt.Append("00:" + should_differ[i].Substring(0, indx) + ",005");
-                    if (i + 1 < should_differ.Length - 1)
+                    if (i + 1 < should_differ.Length)
                     {
                         sb_new_srt.Append(" --> " + "00:" + should_differ[i + 1].Substring(0, indx) + ",000" + Environment.NewLine);
                     }

@@ -34,8 +34,9 @@ public class SubtitleTests
         Assert.Equal([(1, 3, "Is this the bus to town?"), (63, 66.5, "No, take the next one.")], Lines(1, "srt", srt));
         Assert.Equal([(1, 3, "Is this the bus to town?"), (63, 66.5, "No, take the next one.")], Lines(1, "srt", srt.Replace("\n", "\r\n")));
         var left = Lines(1, "left", "[00:01]Hello, is that Mark?[00:04]Yes, speaking.[01:07]Can we meet?[01:10]");
-        Assert.Equal([(1.005, 4, "Hello, is that Mark?"), (4.005, 67, "Yes, speaking.")], left.Take(2));
-        Assert.Equal((67.005, "Can we meet?"), (left[2].From, left[2].Txt));
+        Assert.Equal([(1.005, 4, "Hello, is that Mark?"), (4.005, 67, "Yes, speaking."), (67.005, 70, "Can we meet?")], left);
+        // Without a closing time the last line runs on to the end.
+        Assert.Equal([(1.005, 4, "Hello, is that Mark?"), (4.005, 82800, "Yes, speaking.")], Lines(1, "left", "[00:01]Hello, is that Mark?[00:04]Yes, speaking."));
         Assert.Contains("onclick=\"playfrom(1.005); \"", Lesson(1, "left", "[00:01]Hello, is that Mark?[00:04]Yes, speaking.", "de-DE").TxtHtml);
     }
 
