@@ -76,8 +76,8 @@ namespace ZalvaZo.Portable.SubTitles
 
         }
         /// <summary>
-        /// Puts the WEBVTT header in front and swaps every comma for a period, so SRT times like
-        /// 00:00:01,500 become 00:00:01.500. Commas in the cue text change too.
+        /// Puts the WEBVTT header and a blank line in front and swaps every comma for a period, so
+        /// SRT times like 00:00:01,500 become 00:00:01.500. Commas in the cue text change too.
         /// </summary>
         public static string ConvertStrToWebVTT(this string thistxt)
         {
@@ -87,7 +87,7 @@ namespace ZalvaZo.Portable.SubTitles
             if (string.IsNullOrEmpty(thistxt)) return "";
 
 
-            string str = "WEBVTT" + Environment.NewLine + thistxt.Replace(",", ".");
+            string str = "WEBVTT" + Environment.NewLine + Environment.NewLine + thistxt.Replace(",", ".");
 
 
             str = Convert.ToBase64String(System.Text.Encoding.UTF8.GetBytes(str));
@@ -232,11 +232,9 @@ namespace ZalvaZo.Portable.SubTitles
                     var ts1 = TimeSpan.FromSeconds(Convert.ToDouble(v.FromTime)); string ss1 = string.Format("{0:D2}:{1:D2}:{2:D2}.{3:D3}", ts1.Hours, ts1.Minutes, ts1.Seconds, ts1.Milliseconds);
                     ts1 = TimeSpan.FromSeconds(Convert.ToDouble(v.Totime)); string ss2 = string.Format("{0:D2}:{1:D2}:{2:D2}.{3:D3}", ts1.Hours, ts1.Minutes, ts1.Seconds, ts1.Milliseconds);
 
-                    // The number is written after the timing line here, unlike the other
-                    // converters, so in WebVTT it becomes the first text line of the cue.
                     ink += Environment.NewLine
-                         + ss1 + " --> " + ss2 + Environment.NewLine
                          + gg.ToString().Trim() + Environment.NewLine
+                         + ss1 + " --> " + ss2 + Environment.NewLine
                          + v.Txt + Environment.NewLine + Environment.NewLine;
 
                     gg++;
