@@ -55,8 +55,8 @@ namespace ZalvaZo.Portable.Utility
         {
             string strReturn = "";
             int _1pos = thisstring.IndexOf(_1);
-            int _2pos = thisstring.IndexOf(_2, _1pos + _1.Length + 1);
-            if (_1pos > 0 && _2pos > 0)
+            int _2pos = _1pos < 0 ? -1 : thisstring.IndexOf(_2, _1pos + _1.Length);
+            if (_1pos >= 0 && _2pos > 0)
             {
                 strReturn = thisstring.Substring(_1pos + _1.Length, _2pos - _1pos - _1.Length);
             }
