@@ -724,7 +724,7 @@ public class VMMainMenuHorizental : VmBaseClass
         {
             Task.Run(() =>
             {
-                ObservableCollection<ClsPageIndex> _windo1 = new ObservableCollection<ClsPageIndex>(listPagesBackup.Where(itm => itm._Description.ToLowerInvariant().Contains(searchtext.ToString().ToLower())).ToList());
+                ObservableCollection<ClsPageIndex> _windo1 = new ObservableCollection<ClsPageIndex>((listPagesBackup ?? new ObservableCollection<ClsPageIndex>()).Where(itm => itm._Description.ToLowerInvariant().Contains(searchtext.ToString().ToLower())).ToList());
                 ListPages = new ObservableCollection<ClsPageIndex>(_windo1);
             }).Wait();
         }

@@ -40,6 +40,7 @@ public class StartTests
         using var phone = new Phone("http://127.0.0.1:9/api/", Directory.CreateTempSubdirectory().FullName);
         var screen = phone.Run("show");
         foreach (var section in Sections) Assert.Contains(section, screen);
+        screen += phone.Run("type Search story");
         var menu = phone.Run("tab Menu");
         Assert.Contains("[alert] No Internet: Your Internet Connection Faild!", menu);
         Assert.DoesNotContain("[crash]", screen + menu);
