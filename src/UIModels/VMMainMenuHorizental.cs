@@ -275,7 +275,7 @@ public class VMMainMenuHorizental : VmBaseClass
     }
 
     /// <summary>
-    /// The HTTP call is run on a worker thread and waited for before returning. The one-millisecond
+    /// The HTTP call is awaited, so the UI thread stays free while it runs. The one-millisecond
     /// delays give the view a chance to show and hide the busy state set around it.
     /// </summary>
     public async Task<List<ClsNewBook>> LoadBooksListening(string Thisgroupid)
@@ -285,10 +285,7 @@ public class VMMainMenuHorizental : VmBaseClass
         List<ClsNewBook> ListPages1 = new List<ClsNewBook>();
 
         ClsHttpCallA<List<ClsNewBook>> httpCall = new ClsHttpCallA<List<ClsNewBook>>();
-        Task.Run(async () =>
-        {
-            ListPages1 = await httpCall.CallHttp("NewLSAuth/ListNewLSBook/" + Thisgroupid, "", "", "");
-        }).Wait();
+        ListPages1 = await httpCall.CallHttp("NewLSAuth/ListNewLSBook/" + Thisgroupid, "", "", "");
         wait = false;
         await Task.Delay(1);
         return ListPages1;
@@ -485,10 +482,7 @@ public class VMMainMenuHorizental : VmBaseClass
                 OnPropertyChanged("wait");
 
                 ClsHttpCallA<ObservableCollection<ClsNewVocabBook>> CallApi = new ClsHttpCallA<ObservableCollection<ClsNewVocabBook>>();
-                Task.Run(async () =>
-                {
-                    NewVocabBook = await CallApi.CallHttp("NewVocabAllAuth/ListNewVocabBook/" + current._MainId, "", "", "");
-                }).Wait();
+                NewVocabBook = await CallApi.CallHttp("NewVocabAllAuth/ListNewVocabBook/" + current._MainId, "", "", "");
                 foreach (ClsNewVocabBook mnu in NewVocabBook)
                 {
                     // A child's _MainId joins group and book, for example group 5 and book 12 give

@@ -115,9 +115,9 @@ public class VMMenuGeneral : VmBaseClass
         await Task.Delay(1);
         ObservableCollection<ClsNewStoriesDtl> m = new ObservableCollection<ClsNewStoriesDtl>();
         ZalvaZo.Portable.FetchBusiness.ClsHttpCallA<ObservableCollection<ClsNewStoriesDtl>> mp = new ZalvaZo.Portable.FetchBusiness.ClsHttpCallA<ObservableCollection<ClsNewStoriesDtl>>();
-        // The HTTP call is blocked on from a separate worker thread; the result replaces the empty
-        // collection only after that wait returns.
-        Task.Run(() => { m = mp.CallHttp(ThisChapterArea + g + "/" + b, "", "", "").GetAwaiter().GetResult(); }).Wait();
+        // The HTTP call is awaited, so the UI thread stays free while it runs; the result replaces
+        // the empty collection when it arrives.
+        m = await mp.CallHttp(ThisChapterArea + g + "/" + b, "", "", "");
         wait = false;
         return m;
     }

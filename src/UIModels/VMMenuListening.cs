@@ -299,13 +299,7 @@ namespace ZalvaZo.Portable.UIModels
 
             List<ClsNewBook> ListPages1 = new List<ClsNewBook>();
             ClsHttpCallA<List<ClsNewBook>> ch = new ClsHttpCallA<List<ClsNewBook>>();
-            Task.Run(async () =>
-            {
-
-                ListPages1 = await ch.CallHttp("NewLSAuth/ListNewLSBook/" + Thisgroupid, "", "", "");
-
-
-            }).Wait();
+            ListPages1 = await ch.CallHttp("NewLSAuth/ListNewLSBook/" + Thisgroupid, "", "", "");
 
 
             wait = false;

@@ -108,41 +108,53 @@ namespace ZalvaZo.Portable.UIModels
 
 
         /// <summary>
-        /// The series list loads synchronously, blocking construction until the server answers.
+        /// The series list loads on the main thread once the page is built; the requests are awaited,
+        /// so the page is not held while the server answers.
         /// </summary>
         public VmMenuSeries()
         {
             clsAllGroup.onWait = onWaitModule;
             ListPages = new ObservableCollection<ClsPageIndex>();
-            var ls = LoadAllSeries();
-            foreach (var l in ls)
+            MainThread.BeginInvokeOnMainThread(async () =>
             {
-                ListPages.Add(new ClsPageIndex
+                try
                 {
-                    _Name = l.Id.ToString(),
-                    _Img = l.GroupPicture,
-                    _Description = l.GroupTxt
-                });
-            }
-            var lsAll = clsAllGroup.LoadAllDbGroup(0, "series");
+                    var ls = await LoadAllSeries();
+                    foreach (var l in ls)
+                    {
+                        ListPages.Add(new ClsPageIndex
+                        {
+                            _Name = l.Id.ToString(),
+                            _Img = l.GroupPicture,
+                            _Description = l.GroupTxt
+                        });
+                    }
+                    var lsAll = await Task.Run(() => clsAllGroup.LoadAllDbGroup(0, "series"));
 
-            foreach (var l in lsAll)
-            {
-                ListPages.Add(new ClsPageIndex
+                    foreach (var l in lsAll)
+                    {
+                        ListPages.Add(new ClsPageIndex
+                        {
+                            _Name = "AllDb"+l.Id.ToString(),
+                            _Img = l.Picture,
+                            _Description = l.Name
+                            ,
+                            IsFromAllDb = true
+                            ,
+                            ThisId = l.Id
+                            ,
+                            IsThisLastLevel = l.IsThisLastLevel
+                        });
+                    }
+                    ListPages = ListPages;
+                    OnPropertyChanged(nameof(ListPages));
+                }
+                catch (Exception)
                 {
-                    _Name = "AllDb"+l.Id.ToString(),
-                    _Img = l.Picture,
-                    _Description = l.Name
-                    ,
-                    IsFromAllDb = true
-                    ,
-                    ThisId = l.Id
-                    ,
-                    IsThisLastLevel = l.IsThisLastLevel
-                });
-            }
-            ListPages = ListPages;
-            OnPropertyChanged(nameof(ListPages));
+                    // A failed load leaves the menu as far as it came, and takes taps again.
+                    wait = false;
+                }
+            });
         }
 
         /// <summary>
@@ -160,19 +172,15 @@ namespace ZalvaZo.Portable.UIModels
 
 
         /// <summary>
-        /// Waits on the HTTP task from the caller thread; the UI thread is held until the request
-        /// ends.
+        /// Awaits the HTTP call, so the UI thread stays free until the request ends.
         /// </summary>
-        private List<ClsNewGroups> LoadAllSeries()
+        private async Task<List<ClsNewGroups>> LoadAllSeries()
         {
             wait = true;
-            Task.Delay(1);
+            await Task.Delay(1);
             var ListPages = new List<ClsNewGroups>();
             var Walg = new ClsHttpCallA<List<ClsNewGroups>>();
-            Task.Run(async () =>
-            {
-                ListPages = await Walg.CallHttp("NewSeriesAuth/ListMainGroup", "", "", "");
-            }).Wait();
+            ListPages = await Walg.CallHttp("NewSeriesAuth/ListMainGroup", "", "", "");
 
             wait = false;
             return ListPages;

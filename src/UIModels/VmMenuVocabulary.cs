@@ -197,15 +197,11 @@ namespace ZalvaZo.Portable.UIModels
                         ClsHttpCallA<ObservableCollection<ClsNewVocabBook>> myClsHttpCallA =
                             new ClsHttpCallA<ObservableCollection<ClsNewVocabBook>>();
 
-                        // Blocks the UI thread while the books are fetched, because this code
-                        // already runs on the main thread.
-                        Task.Run(async () =>
-                        {
-                            NewVocabBook =
-                                await myClsHttpCallA.CallHttp("NewVocabAllAuth/ListNewVocabBook/" +
-                                    current._MainId,
-                                    "", "", "");
-                        }).Wait();
+                        // Awaited, so the main thread stays free while the books are fetched.
+                        NewVocabBook =
+                            await myClsHttpCallA.CallHttp("NewVocabAllAuth/ListNewVocabBook/" +
+                                current._MainId,
+                                "", "", "");
 
                         foreach (var VARIABLE in NewVocabBook)
                         {

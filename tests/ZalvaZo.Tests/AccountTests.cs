@@ -29,6 +29,15 @@ static class Phones
         for (var i = 0; i < 50 && !screen.Contains("[alert]"); i++) screen += phone.Run("wait 100");
         return screen;
     }
+
+    /// <summary>Runs the commands while the app's web service can't be reached, though the phone is online.</summary>
+    public static string Unreachable(this Phone phone, params string[] commands)
+    {
+        var server = ZalvaZo.Portable.FetchBusiness.FetchData.BaseAllAddress;
+        ZalvaZo.Portable.FetchBusiness.FetchData.BaseAllAddress = "http://127.0.0.1:9/api/";
+        try { return string.Concat(commands.Select(phone.Run)); }
+        finally { ZalvaZo.Portable.FetchBusiness.FetchData.BaseAllAddress = server; }
+    }
 }
 
 /// <summary>Register, log in, forgotten password, the user's profile and the settings, on the host's phone.</summary>

@@ -22,6 +22,13 @@ public sealed class PaidPhone : IDisposable
         return Run(commands);
     }
 
+    /// <summary>Runs the commands from the classic menu, back on its root page first.</summary>
+    public string Menu(params string[] commands)
+    {
+        for (var i = 0; i < 5 && !Run("tab Menu", "show").Contains("== MainMenu =="); i++) Run("back");
+        return Run(commands);
+    }
+
     /// <summary>Adds a card through the Leitner tab's Add page.</summary>
     public string AddCard(string question, string answer, string ipa = "") =>
         Run("tab Leitner", "tab Add", "type QuestionTxt " + question, "type Example: دیدن " + answer, "type Example: siː " + ipa, "tap Save");

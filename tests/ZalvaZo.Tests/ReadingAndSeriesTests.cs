@@ -26,6 +26,7 @@ public class ReadingAndSeriesTests(PaidPhone phone) : IClassFixture<PaidPhone>
     [Fact]
     public void AnEpisodeShowsItsSubtitleLinesAndNextOpensTheFollowingOne()
     {
+        Assert.DoesNotContain("[crash]", phone.Menu() + phone.Phone.Unreachable("tap Series") + phone.Menu());
         var episode = phone.Home("tap The Flat Next Door", "tap Season 1", "tap Moving In", "show");
         Assert.Contains("== PgType1DetailVideo ==", episode);
         Assert.Contains("2. Good morning, Sam, welcome to the flat.", episode);
