@@ -138,45 +138,51 @@ public class VMMainMenu : VmBaseClass
         await Task.Delay(1);
         {
             wait = true;
-            switch (current)
+            try
             {
-                case "Dictionary":
-                    await Application.Current.MainPage.Navigation.PushAsync(new DicAll());
-                    break;
-                case "Listening":
-                    await Application.Current.MainPage.Navigation.PushAsync(new MenuGeneral { BindingContext = new VMMenuListening() });
-                    break;
-                case "Reading":
-                    await Application.Current.MainPage.Navigation.PushAsync(new MenuReading());
-                    break;
-                case "Speaking":
-                    await Application.Current.MainPage.Navigation.PushAsync(new MenueSpeaking());
-                    break;
-                case "Grammar":
-                    await Application.Current.MainPage.Navigation.PushAsync(new MenuGrammar());
-                    break;
-                case "Vocabulary":
-                    await Application.Current.MainPage.Navigation.PushAsync(new MenuVocabulary());
-                    break;
-                case "Writing":
-                    await Application.Current.MainPage.Navigation.PushAsync(new MenuWriting());
-                    break;
-                case "Series":
-                    await Application.Current.MainPage.Navigation.PushAsync(new MenuSeries());
-                    break;
+                switch (current)
+                {
+                    case "Dictionary":
+                        await Application.Current.MainPage.Navigation.PushAsync(new DicAll());
+                        break;
+                    case "Listening":
+                        await Application.Current.MainPage.Navigation.PushAsync(new MenuGeneral { BindingContext = new VMMenuListening() });
+                        break;
+                    case "Reading":
+                        await Application.Current.MainPage.Navigation.PushAsync(new MenuReading());
+                        break;
+                    case "Speaking":
+                        await Application.Current.MainPage.Navigation.PushAsync(new MenueSpeaking());
+                        break;
+                    case "Grammar":
+                        await Application.Current.MainPage.Navigation.PushAsync(new MenuGrammar());
+                        break;
+                    case "Vocabulary":
+                        await Application.Current.MainPage.Navigation.PushAsync(new MenuVocabulary());
+                        break;
+                    case "Writing":
+                        await Application.Current.MainPage.Navigation.PushAsync(new MenuWriting());
+                        break;
+                    case "Series":
+                        await Application.Current.MainPage.Navigation.PushAsync(new MenuSeries());
+                        break;
 
-                case "AllTest":
-                    MenuTest thispage = new();
-                    // The test menu gets its own view model built with 0.
-                    VMMenuTest ctdt = new(0);
-                    thispage.BindingContext = ctdt;
+                    case "AllTest":
+                        MenuTest thispage = new();
+                        // The test menu gets its own view model built with 0.
+                        VMMenuTest ctdt = new(0);
+                        thispage.BindingContext = ctdt;
 
-                    await Application.Current.MainPage.Navigation.PushAsync(thispage);
+                        await Application.Current.MainPage.Navigation.PushAsync(thispage);
 
-                    break;
+                        break;
+                }
+            }
+            catch (Exception)
+            {
+                // A page that fails to build or push opens nothing, and the menu takes taps again.
             }
 
-            // Not reached if PushAsync throws, which leaves wait true and blocks further taps.
             wait = false;
         }
     }

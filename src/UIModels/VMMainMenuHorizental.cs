@@ -121,41 +121,49 @@ public class VMMainMenuHorizental : VmBaseClass
     /// <summary>
     /// Only one navigation runs at a time: while wait is true, further taps are ignored. TypeMenue
     /// picks the section (1 listening, 2 reading, 3 speaking, 4 vocabulary, 5 grammar, 6 writing, 7
-    /// series, 8 test, 9 radio). Any other value opens nothing but still clears wait.
+    /// series, 8 test, 9 radio). Any other value, or a load or push that throws, opens nothing but
+    /// still clears wait.
     /// </summary>
     async void NavigateDetail(ClsPageIndex itemSelected)
     {
         if (wait) return;
             wait = true;
-            switch (itemSelected.TypeMenue)
+        try
         {
-            case 1:
-                await Listening(itemSelected);
-                break;
-            case 2:
-                await Reading(itemSelected);
-                break;
-            case 3:
-                await Speaking(itemSelected);
-                break;
-            case 4:
-                await Vocab(itemSelected);
-                break;
-            case 5:
-                await Grammar(itemSelected);
-                break;
-            case 6:
-                await Writting(itemSelected);
-                break;
-            case 7:
-                await Series(itemSelected);
-                break;
-            case 8:
-                await Test(itemSelected);
-                break;
-            case 9:
-                await RadioPodcast(itemSelected);
-                break;
+            switch (itemSelected.TypeMenue)
+            {
+                case 1:
+                    await Listening(itemSelected);
+                    break;
+                case 2:
+                    await Reading(itemSelected);
+                    break;
+                case 3:
+                    await Speaking(itemSelected);
+                    break;
+                case 4:
+                    await Vocab(itemSelected);
+                    break;
+                case 5:
+                    await Grammar(itemSelected);
+                    break;
+                case 6:
+                    await Writting(itemSelected);
+                    break;
+                case 7:
+                    await Series(itemSelected);
+                    break;
+                case 8:
+                    await Test(itemSelected);
+                    break;
+                case 9:
+                    await RadioPodcast(itemSelected);
+                    break;
+            }
+        }
+        catch (Exception)
+        {
+            // A failed load or push opens nothing, and the menu takes taps again.
         }
         wait = false;
     }

@@ -63,22 +63,30 @@ public class VMMenuGeneral : VmBaseClass
             // started from a worker thread by the ItemSelected setter.
             MainThread.BeginInvokeOnMainThread(async () =>
             {
-                wait = true;
-                ObservableCollection<ClsNewStoriesDtl> thislist = await LoadChapter(splt[1], splt[2]);
-                ChapterGeneral _mch = new ChapterGeneral();
-                // A page is pushed only when at least one item came back, since the title is read
-                // from the first item's BookName.
-                if (_mch.Parent == null && thislist.Count >= 1)
+                try
                 {
-                    VmChapterGeneral<ClsNewStoriesDtl> mpp = new VmChapterGeneral<ClsNewStoriesDtl>(thislist, "NewStoriesAuth/FindThis/", thislist[0].BookName, false);
-                    _mch.BindingContext = mpp;
-                   
-                    if (_mch.Parent == null)
+                    wait = true;
+                    ObservableCollection<ClsNewStoriesDtl> thislist = await LoadChapter(splt[1], splt[2]);
+                    ChapterGeneral _mch = new ChapterGeneral();
+                    // A page is pushed only when at least one item came back, since the title is read
+                    // from the first item's BookName.
+                    if (_mch.Parent == null && thislist.Count >= 1)
                     {
-                        await Application.Current.MainPage.Navigation.PushAsync(_mch);
+                        VmChapterGeneral<ClsNewStoriesDtl> mpp = new VmChapterGeneral<ClsNewStoriesDtl>(thislist, "NewStoriesAuth/FindThis/", thislist[0].BookName, false);
+                        _mch.BindingContext = mpp;
+                   
+                        if (_mch.Parent == null)
+                        {
+                            await Application.Current.MainPage.Navigation.PushAsync(_mch);
+                        }
                     }
+                    wait = false;
                 }
-                wait = false;
+                catch (Exception)
+                {
+                    // A failed load or push opens nothing and clears the busy flag.
+                    wait = false;
+                }
             });
         }
 
@@ -86,25 +94,33 @@ public class VMMenuGeneral : VmBaseClass
         {
             MainThread.BeginInvokeOnMainThread(async () =>
             {
-                wait = true;
-                await Task.Delay(1);
-                ChapterGeneral MchGeneral_6 = new ChapterGeneral();
-                if (MchGeneral_6.Parent == null)
+                try
                 {
-                    ObservableCollection<ClsNewDtl> thisList = await LoadChapter2(splt[1], splt[2]);
-
-                    if (thisList.Count >= 1)
+                    wait = true;
+                    await Task.Delay(1);
+                    ChapterGeneral MchGeneral_6 = new ChapterGeneral();
+                    if (MchGeneral_6.Parent == null)
                     {
-                        VmChapterGeneral<ClsNewDtl> mpp = new VmChapterGeneral<ClsNewDtl>(thisList, "NewLSAuth/FindThis/", thisList[0].BookName, false);
-                        MchGeneral_6.BindingContext = mpp;
-                        
-                        if (MchGeneral_6.Parent == null)
+                        ObservableCollection<ClsNewDtl> thisList = await LoadChapter2(splt[1], splt[2]);
+
+                        if (thisList.Count >= 1)
                         {
-                            await Application.Current.MainPage.Navigation.PushAsync(MchGeneral_6);
+                            VmChapterGeneral<ClsNewDtl> mpp = new VmChapterGeneral<ClsNewDtl>(thisList, "NewLSAuth/FindThis/", thisList[0].BookName, false);
+                            MchGeneral_6.BindingContext = mpp;
+                        
+                            if (MchGeneral_6.Parent == null)
+                            {
+                                await Application.Current.MainPage.Navigation.PushAsync(MchGeneral_6);
+                            }
                         }
                     }
+                    wait = false;
                 }
-                wait = false;
+                catch (Exception)
+                {
+                    // A failed load or push opens nothing and clears the busy flag.
+                    wait = false;
+                }
             });
         }
     }

@@ -61,153 +61,162 @@ namespace ZalvaZo.Portable.UIModels
             if (wait) return;
             MainThread.BeginInvokeOnMainThread(async () =>
             {
-                // The flag is set on the main thread because it drives the busy indicator, and the
-                // one-millisecond delay yields so that indicator can be drawn before the page is
-                // built.
-                wait = true;
-                await Task.Delay(1);
-
-                // _Name is a routing code, not a label. Plain numbers open the fixed courses, "L"
-                // plus an id opens a book group, and "AllDb" plus an id is handled by ClsAllGroup
-                // below. A code with no matching case falls through to those prefix checks.
-                switch (current._Name)
+                try
                 {
-                    case "1":
-                        PgType1List ppgEsl_bit = new PgType1List("");
-                        ZalvaZo.Portable.Type1.VMPgType1List<ZalvaZo.Portable.LIstening.esl_bit.ClsEsl_Bit> vmEsl_bit = new ZalvaZo.Portable.Type1.VMPgType1List<ZalvaZo.Portable.LIstening.esl_bit.ClsEsl_Bit>("Esl_bitAuth/List");
-                        vmEsl_bit.Ttitle_ = "Esl Listening Reading";
-                        vmEsl_bit.ApiDetail = "Esl_bitAuth/findthis/";
-                        ppgEsl_bit.BindingContext = vmEsl_bit;
-                        await Shell.Current.Navigation.PushAsync(ppgEsl_bit);
-                        break;
-                    case "2":
-                        await Application.Current.MainPage.Navigation.PushAsync(new ZalvaZo.Portable.LIstening.StepToUnderstanding.STAList());
-                        break;
-                    case "3":
-                        PgType1List ppgRealListening = new PgType1List("");
-                        ZalvaZo.Portable.Type1.VMPgType1List<ZalvaZo.Portable.LIstening.RealListening.ClsRealListening> vmRealListening =
-                            new ZalvaZo.Portable.Type1.VMPgType1List<ZalvaZo.Portable.LIstening.RealListening.ClsRealListening>("RealListeningauth/list");
-                        vmRealListening.Ttitle_ = "Real Listening";
-                        vmRealListening.ApiDetail = "RealListeningauth/findthis/";
-                        ppgRealListening.BindingContext = vmRealListening;
-                        await Application.Current.MainPage.Navigation.PushAsync(ppgRealListening);
-                        break;
-                    case "4":
-                        await Application.Current.MainPage.Navigation.PushAsync(new NvoaList());
-                        break;
-                    case "5":
-                        await Application.Current.MainPage.Navigation.PushAsync(new BBCList());
-                        break;
-                    case "6":
-                        PgType1List ppgEslr = new PgType1List("EslrAuth/list");
-                        ZalvaZo.Portable.Type1.VMPgType1List<ZalvaZo.Portable.Listening.Eslr.ClsEnglish_Listening_Speaking> vmEslr =
-                            new ZalvaZo.Portable.Type1.VMPgType1List<ZalvaZo.Portable.Listening.Eslr.ClsEnglish_Listening_Speaking>("ESLRauth/list");
-                        vmEslr.Ttitle_ = "Everyday English Listening";
-                        vmEslr.ApiDetail = "ESLRauth/findthis/";
-                        ppgEslr.BindingContext = vmEslr;
-                        await Application.Current.MainPage.Navigation.PushAsync(ppgEslr);
-                        break;
-                    case "7":
-                        EslPodCastList ppEslPodCast = new EslPodCastList();
-                        VmEslPodCastList VmEslPodCast = new VmEslPodCastList("EslPodCastAuth/list");
-                        VmEslPodCast.Ttitle_ = "EslPodcast";
-                        VmEslPodCast.ApiDetail = "EslPodCastAuth/findthis/";
-                        ppEslPodCast.BindingContext = VmEslPodCast;
-                        await Application.Current.MainPage.Navigation.PushAsync(ppEslPodCast);
-                        break;
-                    case "8":
-                        PgType1List ppgListenAMinute = new PgType1List("ListenAMinuteAuth/list");
-                        ZalvaZo.Portable.Type1.VMPgType1List<ZalvaZo.Portable.Listening.EnglishAMinute.ListenAMinute> vmListenAMinute =
-                            new ZalvaZo.Portable.Type1.VMPgType1List<ZalvaZo.Portable.Listening.EnglishAMinute.ListenAMinute>("ListenAMinuteAuth/list");
-                        vmListenAMinute.Ttitle_ = "English A Minute";
-                        vmListenAMinute.ApiDetail = "ListenAMinuteAuth/findthis/";
-                        ppgListenAMinute.BindingContext = vmListenAMinute;
-                        await Application.Current.MainPage.Navigation.PushAsync(ppgListenAMinute);
-                        break;
+                    // The flag is set on the main thread because it drives the busy indicator, and the
+                    // one-millisecond delay yields so that indicator can be drawn before the page is
+                    // built.
+                    wait = true;
+                    await Task.Delay(1);
 
-                    case "9":
-                        await Application.Current.MainPage.Navigation.PushAsync(new TalkEnglishList(7, 1, "Basic English Listining"));
-                        break;
-
-                    case "10":
-                        await Application.Current.MainPage.Navigation.PushAsync(new TalkEnglishList(7, 2, "Intermediate English Listining"));
-                        break;
-
-                    case "11":
-                        await Application.Current.MainPage.Navigation.PushAsync(new TalkEnglishList(7, 3, "Advanced English Listining"));
-                        break;
-
-                    case "12":
-                        await Application.Current.MainPage.Navigation.PushAsync(new AncedotesList());
-                        break;
-
-                    case "13":
-                        PgType1List ppmybook = new PgType1List("");
-                        ZalvaZo.Portable.Type1.VMPgType1List<ClsBritishCouncilProfessional> vmmybook =
-                            new ZalvaZo.Portable.Type1.VMPgType1List<ClsBritishCouncilProfessional>("BBCAuth/BritishCouncil/ListAll");
-                        vmmybook.Ttitle_ = "British Council Podcast";
-                        vmmybook.ApiDetail = "BBCAuth/BritishCouncil/findthis/";
-                        ppmybook.BindingContext = vmmybook;
-                        await Application.Current.MainPage.Navigation.PushAsync(ppmybook);
-                        break;
-
-                    case "14":
-                        await Application.Current.MainPage.Navigation.PushAsync(new Listening.EnglisPod.EnglishPodList());
-                        break;
-
-
-
-                }
-
-                // Book-group codes look like "L12". Substring(1) leaves "12" as the group id sent
-                // to the server. "AllDb" codes start with "A" and never reach this branch.
-                if (current._Name.StartsWith("L"))
-                {
-                    List<ClsNewBook> ls = await LoadBooks(current._Name.Substring(1));
-
-                    // listPagesMnuG is one collection shared by every book group and handed to the
-                    // submenu's view model. It is cleared and refilled on each visit so the
-                    // submenu shows only the chosen group's books.
-                    if (listPagesMnuG != null)
+                    // _Name is a routing code, not a label. Plain numbers open the fixed courses, "L"
+                    // plus an id opens a book group, and "AllDb" plus an id is handled by ClsAllGroup
+                    // below. A code with no matching case falls through to those prefix checks.
+                    switch (current._Name)
                     {
-                        listPagesMnuG.Clear();
-                    }
-                    foreach (var it in ls)
-                    {
-                        // Each book item is coded "L,groupId,bookId", for example "L,12,40", so
-                        // the submenu can recover both ids from _Name.
-                        listPagesMnuG.Add(new ClsPageIndex { _Name = "L," + it.GroupId + "," + it.Id, _Img = it.BookNamePicture, _Description = it.BookName });
+                        case "1":
+                            PgType1List ppgEsl_bit = new PgType1List("");
+                            ZalvaZo.Portable.Type1.VMPgType1List<ZalvaZo.Portable.LIstening.esl_bit.ClsEsl_Bit> vmEsl_bit = new ZalvaZo.Portable.Type1.VMPgType1List<ZalvaZo.Portable.LIstening.esl_bit.ClsEsl_Bit>("Esl_bitAuth/List");
+                            vmEsl_bit.Ttitle_ = "Esl Listening Reading";
+                            vmEsl_bit.ApiDetail = "Esl_bitAuth/findthis/";
+                            ppgEsl_bit.BindingContext = vmEsl_bit;
+                            await Shell.Current.Navigation.PushAsync(ppgEsl_bit);
+                            break;
+                        case "2":
+                            await Application.Current.MainPage.Navigation.PushAsync(new ZalvaZo.Portable.LIstening.StepToUnderstanding.STAList());
+                            break;
+                        case "3":
+                            PgType1List ppgRealListening = new PgType1List("");
+                            ZalvaZo.Portable.Type1.VMPgType1List<ZalvaZo.Portable.LIstening.RealListening.ClsRealListening> vmRealListening =
+                                new ZalvaZo.Portable.Type1.VMPgType1List<ZalvaZo.Portable.LIstening.RealListening.ClsRealListening>("RealListeningauth/list");
+                            vmRealListening.Ttitle_ = "Real Listening";
+                            vmRealListening.ApiDetail = "RealListeningauth/findthis/";
+                            ppgRealListening.BindingContext = vmRealListening;
+                            await Application.Current.MainPage.Navigation.PushAsync(ppgRealListening);
+                            break;
+                        case "4":
+                            await Application.Current.MainPage.Navigation.PushAsync(new NvoaList());
+                            break;
+                        case "5":
+                            await Application.Current.MainPage.Navigation.PushAsync(new BBCList());
+                            break;
+                        case "6":
+                            PgType1List ppgEslr = new PgType1List("EslrAuth/list");
+                            ZalvaZo.Portable.Type1.VMPgType1List<ZalvaZo.Portable.Listening.Eslr.ClsEnglish_Listening_Speaking> vmEslr =
+                                new ZalvaZo.Portable.Type1.VMPgType1List<ZalvaZo.Portable.Listening.Eslr.ClsEnglish_Listening_Speaking>("ESLRauth/list");
+                            vmEslr.Ttitle_ = "Everyday English Listening";
+                            vmEslr.ApiDetail = "ESLRauth/findthis/";
+                            ppgEslr.BindingContext = vmEslr;
+                            await Application.Current.MainPage.Navigation.PushAsync(ppgEslr);
+                            break;
+                        case "7":
+                            EslPodCastList ppEslPodCast = new EslPodCastList();
+                            VmEslPodCastList VmEslPodCast = new VmEslPodCastList("EslPodCastAuth/list");
+                            VmEslPodCast.Ttitle_ = "EslPodcast";
+                            VmEslPodCast.ApiDetail = "EslPodCastAuth/findthis/";
+                            ppEslPodCast.BindingContext = VmEslPodCast;
+                            await Application.Current.MainPage.Navigation.PushAsync(ppEslPodCast);
+                            break;
+                        case "8":
+                            PgType1List ppgListenAMinute = new PgType1List("ListenAMinuteAuth/list");
+                            ZalvaZo.Portable.Type1.VMPgType1List<ZalvaZo.Portable.Listening.EnglishAMinute.ListenAMinute> vmListenAMinute =
+                                new ZalvaZo.Portable.Type1.VMPgType1List<ZalvaZo.Portable.Listening.EnglishAMinute.ListenAMinute>("ListenAMinuteAuth/list");
+                            vmListenAMinute.Ttitle_ = "English A Minute";
+                            vmListenAMinute.ApiDetail = "ListenAMinuteAuth/findthis/";
+                            ppgListenAMinute.BindingContext = vmListenAMinute;
+                            await Application.Current.MainPage.Navigation.PushAsync(ppgListenAMinute);
+                            break;
+
+                        case "9":
+                            await Application.Current.MainPage.Navigation.PushAsync(new TalkEnglishList(7, 1, "Basic English Listining"));
+                            break;
+
+                        case "10":
+                            await Application.Current.MainPage.Navigation.PushAsync(new TalkEnglishList(7, 2, "Intermediate English Listining"));
+                            break;
+
+                        case "11":
+                            await Application.Current.MainPage.Navigation.PushAsync(new TalkEnglishList(7, 3, "Advanced English Listining"));
+                            break;
+
+                        case "12":
+                            await Application.Current.MainPage.Navigation.PushAsync(new AncedotesList());
+                            break;
+
+                        case "13":
+                            PgType1List ppmybook = new PgType1List("");
+                            ZalvaZo.Portable.Type1.VMPgType1List<ClsBritishCouncilProfessional> vmmybook =
+                                new ZalvaZo.Portable.Type1.VMPgType1List<ClsBritishCouncilProfessional>("BBCAuth/BritishCouncil/ListAll");
+                            vmmybook.Ttitle_ = "British Council Podcast";
+                            vmmybook.ApiDetail = "BBCAuth/BritishCouncil/findthis/";
+                            ppmybook.BindingContext = vmmybook;
+                            await Application.Current.MainPage.Navigation.PushAsync(ppmybook);
+                            break;
+
+                        case "14":
+                            await Application.Current.MainPage.Navigation.PushAsync(new Listening.EnglisPod.EnglishPodList());
+                            break;
+
+
 
                     }
 
-                    // mmnugeneralL is a single page reused across visits. It is bound and pushed
-                    // only while it has no Parent, so it is never pushed twice onto the navigation
-                    // stack.
-                    if (mmnugeneralL.Parent == null)
+                    // Book-group codes look like "L12". Substring(1) leaves "12" as the group id sent
+                    // to the server. "AllDb" codes start with "A" and never reach this branch.
+                    if (current._Name.StartsWith("L"))
                     {
-                        VMMenuGeneral ps = new VMMenuGeneral(listPagesMnuG, "NewLSAuth/ListNewLSDtl/") { };
-                        mmnugeneralL.BindingContext = ps;
+                        List<ClsNewBook> ls = await LoadBooks(current._Name.Substring(1));
 
+                        // listPagesMnuG is one collection shared by every book group and handed to the
+                        // submenu's view model. It is cleared and refilled on each visit so the
+                        // submenu shows only the chosen group's books.
+                        if (listPagesMnuG != null)
+                        {
+                            listPagesMnuG.Clear();
+                        }
+                        foreach (var it in ls)
+                        {
+                            // Each book item is coded "L,groupId,bookId", for example "L,12,40", so
+                            // the submenu can recover both ids from _Name.
+                            listPagesMnuG.Add(new ClsPageIndex { _Name = "L," + it.GroupId + "," + it.Id, _Img = it.BookNamePicture, _Description = it.BookName });
+
+                        }
+
+                        // mmnugeneralL is a single page reused across visits. It is bound and pushed
+                        // only while it has no Parent, so it is never pushed twice onto the navigation
+                        // stack.
                         if (mmnugeneralL.Parent == null)
-                            await Application.Current.MainPage.Navigation.PushAsync(mmnugeneralL);
+                        {
+                            VMMenuGeneral ps = new VMMenuGeneral(listPagesMnuG, "NewLSAuth/ListNewLSDtl/") { };
+                            mmnugeneralL.BindingContext = ps;
+
+                            if (mmnugeneralL.Parent == null)
+                                await Application.Current.MainPage.Navigation.PushAsync(mmnugeneralL);
+                        }
+
                     }
 
+
+                    // AllDb groups hand their own navigation to ClsAllGroup, which reports its busy
+                    // state back through onWaitModule.
+                    if (current.IsFromAllDb)
+                    {
+                        await clsAllGroup.LoadAllDbGroupWithMenuOrList(current, "listenings");
+
+                    }
+
+
+
+                    // Cleared at the end of every path, including codes that matched nothing, so the
+                    // menu accepts taps again.
+                    wait = false;
                 }
-
-
-                // AllDb groups hand their own navigation to ClsAllGroup, which reports its busy
-                // state back through onWaitModule.
-                if (current.IsFromAllDb)
+                catch (Exception)
                 {
-                    await clsAllGroup.LoadAllDbGroupWithMenuOrList(current, "listenings");
-
+                    // A failed load or push opens nothing; the flag is cleared so the menu accepts
+                    // taps again.
+                    wait = false;
                 }
-
-
-
-                // Cleared at the end of every path, including codes that matched nothing, so the
-                // menu accepts taps again.
-                wait = false;
 
             });
         }

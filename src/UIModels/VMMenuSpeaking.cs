@@ -234,213 +234,220 @@ namespace ZalvaZo.Portable.UIModels
             // method returns before navigation ends.
             MainThread.BeginInvokeOnMainThread(async () =>
             {
-                wait = true;
-                // Short yield so the busy flag can render before the page is built.
-                await Task.Delay(1);
-                switch (current._Name)
+                try
                 {
-                    case "1":
-                        {
-                         await Application.Current.MainPage.Navigation.PushAsync(new BCList());
-                            break;
-                        }
-                    case "2":
+                    wait = true;
+                    // Short yield so the busy flag can render before the page is built.
+                    await Task.Delay(1);
+                    switch (current._Name)
+                    {
+                        case "1":
+                            {
+                             await Application.Current.MainPage.Navigation.PushAsync(new BCList());
+                                break;
+                            }
+                        case "2":
+                            {
+                                PgType2List myPage2 = new PgType2List();
+                                // Generic order is detail type, then category type; the first path
+                                // lists categories and the second lists one category.
+                                VMPgType2List<ClsEslFastConversations,ClsEslFastCategories1> myVM2 =
+                                    new VMPgType2List<ClsEslFastConversations, ClsEslFastCategories1>
+                                        ("EslFastAuth/ListCategories1/", "EslFastAuth/ListEslFastConversations/");
+                                myVM2.Ttitle_= "Esl Fast Learning";
+                                myVM2.ApiDetail = "EslFastAuth/FindThis/";
+                                myPage2.BindingContext = myVM2;
+
+                                await Application.Current.MainPage.Navigation.PushAsync(myPage2);
+
+                                break;
+                            }
+                        case "3":
                         {
                             PgType2List myPage2 = new PgType2List();
-                            // Generic order is detail type, then category type; the first path
-                            // lists categories and the second lists one category.
-                            VMPgType2List<ClsEslFastConversations,ClsEslFastCategories1> myVM2 =
-                                new VMPgType2List<ClsEslFastConversations, ClsEslFastCategories1>
-                                    ("EslFastAuth/ListCategories1/", "EslFastAuth/ListEslFastConversations/");
-                            myVM2.Ttitle_= "Esl Fast Learning";
-                            myVM2.ApiDetail = "EslFastAuth/FindThis/";
+                            VMPgType2List<ClsElloLessonDetail, BookItem> myVM2 =
+                                new VMPgType2List<ClsElloLessonDetail, BookItem>
+                                    ("EllloAuth/ListCategory/", "EllloAuth/ListThisCategory/");
+                            myVM2.Ttitle_= "Natural English conversations";
+                            myVM2.ApiDetail = "EllloAuth/findthis/";
                             myPage2.BindingContext = myVM2;
 
                             await Application.Current.MainPage.Navigation.PushAsync(myPage2);
 
                             break;
+
                         }
-                    case "3":
-                    {
-                        PgType2List myPage2 = new PgType2List();
-                        VMPgType2List<ClsElloLessonDetail, BookItem> myVM2 =
-                            new VMPgType2List<ClsElloLessonDetail, BookItem>
-                                ("EllloAuth/ListCategory/", "EllloAuth/ListThisCategory/");
-                        myVM2.Ttitle_= "Natural English conversations";
-                        myVM2.ApiDetail = "EllloAuth/findthis/";
-                        myPage2.BindingContext = myVM2;
-
-                        await Application.Current.MainPage.Navigation.PushAsync(myPage2);
-
-                        break;
-
-                    }
-                    case "4":
-                    {
-                        PgType1List myPage1 = new PgType1List();
-                        VMPgType1List<Conversation> myVM1 = new VMPgType1List<Conversation>("ConversationAuth/list");
-                        myVM1.Ttitle_ = "Daily Conversation";
-                        myVM1.ApiDetail = "ConversationAuth/findthis/";
-                        myPage1.BindingContext = myVM1;
-                        await Application.Current.MainPage.Navigation.PushAsync(myPage1);
-                        break;
-                    }
-                    case "5":
+                        case "4":
                         {
                             PgType1List myPage1 = new PgType1List();
-                            // Entries 5, 6, 9, 10, 11 and 12 share one endpoint and differ only in
-                            // the trailing package group number, 1 to 6 in that order.
+                            VMPgType1List<Conversation> myVM1 = new VMPgType1List<Conversation>("ConversationAuth/list");
+                            myVM1.Ttitle_ = "Daily Conversation";
+                            myVM1.ApiDetail = "ConversationAuth/findthis/";
+                            myPage1.BindingContext = myVM1;
+                            await Application.Current.MainPage.Navigation.PushAsync(myPage1);
+                            break;
+                        }
+                        case "5":
+                            {
+                                PgType1List myPage1 = new PgType1List();
+                                // Entries 5, 6, 9, 10, 11 and 12 share one endpoint and differ only in
+                                // the trailing package group number, 1 to 6 in that order.
+                                VMPgType1List<ClsTalkEnglishDetail> myVM1 =
+                                    new VMPgType1List<ClsTalkEnglishDetail>("talkenglishmainAuth/ListAllThisPackageGroup/1");
+                                myVM1.Ttitle_ = "English Speak Basic";
+                                myVM1.ApiDetail = "talkenglishmainAuth/findthis/";
+                                myPage1.BindingContext = myVM1;
+                                await Application.Current.MainPage.Navigation.PushAsync(myPage1);
+                                break;
+                            }
+                        case "6":
+                        {
+                            PgType1List myPage1 = new PgType1List();
                             VMPgType1List<ClsTalkEnglishDetail> myVM1 =
-                                new VMPgType1List<ClsTalkEnglishDetail>("talkenglishmainAuth/ListAllThisPackageGroup/1");
+                                new VMPgType1List<ClsTalkEnglishDetail>("talkenglishmainAuth/ListAllThisPackageGroup/2");
                             myVM1.Ttitle_ = "English Speak Basic";
                             myVM1.ApiDetail = "talkenglishmainAuth/findthis/";
                             myPage1.BindingContext = myVM1;
                             await Application.Current.MainPage.Navigation.PushAsync(myPage1);
                             break;
                         }
-                    case "6":
-                    {
-                        PgType1List myPage1 = new PgType1List();
-                        VMPgType1List<ClsTalkEnglishDetail> myVM1 =
-                            new VMPgType1List<ClsTalkEnglishDetail>("talkenglishmainAuth/ListAllThisPackageGroup/2");
-                        myVM1.Ttitle_ = "English Speak Basic";
-                        myVM1.ApiDetail = "talkenglishmainAuth/findthis/";
-                        myPage1.BindingContext = myVM1;
-                        await Application.Current.MainPage.Navigation.PushAsync(myPage1);
-                        break;
-                    }
-                    case "7":
-                    {
-                        // This case uses PgType3List with the same view model type that
-                        // PgType2List uses, so both pages bind to VMPgType2List.
-                        PgType3List myPage3 = new PgType3List();
-                        VMPgType2List<ClsECPLesson, BookItem> myVM2 =
-                            new VMPgType2List<ClsECPLesson, BookItem>("ECPAuth/ListCategory/",
-                                "ECPAuth/ListThisCategory/");
-                        myVM2.Ttitle_ = "Daily Conversation Practice";
-                        myVM2.ApiDetail = "ECPAuth/findthis/";
-                        myPage3.BindingContext = myVM2;
-                        await Application.Current.MainPage.Navigation.PushAsync(myPage3);
-                        break;
+                        case "7":
+                        {
+                            // This case uses PgType3List with the same view model type that
+                            // PgType2List uses, so both pages bind to VMPgType2List.
+                            PgType3List myPage3 = new PgType3List();
+                            VMPgType2List<ClsECPLesson, BookItem> myVM2 =
+                                new VMPgType2List<ClsECPLesson, BookItem>("ECPAuth/ListCategory/",
+                                    "ECPAuth/ListThisCategory/");
+                            myVM2.Ttitle_ = "Daily Conversation Practice";
+                            myVM2.ApiDetail = "ECPAuth/findthis/";
+                            myPage3.BindingContext = myVM2;
+                            await Application.Current.MainPage.Navigation.PushAsync(myPage3);
+                            break;
+                        }
+
+                        case "8":
+                        {
+                            PgType3List myPage3 = new PgType3List();
+                            VMPgType2List<ClsESPLesson, BookItem> myVM2 =
+                                new VMPgType2List<ClsESPLesson, BookItem>("ESPAuth/ListCategory/", "ESPAuth/ListThisCategory/");
+                            myVM2.Ttitle_ = "English Speaking Practice";
+                            myVM2.ApiDetail = "ESPAuth/findthis/";
+                            myPage3.BindingContext = myVM2;
+                            await Application.Current.MainPage.Navigation.PushAsync(myPage3);
+                            break;
+                        }
+
+                        case "9":
+                        {
+                            PgType1List myPage1 = new PgType1List();
+                            VMPgType1List<ClsTalkEnglishDetail> myVM1 =
+                                new VMPgType1List<ClsTalkEnglishDetail>("talkenglishmainAuth/ListAllThisPackageGroup/3");
+                            myVM1.Ttitle_ = "English Speak Basic";
+                            myVM1.ApiDetail = "talkenglishmainAuth/findthis/";
+                            myPage1.BindingContext = myVM1;
+                            await Application.Current.MainPage.Navigation.PushAsync(myPage1);
+                            break;
+                        }
+
+                        case "10":
+                        {
+                            PgType1List myPage1 = new PgType1List();
+                            VMPgType1List<ClsTalkEnglishDetail> myVM1 =
+                                new VMPgType1List<ClsTalkEnglishDetail>("talkenglishmainAuth/ListAllThisPackageGroup/4");
+                            myVM1.Ttitle_ = "English Speak Basic";
+                            myVM1.ApiDetail = "talkenglishmainAuth/findthis/";
+                            myPage1.BindingContext = myVM1;
+                            await Application.Current.MainPage.Navigation.PushAsync(myPage1);
+                            break;
+                        }
+
+                        case "11":
+                        {
+                            PgType1List myPage1 = new PgType1List();
+                            VMPgType1List<ClsTalkEnglishDetail> myVM1 =
+                                new VMPgType1List<ClsTalkEnglishDetail>("talkenglishmainAuth/ListAllThisPackageGroup/5");
+                            myVM1.Ttitle_ = "English Speak Basic";
+                            myVM1.ApiDetail = "talkenglishmainAuth/findthis/";
+                            myPage1.BindingContext = myVM1;
+                            await Application.Current.MainPage.Navigation.PushAsync(myPage1);
+                            break;
+                        }
+
+                        case "12":
+                        {
+                            PgType1List myPage1 = new PgType1List();
+                            VMPgType1List<ClsTalkEnglishDetail> myVM1 =
+                                new VMPgType1List<ClsTalkEnglishDetail>("talkenglishmainAuth/ListAllThisPackageGroup/6");
+                            myVM1.Ttitle_ = "English Speak Basic";
+                            myVM1.ApiDetail = "talkenglishmainAuth/findthis/";
+                            myPage1.BindingContext = myVM1;
+                            await Application.Current.MainPage.Navigation.PushAsync(myPage1);
+                            break;
+                        }
+
+                        case "13":
+                        {
+                            var myList = new VoaVideoList();
+                            // The argument picks the video series: 1, 2, 3 and 5 are used here; 4 does
+                            // not appear.
+                            var myVM = new VmVoaVideoList(1);
+                            myVM.MainTitle = "Voa English In a Minute";
+                            myList.BindingContext = myVM;
+                            await Application.Current.MainPage.Navigation.PushAsync(myList);
+                            break;
+                        }
+                        case "14":
+                        {
+                            var myList = new VoaVideoList();
+                            var myVM = new VmVoaVideoList(2);
+                            myVM.MainTitle = "Voa Let's Learn English 1";
+                            myList.BindingContext = myVM;
+                            await Application.Current.MainPage.Navigation.PushAsync(myList);
+                            break;
+                        }
+
+                        case "15":
+                        {
+                            var myList = new VoaVideoList();
+                            var myVM = new VmVoaVideoList(3);
+                            myVM.MainTitle = "Voa Let's Learn English 2";
+                            myList.BindingContext = myVM;
+                            await Application.Current.MainPage.Navigation.PushAsync(myList);
+                            break;
+                        }
+
+                        case "16":
+                        {
+                            var myList = new VoaVideoList();
+                            var myVM = new VmVoaVideoList(5);
+                            myVM.MainTitle = "English @ the Movies";
+                            myList.BindingContext = myVM;
+                            await Application.Current.MainPage.Navigation.PushAsync(myList);
+                            break;
+                        }
+
                     }
 
-                    case "8":
+                    // Runs after the switch because AllDb names never match a case; only these items
+                    // go to the shared loader.
+                    if (current.IsFromAllDb)
                     {
-                        PgType3List myPage3 = new PgType3List();
-                        VMPgType2List<ClsESPLesson, BookItem> myVM2 =
-                            new VMPgType2List<ClsESPLesson, BookItem>("ESPAuth/ListCategory/", "ESPAuth/ListThisCategory/");
-                        myVM2.Ttitle_ = "English Speaking Practice";
-                        myVM2.ApiDetail = "ESPAuth/findthis/";
-                        myPage3.BindingContext = myVM2;
-                        await Application.Current.MainPage.Navigation.PushAsync(myPage3);
-                        break;
+                        var _AllDb = new ClsAllGroup();
+                        // The loader reports its own busy state through this callback, separately from
+                        // the flag set above.
+                        _AllDb.onWait = onWaitModule;
+                        await _AllDb.LoadAllDbGroupWithMenuOrList(current, "speakings");
                     }
 
-                    case "9":
-                    {
-                        PgType1List myPage1 = new PgType1List();
-                        VMPgType1List<ClsTalkEnglishDetail> myVM1 =
-                            new VMPgType1List<ClsTalkEnglishDetail>("talkenglishmainAuth/ListAllThisPackageGroup/3");
-                        myVM1.Ttitle_ = "English Speak Basic";
-                        myVM1.ApiDetail = "talkenglishmainAuth/findthis/";
-                        myPage1.BindingContext = myVM1;
-                        await Application.Current.MainPage.Navigation.PushAsync(myPage1);
-                        break;
-                    }
-
-                    case "10":
-                    {
-                        PgType1List myPage1 = new PgType1List();
-                        VMPgType1List<ClsTalkEnglishDetail> myVM1 =
-                            new VMPgType1List<ClsTalkEnglishDetail>("talkenglishmainAuth/ListAllThisPackageGroup/4");
-                        myVM1.Ttitle_ = "English Speak Basic";
-                        myVM1.ApiDetail = "talkenglishmainAuth/findthis/";
-                        myPage1.BindingContext = myVM1;
-                        await Application.Current.MainPage.Navigation.PushAsync(myPage1);
-                        break;
-                    }
-
-                    case "11":
-                    {
-                        PgType1List myPage1 = new PgType1List();
-                        VMPgType1List<ClsTalkEnglishDetail> myVM1 =
-                            new VMPgType1List<ClsTalkEnglishDetail>("talkenglishmainAuth/ListAllThisPackageGroup/5");
-                        myVM1.Ttitle_ = "English Speak Basic";
-                        myVM1.ApiDetail = "talkenglishmainAuth/findthis/";
-                        myPage1.BindingContext = myVM1;
-                        await Application.Current.MainPage.Navigation.PushAsync(myPage1);
-                        break;
-                    }
-
-                    case "12":
-                    {
-                        PgType1List myPage1 = new PgType1List();
-                        VMPgType1List<ClsTalkEnglishDetail> myVM1 =
-                            new VMPgType1List<ClsTalkEnglishDetail>("talkenglishmainAuth/ListAllThisPackageGroup/6");
-                        myVM1.Ttitle_ = "English Speak Basic";
-                        myVM1.ApiDetail = "talkenglishmainAuth/findthis/";
-                        myPage1.BindingContext = myVM1;
-                        await Application.Current.MainPage.Navigation.PushAsync(myPage1);
-                        break;
-                    }
-
-                    case "13":
-                    {
-                        var myList = new VoaVideoList();
-                        // The argument picks the video series: 1, 2, 3 and 5 are used here; 4 does
-                        // not appear.
-                        var myVM = new VmVoaVideoList(1);
-                        myVM.MainTitle = "Voa English In a Minute";
-                        myList.BindingContext = myVM;
-                        await Application.Current.MainPage.Navigation.PushAsync(myList);
-                        break;
-                    }
-                    case "14":
-                    {
-                        var myList = new VoaVideoList();
-                        var myVM = new VmVoaVideoList(2);
-                        myVM.MainTitle = "Voa Let's Learn English 1";
-                        myList.BindingContext = myVM;
-                        await Application.Current.MainPage.Navigation.PushAsync(myList);
-                        break;
-                    }
-
-                    case "15":
-                    {
-                        var myList = new VoaVideoList();
-                        var myVM = new VmVoaVideoList(3);
-                        myVM.MainTitle = "Voa Let's Learn English 2";
-                        myList.BindingContext = myVM;
-                        await Application.Current.MainPage.Navigation.PushAsync(myList);
-                        break;
-                    }
-
-                    case "16":
-                    {
-                        var myList = new VoaVideoList();
-                        var myVM = new VmVoaVideoList(5);
-                        myVM.MainTitle = "English @ the Movies";
-                        myList.BindingContext = myVM;
-                        await Application.Current.MainPage.Navigation.PushAsync(myList);
-                        break;
-                    }
-
+                    // Cleared once the page or the group has opened; the catch below clears it when
+                    // a push or the group loader throws.
+                    wait = false;
                 }
-
-                // Runs after the switch because AllDb names never match a case; only these items
-                // go to the shared loader.
-                if (current.IsFromAllDb)
+                catch (Exception)
                 {
-                    var _AllDb = new ClsAllGroup();
-                    // The loader reports its own busy state through this callback, separately from
-                    // the flag set above.
-                    _AllDb.onWait = onWaitModule;
-                    await _AllDb.LoadAllDbGroupWithMenuOrList(current, "speakings");
+                    wait = false;
                 }
-
-                // Cleared only after the await completes; an exception thrown before this line
-                // would leave the flag set.
-                wait = false;
             });
         }
 

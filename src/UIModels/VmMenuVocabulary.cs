@@ -183,90 +183,98 @@ namespace ZalvaZo.Portable.UIModels
             ItemSelected = null;
             MainThread.BeginInvokeOnMainThread(async () =>
             {
-                wait = true;
-                OnPropertyChanged("wait");
-                // Server groups are handled before the switch; their names start with "-", so no
-                // case would match them anyway.
-                if (current._Extra == "1")
+                try
                 {
-                    if (current._NextStep == 1)
+                    wait = true;
+                    OnPropertyChanged("wait");
+                    // Server groups are handled before the switch; their names start with "-", so no
+                    // case would match them anyway.
+                    if (current._Extra == "1")
                     {
-                        var NewVocabBook = new ObservableCollection<ClsNewVocabBook>();
-                        var NewVocabPages = new ObservableCollection<ClsPageIndex>();
-                        OnPropertyChanged("wait");
-                        ClsHttpCallA<ObservableCollection<ClsNewVocabBook>> myClsHttpCallA =
-                            new ClsHttpCallA<ObservableCollection<ClsNewVocabBook>>();
-
-                        // Awaited, so the main thread stays free while the books are fetched.
-                        NewVocabBook =
-                            await myClsHttpCallA.CallHttp("NewVocabAllAuth/ListNewVocabBook/" +
-                                current._MainId,
-                                "", "", "");
-
-                        foreach (var VARIABLE in NewVocabBook)
+                        if (current._NextStep == 1)
                         {
-                            // _MainId joins the group and the book, as in "3,12"; _NextStep 2
-                            // marks the book level handled by the menu page that follows.
-                            NewVocabPages.Add(new ClsPageIndex()
+                            var NewVocabBook = new ObservableCollection<ClsNewVocabBook>();
+                            var NewVocabPages = new ObservableCollection<ClsPageIndex>();
+                            OnPropertyChanged("wait");
+                            ClsHttpCallA<ObservableCollection<ClsNewVocabBook>> myClsHttpCallA =
+                                new ClsHttpCallA<ObservableCollection<ClsNewVocabBook>>();
+
+                            // Awaited, so the main thread stays free while the books are fetched.
+                            NewVocabBook =
+                                await myClsHttpCallA.CallHttp("NewVocabAllAuth/ListNewVocabBook/" +
+                                    current._MainId,
+                                    "", "", "");
+
+                            foreach (var VARIABLE in NewVocabBook)
                             {
-                                _Name = "-" + VARIABLE.BookGroupId,
-                                _Description = VARIABLE.BookName.ToString(),
-                                _Img = VARIABLE.BookNamePicture ?? "",
-                                _Extra = "1",
-                                _MainId = VARIABLE.BookGroupId + "," + VARIABLE.BookId,
-                                _NextStep = 2
-                            });
+                                // _MainId joins the group and the book, as in "3,12"; _NextStep 2
+                                // marks the book level handled by the menu page that follows.
+                                NewVocabPages.Add(new ClsPageIndex()
+                                {
+                                    _Name = "-" + VARIABLE.BookGroupId,
+                                    _Description = VARIABLE.BookName.ToString(),
+                                    _Img = VARIABLE.BookNamePicture ?? "",
+                                    _Extra = "1",
+                                    _MainId = VARIABLE.BookGroupId + "," + VARIABLE.BookId,
+                                    _NextStep = 2
+                                });
+                            }
+
+                            MenuGeneral2 mm2 = new MenuGeneral2();
+                            VMMenuGeneral2 vmm2 = new VMMenuGeneral2(NewVocabPages);
+                            mm2.BindingContext = vmm2;
+                            await Application.Current.MainPage.Navigation.PushAsync(mm2);
                         }
-
-                        MenuGeneral2 mm2 = new MenuGeneral2();
-                        VMMenuGeneral2 vmm2 = new VMMenuGeneral2(NewVocabPages);
-                        mm2.BindingContext = vmm2;
-                        await Application.Current.MainPage.Navigation.PushAsync(mm2);
                     }
-                }
-                else
-                {
-                    switch (current._Name)
+                    else
                     {
-                        case "1":
-                            {
-                                await Application.Current.MainPage.Navigation.PushAsync(new T504List());
-                                break;
-                            }
-                        case "2":
-                            {
-                                await Application.Current.MainPage.Navigation.PushAsync(new Vocabulary._4000._4000List());
-                                break;
-                            }
-                        case "3":
-                            {
-                                PgType1List myPage1 = new PgType1List();
-                                VMPgType1List<ClsConfusedWords> myVM1 =
-                                    new VMPgType1List<ClsConfusedWords>("ConfusedWordsAuth/List");
-                                myVM1.AudioEnabled = false;
-                                myVM1.Ttitle_ = "Confused English Words";
-                                myVM1.ApiDetail = "ConfusedWordsAuth/findthis/";
-                                myPage1.BindingContext = myVM1;
-                                await Application.Current.MainPage.Navigation.PushAsync(myPage1);
-                                break;
-                            }
-                        case "4":
-                            {
-                                await Application.Current.MainPage.Navigation.PushAsync(new VIUList());
-                                break;
-                            }
+                        switch (current._Name)
+                        {
+                            case "1":
+                                {
+                                    await Application.Current.MainPage.Navigation.PushAsync(new T504List());
+                                    break;
+                                }
+                            case "2":
+                                {
+                                    await Application.Current.MainPage.Navigation.PushAsync(new Vocabulary._4000._4000List());
+                                    break;
+                                }
+                            case "3":
+                                {
+                                    PgType1List myPage1 = new PgType1List();
+                                    VMPgType1List<ClsConfusedWords> myVM1 =
+                                        new VMPgType1List<ClsConfusedWords>("ConfusedWordsAuth/List");
+                                    myVM1.AudioEnabled = false;
+                                    myVM1.Ttitle_ = "Confused English Words";
+                                    myVM1.ApiDetail = "ConfusedWordsAuth/findthis/";
+                                    myPage1.BindingContext = myVM1;
+                                    await Application.Current.MainPage.Navigation.PushAsync(myPage1);
+                                    break;
+                                }
+                            case "4":
+                                {
+                                    await Application.Current.MainPage.Navigation.PushAsync(new VIUList());
+                                    break;
+                                }
+                        }
                     }
-                }
 
-                // Separate from the if/else because AllDb items have no _Extra and match no case.
-                if (current.IsFromAllDb)
+                    // Separate from the if/else because AllDb items have no _Extra and match no case.
+                    if (current.IsFromAllDb)
+                    {
+                        var _AllDb = new ClsAllGroup();
+                        _AllDb.onWait = onWaitModule;
+                        await _AllDb.LoadAllDbGroupWithMenuOrList(current, "vocabs");
+                    }
+
+                    wait = false;
+                }
+                catch (Exception)
                 {
-                    var _AllDb = new ClsAllGroup();
-                    _AllDb.onWait = onWaitModule;
-                    await _AllDb.LoadAllDbGroupWithMenuOrList(current, "vocabs");
+                    // A failed load or push opens nothing, and the menu takes taps again.
+                    wait = false;
                 }
-
-                wait = false;
                 OnPropertyChanged("wait");
             });
         }

@@ -44,7 +44,8 @@ public class LessonTests
     {
         using var phone = PaidPhone();
         Assert.Contains("Esl Fast Learning\n", Run(phone, "tap Esl Fast Conversation", "show"));
-        Assert.Contains("Natural English conversations\n", Run(phone, "back", "tab Menu", "tap Speaking", "tap Natural English Conversation", "show"));
+        Assert.DoesNotContain("[crash]", Run(phone, "back", "tab Menu", "tap Speaking") + phone.Unreachable("tap ZalvaZo Library"));
+        Assert.Contains("Natural English conversations\n", Run(phone, "tap Natural English Conversation", "show"));
         var again = Run(phone, "tab Home", "tap English Speaking Basics", "tap I would like", "back", "tap I would like", "show");
         Assert.Contains("I would like a glass of water.", again);
         Assert.DoesNotContain("[crash]", again);
@@ -54,7 +55,8 @@ public class LessonTests
     public void TheClassicListeningTileOpensATabbedListWhoseTabsLoadTheirLessons()
     {
         using var phone = PaidPhone();
-        var list = Run(phone, "tab Menu", "tap Listening", "tap American English Listening", "show");
+        Assert.DoesNotContain("[crash]", Run(phone, "tab Menu", "tap Listening") + phone.Unreachable("tap Short audio books"));
+        var list = Run(phone, "tap American English Listening", "show");
         Assert.Contains("Health", list);
         Assert.Contains("Walking Every Day", list);
         var science = Run(phone, "tap 2. Science", "show");
@@ -79,6 +81,7 @@ public class LessonTests
     public void ABookGroupOpensItsBooksThenChaptersThenTheLesson()
     {
         using var phone = PaidPhone();
+        Assert.DoesNotContain("[crash]", phone.Unreachable("tap Listening Books"));
         Assert.Contains("Sea Days", Run(phone, "tap Listening Books", "show"));
         Assert.Contains("Chapter 2: A Busy Day", Run(phone, "tap The Little Shop", "show"));
         var lesson = Run(phone, "tap Chapter 1", "show");

@@ -16,7 +16,8 @@ public class ReadingAndSeriesTests(PaidPhone phone) : IClassFixture<PaidPhone>
         Assert.Contains("book-1-2.mp3", book);
         Assert.Contains("a secret garden", book);
         Assert.Contains("the whole family cooks lunch", phone.Run("back", "back", "back", "tap Short Stories", "tap Family", "tap Sunday Lunch", "show"));
-        Assert.Contains("1. The kite flies high over the trees", phone.Run("back", "back", "tap Story Books", "tap The Red Kite", "tap The Kite Flies", "show"));
+        Assert.DoesNotContain("[crash]", phone.Run("back", "back", "tap Story Books") + phone.Phone.Unreachable("tap The Red Kite"));
+        Assert.Contains("1. The kite flies high over the trees", phone.Run("tap The Red Kite", "tap The Kite Flies", "show"));
         var ebook = phone.Run("tab Menu", "tap Reading", "tap Graded E-Books", "type Search market", "show");
         Assert.DoesNotContain("Max the Dog", ebook);
         Assert.Contains("the market opens", phone.Run("tap The Market", "tap Early Morning", "show"));

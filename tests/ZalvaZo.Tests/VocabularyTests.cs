@@ -7,7 +7,9 @@ public class VocabularyTests(PaidPhone phone) : IClassFixture<PaidPhone>
     [Fact]
     public void The504WordsFromTheClassicMenuOpenALessonAndTheNext()
     {
-        Assert.Contains("3. Confused English Words", phone.Run("tab Menu", "tap Vocabulary", "show"));
+        Assert.DoesNotContain("[crash]", phone.Phone.Unreachable("tab Menu", "tap Vocabulary"));
+        Assert.Contains("3. Confused English Words", phone.Run("tap Vocabulary", "show"));
+        Assert.DoesNotContain("[crash]", phone.Phone.Unreachable("tap Everyday English Words"));
         var list = phone.Run("tap 504", "show");
         Assert.Contains("2. Lesson 2", list);
         Assert.Contains("he did not abandon his plan", phone.Run("tap Lesson 1", "show"));
