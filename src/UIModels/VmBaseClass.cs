@@ -15,8 +15,12 @@ public class VmBaseClass : System.ComponentModel.INotifyPropertyChanged
 	public double ScreenWidthInPixels { get { return _screenWidthInPixels; } set { SetProperty(ref _screenWidthInPixels, value); } }
 	public VmBaseClass()
 	{		
-		// Recompute the width whenever the display changes, such as on rotation.
-		Microsoft.Maui.Devices.DeviceDisplay.MainDisplayInfoChanged += OnMainDisplayInfoChanged;
+		// Recompute the width whenever the display changes, such as on rotation. The static event
+		// holds this view-model only weakly, and drops the handler once the view-model is gone.
+		var self = new WeakReference<VmBaseClass>(this);
+		EventHandler<Microsoft.Maui.Devices.DisplayInfoChangedEventArgs> changed = null;
+		changed = (sender, e) => { if (self.TryGetTarget(out var vm)) vm.OnMainDisplayInfoChanged(sender, e); else Microsoft.Maui.Devices.DeviceDisplay.MainDisplayInfoChanged -= changed; };
+		Microsoft.Maui.Devices.DeviceDisplay.MainDisplayInfoChanged += changed;
 		CalculateAll();
 
 		// Without a login the navigation stack is popped to its root, the login menu is opened and
