@@ -33,10 +33,10 @@ static class Phones
     /// <summary>Runs the commands while the app's web service can't be reached, though the phone is online.</summary>
     public static string Unreachable(this Phone phone, params string[] commands)
     {
-        var server = ZalvaZo.Portable.FetchBusiness.FetchData.BaseAllAddress;
-        ZalvaZo.Portable.FetchBusiness.FetchData.BaseAllAddress = "http://127.0.0.1:9/api/";
+        var server = FetchData.BaseAllAddress;
+        FetchData.BaseAllAddress = "http://127.0.0.1:9/api/";
         try { return string.Concat(commands.Select(phone.Run)); }
-        finally { ZalvaZo.Portable.FetchBusiness.FetchData.BaseAllAddress = server; }
+        finally { FetchData.BaseAllAddress = server; }
     }
 }
 
@@ -54,10 +54,7 @@ public class AccountTests
         var bad = phone.Run("tap register");
         foreach (var fields in new[] { "UserName Jo", "UserFamily Doe", "UserEmail Jo@Test.example", "UserPass1 secret1", "UserPass2 secret1" })
             phone.Run("type " + fields);
-        var address = FetchData.BaseAllAddress;
-        FetchData.BaseAllAddress = "http://127.0.0.1:9/api/";
-        var offline = phone.Run("tap register");
-        FetchData.BaseAllAddress = address;
+        var offline = phone.Unreachable("tap register");
         var good = phone.Run("tap register");
 
         Assert.Contains("Your Email address Is Not Valid", bad);
@@ -140,10 +137,7 @@ public class AccountTests
         phone.Store().Users[0].UserName = null;
         var nameless = phone.Run("tap اطلاعات کاربر") + phone.Run("tap Save");
         phone.Run("type Your Name Bob");
-        var address = FetchData.BaseAllAddress;
-        FetchData.BaseAllAddress = "http://127.0.0.1:9/api/";
-        var offline = phone.Run("tap Save") + phone.Run("show");
-        FetchData.BaseAllAddress = address;
+        var offline = phone.Unreachable("tap Save", "show");
 
         Assert.Contains("[Your Name] = Demo", shown);
         Assert.Contains("[Your Family] = Learner", shown);

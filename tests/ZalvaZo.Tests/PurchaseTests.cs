@@ -1,4 +1,3 @@
-using ZalvaZo.Portable.FetchBusiness;
 using ZalvaZo.Portable.Utility;
 
 namespace ZalvaZo.Tests;
@@ -17,12 +16,11 @@ public class PurchaseTests
         phone.Store().Prices.Add(new() { id = 9, ShortDesc = "trial week", ExpireAfterDays = 7, IsActive = true });
         var prices = phone.Run("tab Pay") + phone.Run("show");
         var priced = phone.Run("tap one month") + phone.Run("show");
-        var (address, gateway) = (FetchData.BaseAllAddress, Portable.Invoice.ClsUrls.requestUrl);
+        var gateway = Portable.Invoice.ClsUrls.requestUrl;
         Portable.Invoice.ClsUrls.requestUrl = "http://127.0.0.1:9/payment/request.json";
         var noGateway = phone.Run("tap one month");
-        FetchData.BaseAllAddress = "http://127.0.0.1:9/api/";
-        var noService = phone.Run("tap one month");
-        (FetchData.BaseAllAddress, Portable.Invoice.ClsUrls.requestUrl) = (address, gateway);
+        Portable.Invoice.ClsUrls.requestUrl = gateway;
+        var noService = phone.Unreachable("tap one month");
         var free = phone.Run("tap trial week") + phone.Run("show");
 
         Assert.Contains("150,000 تومان one month", prices);
