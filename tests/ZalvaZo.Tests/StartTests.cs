@@ -45,4 +45,15 @@ public class StartTests
         Assert.Contains("[alert] No Internet: Your Internet Connection Faild!", menu);
         Assert.DoesNotContain("[crash]", screen + menu);
     }
+
+    [Fact]
+    public void OfflineTheEBooksOpenEmptyAndASearchFindsNothingWithoutCrashing()
+    {
+        using var phone = new Phone(home: Directory.CreateTempSubdirectory().FullName);
+        phone.Run("wait 300");
+        phone.Server.StopAsync().GetAwaiter().GetResult();
+        var screen = phone.Run("tap Graded E-Books") + phone.Run("type Search market") + phone.Run("show");
+        Assert.Contains("[Search] = market", screen);
+        Assert.DoesNotContain("[crash]", screen);
+    }
 }

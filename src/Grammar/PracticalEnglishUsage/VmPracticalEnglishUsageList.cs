@@ -110,7 +110,7 @@ namespace ZalvaZo.Portable.Grammar.PracticalEnglishUsage
             {
                 this.ListPages = backuplist;
             }
-            else
+            else if (backuplist != null)
             {
                 Task.Run(() =>
                 {

@@ -303,7 +303,7 @@ namespace ZalvaZo.Portable.Reading.Books
             {
                 Lessons = backuplist;
             }
-            else
+            else if (backuplist != null)
             {
                 // The filter runs on a worker thread and blocks the caller until it finishes.
                 // Matching is case-insensitive on book_name.

@@ -54,7 +54,7 @@ namespace ZalvaZo.Portable.Reading.EbookReader
                 // An empty or null term restores the full list.
                 ListPages = listPagesBackup;
             }
-            else
+            else if (listPagesBackup != null)
             {
                    // The filter runs on a worker thread, but Wait() blocks the calling thread
                    // until it finishes.

@@ -111,7 +111,7 @@ class VmEnglishNovelBooksList:VmBaseClass
 		    // Empty text restores the full list kept from the last load.
 		    ListPages = backuplist;
 	    }
-	    else
+	    else if (backuplist != null)
 	    {
 		    Task.Run(() => {
 		    // Case-insensitive title match against the full list, for example "War" matches "war
@@ -135,8 +135,8 @@ class VmEnglishNovelBooksList:VmBaseClass
 	    });
 	    
 	    OnPropertyChanged("ListPages");
-	    // Keeps the loaded list as the unfiltered source for later searches; searching before the
-	    // load ends uses a null source.
+	    // Keeps the loaded list as the unfiltered source for later searches; a search before the
+	    // load ends leaves the list as it is.
 	    backuplist = ListPages;
 	    OnPropertyChanged("ListPages");
 	    wait = false;

@@ -139,7 +139,7 @@ namespace ZalvaZo.Portable.Speaking.SkeslBusinessConversationCourse
             {
                 Lessons = backuplist; 
             }
-            else
+            else if (backuplist != null)
             {
                 Task.Run(() => {
                     // Case-insensitive title match, e.g. "meet" finds "Meeting a Client".
