@@ -348,7 +348,7 @@ namespace ZalvaZo.Portable.Listening.Ancedotes
 		{
 			wait = true;
 
-			ListBook = await new ClsHttpCallA<ObservableCollection<ClsCategory>?>().CallHttp("Ancedotes/listcategory");
+			ListBook = await new ClsHttpCallA<ObservableCollection<ClsCategory>?>().CallHttp("Ancedotes/listcategory") ?? new ObservableCollection<ClsCategory>();
 
 			// Selecting the first level here loads its stories before the tabs are filled.
 			if (ListBook.Count > 0)

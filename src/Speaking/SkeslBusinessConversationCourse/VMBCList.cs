@@ -101,7 +101,7 @@ namespace ZalvaZo.Portable.Speaking.SkeslBusinessConversationCourse
             await Task.Delay(1);
             var httpcall = new ClsHttpCallA<ObservableCollection<BookItem >>();
 
-            ListBook = await httpcall.CallHttp("SkeslBccAuth/listCategory", "", "", "");
+            ListBook = await httpcall.CallHttp("SkeslBccAuth/listCategory", "", "", "") ?? new ObservableCollection<BookItem>();
             // Choosing the first category here starts loading its lessons.
             if (ListBook.Count > 0) SelectedItem = ListBook[0];
            OnPropertyChanged("ListBook");
