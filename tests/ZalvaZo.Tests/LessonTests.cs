@@ -48,7 +48,9 @@ public class LessonTests
         Assert.Contains("Natural English conversations\n", Run(phone, "tap Natural English Conversation", "show"));
         var again = Run(phone, "tab Home", "tap English Speaking Basics", "tap I would like", "back", "tap I would like", "show");
         Assert.Contains("I would like a glass of water.", again);
-        Assert.DoesNotContain("[crash]", again);
+        var business = Run(phone, "back", "back", "tap English Business Conversation", "tap Phone", "tap Taking a Message", "show");
+        Assert.Contains("B: Please ask him to call me.", business);
+        Assert.DoesNotContain("[crash]", again + business);
     }
 
     [Fact]

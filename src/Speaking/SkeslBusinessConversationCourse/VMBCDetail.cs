@@ -132,9 +132,10 @@ namespace ZalvaZo.Portable.Speaking.SkeslBusinessConversationCourse
             // Placeholders: {0} whole-conversation audio, {1} and {3} speaker pictures, {2} and
             // {4} each speaker's audio.
             var mp32=string.Format(mp31, img1, img2, mp3a, img3, mp3b);
-            // Only the dialogue before the first "<input" is kept; if there is none, IndexOf is -1
-            // and Substring throws.
-            text = css + mp32 +"<br>"+ newDialog.Substring(0, newDialog.IndexOf("<input")).Replace("28px", "45px");
+            // Only the dialogue before the first "<input" is kept; a dialogue with none is kept
+            // whole.
+            int inputAt = newDialog.IndexOf("<input");
+            text = css + mp32 +"<br>"+ newDialog.Substring(0, inputAt < 0 ? newDialog.Length : inputAt).Replace("28px", "45px");
             text = ClsUtil.SetFontSizeAndTheme(text + "<br><br><br>" + (ClsUtil.MakeMp3View(ThisContent.ChannelA, "")), false);
             mp3 = "";
 
