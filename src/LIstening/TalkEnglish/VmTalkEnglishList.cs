@@ -104,7 +104,7 @@ namespace ZalvaZo.Portable.Listening.TalkEnglish
 
 
             }
-            else
+            else if (backuplist != null)
             {
                 // Filters on a worker thread but blocks on Wait, so the caller still sees the
                 // result synchronously. Matching is case-insensitive on Title, so a null Title
@@ -127,12 +127,12 @@ namespace ZalvaZo.Portable.Listening.TalkEnglish
             this._ThisPackId = _ThisPackId;
 
 
-            // Blocks the constructor until the list has loaded, so backuplist is set before any
-            // search runs.
+            // Loads the list without holding the constructor; a search typed before it has loaded
+            // leaves the list as it is.
             Task.Run(async () =>
             {
                 await LoadList();
-            }).Wait();
+            });
 
 
         }

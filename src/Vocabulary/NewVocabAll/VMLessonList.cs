@@ -98,7 +98,7 @@ namespace ZalvaZo.Portable.Vocabulary.NewVocabAll
             {
                 ListPages = backuplist;
             }
-            else
+            else if (backuplist != null)
             {
 
                 // Wait() blocks the caller until the filtered list is set, so ListPages is final
@@ -139,15 +139,15 @@ namespace ZalvaZo.Portable.Vocabulary.NewVocabAll
 
             ClsHttpCallA<ObservableCollection<ClsNewVocabLesson>> ch = new ClsHttpCallA<ObservableCollection<ClsNewVocabLesson>>();
           
-            // The HTTP call runs on the thread pool and Wait() blocks here, so backuplist is only
-            // assigned once the server result is in ListPages.
-            Task.Run(async () =>
+            // The HTTP call runs on the thread pool and is awaited, so backuplist is only assigned
+            // once the server result is in ListPages.
+            await Task.Run(async () =>
             {
                 ObservableCollection<ClsNewVocabLesson> tt = await ch.CallHttp(
               "NewVocabAllAuth/ListNewVocabLesson/" + thisgroup.ToString()
               + "/" + thisbook.ToString(), "", "", "");
                 ListPages = tt;
-            }).Wait();
+            });
             // backuplist holds the full server list; SearchList filters from it and never changes
             // it.
             backuplist = ListPages;
