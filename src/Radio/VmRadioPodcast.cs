@@ -46,7 +46,7 @@ namespace ZalvaZo.Portable.Radio
             }
             catch (Exception ex)
             {
-
+                wait = false;
             }
         }
 

@@ -92,8 +92,9 @@ namespace ZalvaZo.Portable.Reading.EbookReader
                 var cnt = new ClsHttpCallA<string>();
                 var a = await cnt.CallHttp("EbookReader/ListAllBooksWithLevel", "", "", "");
                 lsrtn = lsrtn.MakeClass(a);
-                // A null parse result stops the load early, which leaves wait set to true.
+                // A null parse result stops the load early and clears wait.
                 if (lsrtn == null) { 
+                this.wait = false;
                 return;
                 }
                var ls= lsrtn.ThisReturnObject;
