@@ -235,6 +235,8 @@ namespace ZalvaZo.Portable.Listening.Ancedotes
 		private ClsCategory? selectedItem;
 		private ClsAncedotes _ItemSelected;
 		private bool _wait;
+		// The level asked for last; an answer for an earlier one that comes after it is dropped.
+		private string? _lastbook;
 		public int _DefaultSelectedIndex;
 		private ObservableCollection<ZalvaZo.Portable.Component.ClsTabView> _listBookNew = new ObservableCollection<ZalvaZo.Portable.Component.ClsTabView>();
 
@@ -377,6 +379,7 @@ namespace ZalvaZo.Portable.Listening.Ancedotes
 		public async Task LessonList(string thisbook)
 		{
 			wait = true;
+			_lastbook = thisbook;
 			// The short delays give the UI a chance to show and hide the indicator around the
 			// request.
 			await Task.Delay(10);
@@ -385,6 +388,7 @@ namespace ZalvaZo.Portable.Listening.Ancedotes
 			await Task.Run(async () =>
 			{
 				ObservableCollection<ClsAncedotes>? result = await ch.CallHttp("Ancedotes/ListThisCategory/" + thisbook);
+				if (thisbook != _lastbook) return;
 				Lessons = result;
 			});
 

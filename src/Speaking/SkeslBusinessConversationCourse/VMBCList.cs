@@ -26,6 +26,8 @@ namespace ZalvaZo.Portable.Speaking.SkeslBusinessConversationCourse
         private BookItem selectedItem;
         private string _Ttitle_;
         private bool _wait;
+        // The category asked for last; an answer for an earlier one that comes after it is dropped.
+        private string _lastbook;
         private ObservableCollection<ClsSkeslBC> backuplist;
         private ObservableCollection<ClsSkeslBC> _lessons;
         public ICommand ItemTapCommand { get; set; }
@@ -119,13 +121,16 @@ namespace ZalvaZo.Portable.Speaking.SkeslBusinessConversationCourse
         public async void LessonList(string thisbook)
         {
             wait = true;
+            _lastbook = thisbook;
             var httpcall = new ClsHttpCallA<ObservableCollection<ClsSkeslBC>>();
             await Task.Delay(10);
             await Task.Run(async() => {
                 var ResultCall = await httpcall.CallHttp("SkeslBccAuth/ListThisCategory/"+thisbook,"","","");
+                if (thisbook != _lastbook) return;
                 Lessons = ResultCall;
             });
             // backuplist keeps the full category list, so clearing the search restores it.
+            if (thisbook != _lastbook) return;
             backuplist = Lessons;
             OnPropertyChanged("Lessons");
             OnPropertyChanged("Searchtext");

@@ -67,6 +67,8 @@ namespace ZalvaZo.Portable.Vocabulary._4000
         private BookItem _CmbSelecteditem;
 
         bool _wait = false;
+        // The book asked for last; an answer for an earlier book that comes after it is dropped.
+        int _lastbook;
 
         private ObservableCollection<Cls4000Main> backuplist;
         private ObservableCollection<Cls4000Main> _lessons;
@@ -212,6 +214,7 @@ namespace ZalvaZo.Portable.Vocabulary._4000
         public async void LessonList(int thisbook)
         {
             IsWaiting = true;
+            _lastbook = thisbook;
 
 
 
@@ -232,6 +235,7 @@ namespace ZalvaZo.Portable.Vocabulary._4000
 
                 // Lessons is assigned on a worker thread, and change notifications go out from
                 // that thread.
+                if (thisbook != _lastbook) return;
                 Lessons = values;
 
 
@@ -241,6 +245,7 @@ namespace ZalvaZo.Portable.Vocabulary._4000
             // The backup is taken only after the load finishes, so it always holds the full list
             // for the current book. If the call returns null, both lists are null, and filtering
             // then does nothing.
+            if (thisbook != _lastbook) return;
             backuplist = Lessons;
             OnPropertyChanged("Lessons");
             OnPropertyChanged("Searchtext");
