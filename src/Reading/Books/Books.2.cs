@@ -111,7 +111,7 @@ namespace ZalvaZo.Portable.Reading.Books
                 // ListChapter is replaced on a worker thread, so its change notification is raised
                 // off the UI thread. The notifications after the await repeat it on the calling
                 // context.
-                ListChapter = allcomment;
+                ListChapter = allcomment ?? new ObservableCollection<Books>();
             });
 
             // The chapter list is reloaded, and the first chapter is auto-selected only when the
