@@ -107,6 +107,7 @@ public partial class MyTestPage : ContentPage
         InitializeComponent();
         PlayMp3Command = new Command<ClsAllDtlDtl>(PlayMp3);
         BindingContext = this;
+        _initializationTask = Task.FromResult(true);
     }
 
     public MyTestPage(long thisid)
