@@ -66,9 +66,8 @@ public partial class MyMediElementLabel : ContentView
             // One recognizer is shared by every label; OnLabelTapped tells them apart by sender.
             var tapGestureRecognizer = new TapGestureRecognizer();
             tapGestureRecognizer.Tapped += OnLabelTapped;
-            // Throws if ListDtlDtl is set to null, because the collection is read without a null
-            // check.
-            foreach (var item in ListDtlDtl)
+            // A null ListDtlDtl leaves no labels.
+            foreach (var item in ListDtlDtl ?? [])
             {
                 MyCustomLabel labelitem = new MyCustomLabel
                 {
