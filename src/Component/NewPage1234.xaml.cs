@@ -29,7 +29,10 @@ public partial class NewPage1234 : ContentPage
                 await DisplayAlert("Error", "Please enter a valid URL", "OK");
                 return;
             }
-            SetMyAudio();
+            if (MyVidem.CurrentState == MediaElementState.Paused)
+                MyVidem.Play();
+            else
+                SetMyAudio();
             PlayButton.Text = "⏸ Pause";
         }
     }
