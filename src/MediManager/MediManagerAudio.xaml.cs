@@ -120,8 +120,8 @@ public partial class MediManagerAudio : ContentView, INotifyPropertyChanged
             await CrossMediaManager.Current.Stop();
         }
         await CrossMediaManager.Current.Play(Mp3Path);
-        // The handler is added again on every new path and never removed. After three paths, each
-        // position tick runs Current_PositionChanged three times.
+        // The handler is removed before it is added, so new paths keep exactly one subscription.
+        CrossMediaManager.Current.PositionChanged -= Current_PositionChanged;
         CrossMediaManager.Current.PositionChanged += Current_PositionChanged;
     }
     void Current_PositionChanged(object sender, MediaManager.Playback.PositionChangedEventArgs e)
