@@ -146,8 +146,13 @@ public partial class MediManagerAudio : ContentView, INotifyPropertyChanged
             // The flag is cleared while the slider value follows playback, so
             // Slider1_ValueChanged2 does not seek back to the position it was just given.
             SliderValueChangeEnable = false;
-            UnselectBefore(rowselected);
-            SelectCurrentRow(rowselected);
+            // The rows are redrawn on the UI thread because PositionChanged can be raised from a
+            // player thread.
+            MainThread.BeginInvokeOnMainThread(() =>
+            {
+                UnselectBefore(rowselected);
+                SelectCurrentRow(rowselected);
+            });
             #region Slider
 
             _TimeSecondSlider = e.Position.TotalSeconds;
