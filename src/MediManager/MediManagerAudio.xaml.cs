@@ -243,13 +243,11 @@ public partial class MediManagerAudio : ContentView, INotifyPropertyChanged
         {
             Pause();
         }
-        // The states are tested one after another, not as else-if. After Pause, a state that
-        // already reads Paused triggers Playit(-1) in the same tap.
-        if (CrossMediaManager.Current.State == MediaManager.Player.MediaPlayerState.Paused)
+        else if (CrossMediaManager.Current.State == MediaManager.Player.MediaPlayerState.Paused)
         {
             Playit((int)-1);
         }
-        if (CrossMediaManager.Current.State == MediaManager.Player.MediaPlayerState.Stopped)
+        else if (CrossMediaManager.Current.State == MediaManager.Player.MediaPlayerState.Stopped)
         {
             Playit(0);
         }
@@ -262,8 +260,9 @@ public partial class MediManagerAudio : ContentView, INotifyPropertyChanged
         }
         else
         {
-            // Playit with a value of 0 or more only seeks and does not start playback.
+            // Playit with a value of 0 or more seeks there and starts playback.
             CrossMediaManager.Current.SeekTo(TimeSpan.FromSeconds((long)playfrom));
+            CrossMediaManager.Current.Play();
         }
 
     }
