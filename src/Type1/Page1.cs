@@ -15,9 +15,8 @@ namespace ZalvaZo.Portable.Type1
                 Color = Colors.Red
             };
 
-            // Content is read here before it is set below; a BindingContext given to it would not
-            // carry over to the StackLayout that replaces it.
-            Content.BindingContext = new VmPgType1ListForXaml();
+            // Given to the page, the BindingContext carries over to the StackLayout set below.
+            BindingContext = new VmPgType1ListForXaml();
 
             Content = new StackLayout
             {
