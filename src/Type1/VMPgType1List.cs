@@ -90,7 +90,7 @@ namespace ZalvaZo.Portable.Type1 {
         // Matching is case-insensitive on GTitle.
         Task.Run(() => {
           var list = new ObservableCollection<T>(
-            backuplist.Where(itm => itm.GTitle.ToLowerInvariant().Contains(str.ToString().ToLower())).ToList());
+            (backuplist ?? new ObservableCollection<T>()).Where(itm => itm.GTitle.ToLowerInvariant().Contains(str.ToString().ToLower())).ToList());
 
           ListPages = new ObservableCollection<T>(list);
           OnPropertyChanged(nameof(ListPages));

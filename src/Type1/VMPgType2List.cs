@@ -132,7 +132,7 @@ namespace ZalvaZo.Portable.Type1 {
       else {
         Task.Run(() => {
           var list = new ObservableCollection<T>(
-            backuplist.Where(itm => itm.GTitle.ToLowerInvariant().Contains(str.ToString().ToLower())).ToList());
+            (backuplist ?? new ObservableCollection<T>()).Where(itm => itm.GTitle.ToLowerInvariant().Contains(str.ToString().ToLower())).ToList());
 
           ListPages = new ObservableCollection<T>(list);
           OnPropertyChanged(nameof(ListPages));
@@ -240,7 +240,7 @@ namespace ZalvaZo.Portable.Type1 {
         }
       }
       else {
-        Cmd = ds._Description ?? "";
+        return;
       }
 
       LoadList(Cmd);
