@@ -282,6 +282,11 @@ namespace ZalvaZo.Portable.Type1 {
         ThisContent = r;
       });
 
+      if (ThisContent is null) {
+        wait = false;
+        return;
+      }
+
       LoadDataToDtlDtl();
       wait = false;
     }
@@ -303,9 +308,8 @@ namespace ZalvaZo.Portable.Type1 {
       OnPropertyChanged(nameof(DtlDTl));
       OnPropertyChanged(nameof(Mp3Path));
 
-      // Gsub2 decides whether there are subtitles, but the rows come from GsubVideo, so both must
-      // be non-null here.
-      if (ThisContent.Gsub2.LstTimeTxt is not null) {
+      // The rows come from GsubVideo; without its lines the lesson body is shown instead.
+      if (ThisContent.GsubVideo?.LstTimeTxt is not null) {
         if (ThisContent.GsubVideo.LstTimeTxt.Count > 0)
         {
           IsFixedText = false;

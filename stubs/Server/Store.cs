@@ -144,6 +144,9 @@ public class Store
 
     public IEnumerable<string> Distinct(string col, string field) => data[col].Select(i => i[field]?.ToString()).Distinct();
 
+    /// <summary>The stored record with that key, for a test to change before the app asks for it.</summary>
+    public JObject Record(string col, object key) => data[col].Children<JObject>().Single(i => Same(i[Key(col)], key));
+
     JObject Out(string col, JObject item)
     {
         var o = (JObject)item.DeepClone();

@@ -34,6 +34,10 @@ public class ReadingAndSeriesTests(PaidPhone phone) : IClassFixture<PaidPhone>
         var next = phone.Run("tap toolbar: >", "show");
         Assert.Contains("series-1-1-2.mp4", next);
         Assert.Contains("3. Hurry, the train leaves at nine.", next);
+        phone.Phone.Store().Record("Episodes", 3)["subVideo"]["LstTimeTxt"] = null;
+        var noLines = phone.Home("tap The Flat Next Door", "tap Season 2", "tap A New Friend", "show");
+        Assert.DoesNotContain("[crash]", noLines);
+        Assert.Contains("series-1-2-1.mp4", noLines);
     }
 
     [Fact]
