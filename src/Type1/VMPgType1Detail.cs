@@ -342,6 +342,7 @@ namespace ZalvaZo.Portable.Type1
             DtlDTl = null;
             _DtlDTl1.Clear();
             IsAudioVideo = 1;
+            VisibleAudioVideoSection = true;
             OnPropertyChanged("IsAudioVideo");
             OnPropertyChanged("DtlDTl");
             OnPropertyChanged("Mp3Path");

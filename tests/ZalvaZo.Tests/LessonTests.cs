@@ -1,3 +1,4 @@
+using Newtonsoft.Json.Linq;
 using ZalvaZo.Host;
 
 namespace ZalvaZo.Tests;
@@ -89,5 +90,8 @@ public class LessonTests
         var lesson = Run(phone, "tap Chapter 1", "show");
         Assert.Contains("ls-101.mp3", lesson);
         Assert.Contains("May opens her little shop", lesson);
+        phone.Store().Record("NewLSDtl", 102)["Sub2Data"]["LstTimeTxt"] = new JArray();
+        Assert.DoesNotContain("media: ", Run(phone, "tap toolbar: >", "show"));
+        Assert.Matches(@"media: \S+/ls-101\.mp3", Run(phone, "tap toolbar: >", "show"));
     }
 }
