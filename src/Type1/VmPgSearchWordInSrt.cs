@@ -385,8 +385,8 @@ namespace ZalvaZo.Portable.Type1
 
 <script>
 var video = document.getElementById(""mvid3"");
-var startTime = {ls[0].FromTime};
-var endTime = {ls[0].Totime};
+var startTime = {ls[0].FromTime.ToString(System.Globalization.CultureInfo.InvariantCulture)};
+var endTime = {ls[0].Totime.ToString(System.Globalization.CultureInfo.InvariantCulture)};
 video.addEventListener(""timeupdate"", function() 
   {{
 	if (video.currentTime >= endTime) {{
