@@ -230,5 +230,7 @@ namespace Android.Speech
         }
 
         public void StopListening() { }
+
+        public void Destroy() { }
     }
 }

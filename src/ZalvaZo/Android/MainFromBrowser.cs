@@ -14,11 +14,9 @@ namespace ZalvaZo.Android
     [Activity(Theme = "@style/Maui.SplashTheme", NoHistory = false, ConfigurationChanges = ConfigChanges.ScreenSize | ConfigChanges.Orientation | ConfigChanges.UiMode | ConfigChanges.ScreenLayout | ConfigChanges.SmallestScreenSize | ConfigChanges.Density)]
     public class MainFromBrowser : Microsoft.Maui.MauiAppCompatActivity
     {
-        /// <summary>
-        /// Does not call base.OnCreate, so none of the usual activity setup runs here.
-        /// </summary>
         protected override void OnCreate(Bundle savedInstanceState)
         {
+            base.OnCreate(savedInstanceState);
         }
 
         protected override void OnNewIntent(Intent? intent)

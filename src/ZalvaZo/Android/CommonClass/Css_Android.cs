@@ -117,6 +117,7 @@ namespace ZalvaZo.Android.CommonClass
                     var Ques4UserAnswer = MyForm.Question4[i].value;
                 }
             }
+            var Score = 0; var CorrectAnswers = MyForm.CorrectAnswers.value; if (Ques1UserAnswer == CorrectAnswers.substr(0, 1)) Score++; if (Ques2UserAnswer == CorrectAnswers.substr(1, 1)) Score++; if (Ques3UserAnswer == CorrectAnswers.substr(2, 1)) Score++; if (Ques4UserAnswer == CorrectAnswers.substr(3, 1)) Score++; ScoreText.innerHTML = ""<font size=2>Your Score is: "" + Score + "" /4 </font><br />"";
 
         }
 
@@ -136,7 +137,6 @@ namespace ZalvaZo.Android.CommonClass
                 });
 
             }
-                var Score = 0; var CorrectAnswers = MyForm.CorrectAnswers.value; if (Ques1UserAnswer == CorrectAnswers.substr(0, 1)) Score++; if (Ques2UserAnswer == CorrectAnswers.substr(1, 1)) Score++; if (Ques3UserAnswer == CorrectAnswers.substr(2, 1)) Score++; if (Ques4UserAnswer == CorrectAnswers.substr(3, 1)) Score++; ScoreText.innerHTML = ""<font size=2>Your Score is: "" + Score + "" /4 </font><br />"";
           </script>";
 
         }

@@ -28,7 +28,7 @@ namespace ZalvaZo.Android.GeneralDictionary
             return Task.FromResult(true);
         }
 
-        private static object lokme = new object();
+        private static SemaphoreSlim lokme = new SemaphoreSlim(1, 1);
 
         public async Task<List<ClsTotalDic>> FindLongmanWord(string ThisWord, CancellationToken Thistoken)
         {
@@ -38,17 +38,19 @@ namespace ZalvaZo.Android.GeneralDictionary
             // The fixed one second wait comes before any cancellation check.
             await Task.Delay(1000);
 
-            // The lock makes lookups from different calls run one at a time, blocking on the
+            // The semaphore makes lookups from different calls run one at a time, awaiting the
             // result while it is held.
-            lock (lokme)
+            await lokme.WaitAsync();
+            try
             {
                 var t = Task.Run( () => FindLongman(ThisWord), Thistoken);
                 if (t.IsCanceled == false)
                 {
-                    return t.GetAwaiter().GetResult();
+                    return await t;
                 }
                 else { return new List<ClsTotalDic>(); }
             }
+            finally { lokme.Release(); }
         }
 
         public async Task<List<ClsTotalDic>> FindLongman(string ThisWord)

@@ -8,8 +8,8 @@ using Java.Util;
 namespace ZalvaZo.Platforms.Android
 {
     /// <summary>
-    /// One recognition per call; each call makes a new recognizer and the task ends on the first
-    /// result or error.
+    /// One recognition per call; each call makes a new recognizer, and the task ends on the first
+    /// result or error, which also destroys that recognizer.
     /// </summary>
     public class SpeechToTextService
     {
@@ -37,6 +37,8 @@ namespace ZalvaZo.Platforms.Android
             _speechRecognizer.SetRecognitionListener(new SpeechRecognitionListener(tcs));
             _speechIntent.PutExtra(RecognizerIntent.ExtraPreferOffline, true); // API level 23
             _speechRecognizer.StartListening(_speechIntent);
+            var recognizer = _speechRecognizer;
+            tcs.Task.ContinueWith(_ => recognizer.Destroy(), TaskContinuationOptions.ExecuteSynchronously);
 
 
 
