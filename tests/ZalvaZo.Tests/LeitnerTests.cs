@@ -16,16 +16,14 @@ public sealed class PaidPhone : IDisposable
     public string Run(params string[] commands) => string.Concat(commands.Select(Phone.Run));
 
     /// <summary>Runs the commands from the home menu, back on its root page first.</summary>
-    public string Home(params string[] commands)
-    {
-        for (var i = 0; i < 5 && !Run("tab Home", "show").Contains("== MainMenuHorizental =="); i++) Run("back");
-        return Run(commands);
-    }
+    public string Home(params string[] commands) => From("Home", "MainMenuHorizental", commands);
 
     /// <summary>Runs the commands from the classic menu, back on its root page first.</summary>
-    public string Menu(params string[] commands)
+    public string Menu(params string[] commands) => From("Menu", "MainMenu", commands);
+
+    string From(string tab, string root, string[] commands)
     {
-        for (var i = 0; i < 5 && !Run("tab Menu", "show").Contains("== MainMenu =="); i++) Run("back");
+        for (var i = 0; i < 5 && !Run("tab " + tab, "show").Contains($"== {root} =="); i++) Run("back");
         return Run(commands);
     }
 
