@@ -148,10 +148,7 @@ namespace ZalvaZo.Portable.SubTitles
 
                 case "srt":
                     {
-                        string parameter = thistxt;
-
-
-                        str = MakeSubtitleForSrt(parameter);
+                        str = MakeSubtitleForSrt(thistxt);
                         break;  // End Of Scope
                     }
                 default:
