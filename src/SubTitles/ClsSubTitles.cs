@@ -23,7 +23,7 @@ namespace ZalvaZo.Portable.SubTitles
 
 
             string str = "";
-            int uu = 1;
+            int cueNumber = 1;
             if (string.IsNullOrEmpty(thistxt)) return "";
 
             // Escaped quotes are unescaped first so the attribute search finds plain quotes.
@@ -59,14 +59,14 @@ namespace ZalvaZo.Portable.SubTitles
                 tx = Regex.Replace(tx, "<.*?>|&.*?;", string.Empty);
 
 
-                str += Environment.NewLine + uu.ToString() + Environment.NewLine
+                str += Environment.NewLine + cueNumber.ToString() + Environment.NewLine
                      + timeStartforJson + " --> " + timeEndforJson + Environment.NewLine
                      + tx + Environment.NewLine + Environment.NewLine;
 
                 // The next search starts after this bounds value's closing quote, so cues come out
                 // in document order.
                 lastindex = lastIndex;
-                uu++;
+                cueNumber++;
 
             }
 
@@ -103,7 +103,7 @@ namespace ZalvaZo.Portable.SubTitles
         {
 
             string str = "";
-            int uu = 1;
+            int cueNumber = 1;
             switch (SubtitleType)
             {
                 case "non":
@@ -136,12 +136,12 @@ namespace ZalvaZo.Portable.SubTitles
                         tx = Regex.Replace(tx, "<.*?>|&.*?;", string.Empty);
 
 
-                        str += Environment.NewLine + uu.ToString() + Environment.NewLine
+                        str += Environment.NewLine + cueNumber.ToString() + Environment.NewLine
                              + timeStartforJson + " --> " + timeEndforJson + Environment.NewLine
                              + tx + Environment.NewLine + Environment.NewLine;
 
                         lastindex = lastIndex;
-                        uu++;
+                        cueNumber++;
 
                     }
                     break; // End Of Scope
@@ -165,13 +165,13 @@ namespace ZalvaZo.Portable.SubTitles
         /// </summary>
         static string MakeSubtitleForSrt(string from)
         {
-            string ink = "";
+            string vtt = "";
 
 
 
-            List<ClsTimeText> linear = new List<ClsTimeText>();
+            List<ClsTimeText> lstTimeTxt = new List<ClsTimeText>();
             string[] lines = from.Split(new[] { "\r\n", "\n" }, StringSplitOptions.None);
-            int gg = 0;
+            int cueNumber = 0;
             int i = 0;
             // Lines without "-->" are skipped, so index numbers and stray lines are ignored.
             do
@@ -185,7 +185,7 @@ namespace ZalvaZo.Portable.SubTitles
                     i++;
                     string txt = "";
 
-                    gg++;
+                    cueNumber++;
                     // Cue text runs up to the next empty line; multiple lines are joined with
                     // spaces, leaving a trailing space.
                     while (i < lines.Length && !string.IsNullOrEmpty(lines[i]))
@@ -196,14 +196,14 @@ namespace ZalvaZo.Portable.SubTitles
 
 
                     ClsTimeText cTime = new ClsTimeText();
-                    cTime.IdLink = gg;
+                    cTime.IdLink = cueNumber;
                     cTime.FromTime = currenttime;
                     cTime.Totime = totime;
                     // Negative start times are clamped to zero.
                     if (cTime.FromTime < 0) cTime.FromTime = 0;
 
                     cTime.Txt = txt;
-                    linear.Add(cTime);
+                    lstTimeTxt.Add(cTime);
 
 
 
@@ -217,11 +217,11 @@ namespace ZalvaZo.Portable.SubTitles
 
             } while (i < lines.Length); ;
 
-            gg = 1;
-            ink = "WEBVTT" + Environment.NewLine;
-            foreach (var v in linear)
+            cueNumber = 1;
+            vtt = "WEBVTT" + Environment.NewLine;
+            foreach (var v in lstTimeTxt)
             {
-                gg = v.IdLink;
+                cueNumber = v.IdLink;
                 // Cues that are only whitespace are dropped, yet their number is kept from IdLink,
                 // so numbering can have gaps.
                 if (!string.IsNullOrEmpty(v.Txt.Trim()))
@@ -229,17 +229,17 @@ namespace ZalvaZo.Portable.SubTitles
                     var ts1 = TimeSpan.FromSeconds(Convert.ToDouble(v.FromTime)); string ss1 = string.Format("{0:D2}:{1:D2}:{2:D2}.{3:D3}", ts1.Hours, ts1.Minutes, ts1.Seconds, ts1.Milliseconds);
                     ts1 = TimeSpan.FromSeconds(Convert.ToDouble(v.Totime)); string ss2 = string.Format("{0:D2}:{1:D2}:{2:D2}.{3:D3}", ts1.Hours, ts1.Minutes, ts1.Seconds, ts1.Milliseconds);
 
-                    ink += Environment.NewLine
-                         + gg.ToString().Trim() + Environment.NewLine
+                    vtt += Environment.NewLine
+                         + cueNumber.ToString().Trim() + Environment.NewLine
                          + ss1 + " --> " + ss2 + Environment.NewLine
                          + v.Txt + Environment.NewLine + Environment.NewLine;
 
-                    gg++;
+                    cueNumber++;
                 }
             }
 
 
-            return ink;
+            return vtt;
         }
 
 
