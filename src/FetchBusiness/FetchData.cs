@@ -131,15 +131,15 @@ namespace ZalvaZo.Portable.FetchBusiness
                             var ser = await response.Content.ReadAsStringAsync();
 
                             Rs = JsonConvert.DeserializeObject<T>(ser);
-                            var SaveNeed = false;
+                            var IsExcluded = false;
                             for (int i = 0; i < ArrayExcludeFromCach.Length; i++)
                             {
                                 if (baseAddress.ToLower().Contains(ArrayExcludeFromCach[i].ToLower()))
                                 {
-                                    SaveNeed = true;
+                                    IsExcluded = true;
                                 }
                             }
-                            if (!SaveNeed)
+                            if (!IsExcluded)
                             {
                                 if (string.IsNullOrEmpty(MainAddressWithNoEncrypt))
                                 {
