@@ -19,8 +19,6 @@ namespace ZalvaZo.Portable.UIModels
 
             screen_width = width;
             screen_height = height;
-            double w=screen_width;
-            double h=screen_height;
         }
     }
 }

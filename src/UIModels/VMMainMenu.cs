@@ -170,8 +170,7 @@ public class VMMainMenu : VmBaseClass
                     case "AllTest":
                         MenuTest thispage = new();
                         // The test menu gets its own view model built with 0.
-                        VMMenuTest ctdt = new(0);
-                        thispage.BindingContext = ctdt;
+                        thispage.BindingContext = new VMMenuTest(0);
 
                         await Application.Current.MainPage.Navigation.PushAsync(thispage);
 

@@ -178,14 +178,12 @@ public class VMMainMenuHorizental : VmBaseClass
         {
             case "1":
                 wait = true;
-                Radio.Radio radio = new Radio.Radio();
-                await App.Current.MainPage.Navigation.PushAsync(radio,true);
+                await App.Current.MainPage.Navigation.PushAsync(new Radio.Radio(),true);
                 wait = false;
                 break;
             case "2":
                 wait = true;
-                Radio.RadioPodcast radioPodcast = new Radio.RadioPodcast();
-                await App.Current.MainPage.Navigation.PushAsync(radioPodcast, true);
+                await App.Current.MainPage.Navigation.PushAsync(new Radio.RadioPodcast(), true);
                 wait = false;
                 break;
         }
@@ -308,8 +306,7 @@ public class VMMainMenuHorizental : VmBaseClass
                 await App.Current.MainPage.Navigation.PushAsync(new EnglishNovelBooksList());
                 break;
             case "2":
-                BooksList ClassReadings = new BooksList();
-                await App.Current.MainPage.Navigation.PushAsync(ClassReadings);
+                await App.Current.MainPage.Navigation.PushAsync(new BooksList());
                 break;
             case "3":
                 var ssd = new PgType2List();
@@ -361,8 +358,6 @@ public class VMMainMenuHorizental : VmBaseClass
     /// </summary>
     public async Task<List<ClsNewStoriesBook>> LoadBooksReading(string ThisBookId)
     {
-        List<ClsNewStoriesBook> ListPages1 = new List<ClsNewStoriesBook>();
-
         ClsHttpCallA<List<ClsNewStoriesBook>> httpCall = new ClsHttpCallA<List<ClsNewStoriesBook>>();
         return await httpCall.CallHttp("NewStoriesAuth/ListNewStoriesBook/" + ThisBookId, "", "", "");
     }

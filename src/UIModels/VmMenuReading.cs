@@ -82,12 +82,10 @@ namespace ZalvaZo.Portable.UIModels
                 switch (current._Name)
                 {
                     case ("1"):
-                        Page Pag = new EnglishNovelBooksList();
-                        await Application.Current.MainPage.Navigation.PushAsync(Pag);
+                        await Application.Current.MainPage.Navigation.PushAsync(new EnglishNovelBooksList());
                         break;
                     case ("2"):
-                        Page Pag2 = new BooksList();
-                        await Application.Current.MainPage.Navigation.PushAsync(Pag2);
+                        await Application.Current.MainPage.Navigation.PushAsync(new BooksList());
                         break;
                     case ("3"):
 
@@ -122,12 +120,11 @@ namespace ZalvaZo.Portable.UIModels
                     // The same collection is reused for every group, so it is emptied first; a
                     // page pushed earlier with it also loses its items.
                     if (listPagesMnuG != null) listPagesMnuG.Clear();
-                    var LsP = listPagesMnuG;
                     foreach (var b in ls)
                     {
                         // Book codes join group and book id, e.g. group 12 and book 40 give
                         // "R,12,40".
-                        LsP.Add(new ClsPageIndex
+                        listPagesMnuG.Add(new ClsPageIndex
                         {
                             _Name = "R," + b.GroupBooksId
                                                .ToString() +
@@ -138,7 +135,7 @@ namespace ZalvaZo.Portable.UIModels
                     }
 
                     var Pag4 = new MenuGeneral();
-                    var VmContent4 = new VMMenuGeneral(LsP, "NewStoriesAuth/ListNewStoriesDtl/");
+                    var VmContent4 = new VMMenuGeneral(listPagesMnuG, "NewStoriesAuth/ListNewStoriesDtl/");
                     Pag4.BindingContext = VmContent4;
                     await Application.Current.MainPage.Navigation.PushAsync(Pag4);
                 }
