@@ -242,12 +242,12 @@ public class VMMainMenuHorizental : VmBaseClass
         // and this branch pushes a page.
         if (current._Name.StartsWith("L"))
         {
-            List<ClsNewBook> windo = await LoadBooksListening(current._Name.Substring(1));
+            List<ClsNewBook> books = await LoadBooksListening(current._Name.Substring(1));
             // listPagesMnuG is shared across calls and cleared before refilling, so the pushed
             // menu shows only the current group's books.
             if (listPagesMnuG != null)
                 listPagesMnuG.Clear();
-            foreach (ClsNewBook dt in windo)
+            foreach (ClsNewBook dt in books)
             {
                 // Each book becomes "L,<groupId>,<bookId>", for example "L,3,17". The general menu
                 // reads these parts back to open the detail list under NewLSAuth/ListNewLSDtl/.
@@ -326,10 +326,10 @@ public class VMMainMenuHorizental : VmBaseClass
         // becomes "R,<groupBooksId>,<bookId>", for example "R,5,40".
         if (current._Name.StartsWith("R"))
         {
-            List<ClsNewStoriesBook> windo = await LoadBooksReading(current._Name.Substring(1));
+            List<ClsNewStoriesBook> books = await LoadBooksReading(current._Name.Substring(1));
             if (listPagesMnuG != null)
                 listPagesMnuG.Clear();
-            foreach (ClsNewStoriesBook dt in windo)
+            foreach (ClsNewStoriesBook dt in books)
             {
                 listPagesMnuG.Add(new ClsPageIndex()
                 {
@@ -356,10 +356,10 @@ public class VMMainMenuHorizental : VmBaseClass
     /// <summary>
     /// Returns the server list as is, without a local fallback.
     /// </summary>
-    public async Task<List<ClsNewStoriesBook>> LoadBooksReading(string ThisBookId)
+    public async Task<List<ClsNewStoriesBook>> LoadBooksReading(string Thisgroupid)
     {
         ClsHttpCallA<List<ClsNewStoriesBook>> httpCall = new ClsHttpCallA<List<ClsNewStoriesBook>>();
-        return await httpCall.CallHttp("NewStoriesAuth/ListNewStoriesBook/" + ThisBookId, "", "", "");
+        return await httpCall.CallHttp("NewStoriesAuth/ListNewStoriesBook/" + Thisgroupid, "", "", "");
     }
 
 
@@ -611,9 +611,9 @@ public class VMMainMenuHorizental : VmBaseClass
         {
             // A series item's _Name must be a whole number, because int.Parse throws on anything
             // else.
-            VmMenuSeasons windo1 = new VmMenuSeasons(int.Parse(current._Name), "");
+            VmMenuSeasons VmContent = new VmMenuSeasons(int.Parse(current._Name), "");
             MenuSeasons MenuS = new MenuSeasons();
-            MenuS.BindingContext = windo1;
+            MenuS.BindingContext = VmContent;
             await App.Current.MainPage.Navigation.PushAsync(MenuS);
         }
         wait = false;
@@ -721,8 +721,8 @@ public class VMMainMenuHorizental : VmBaseClass
         {
             Task.Run(() =>
             {
-                ObservableCollection<ClsPageIndex> _windo1 = new ObservableCollection<ClsPageIndex>((listPagesBackup ?? new ObservableCollection<ClsPageIndex>()).Where(itm => itm._Description.ToLowerInvariant().Contains(searchtext.ToString().ToLower())).ToList());
-                ListPages = new ObservableCollection<ClsPageIndex>(_windo1);
+                ObservableCollection<ClsPageIndex> result = new ObservableCollection<ClsPageIndex>((listPagesBackup ?? new ObservableCollection<ClsPageIndex>()).Where(itm => itm._Description.ToLowerInvariant().Contains(searchtext.ToString().ToLower())).ToList());
+                ListPages = new ObservableCollection<ClsPageIndex>(result);
             }).Wait();
         }
         if (ListPages != null && ListPages.Count <= 0)

@@ -237,9 +237,9 @@ namespace ZalvaZo.Portable.UIModels
 
 
         /// <summary>
-        /// ThisBookId is the group id taken from an "R" code, appended to the request path.
+        /// Thisgroupid is the group id taken from an "R" code, appended to the request path.
         /// </summary>
-        public List<ClsNewStoriesBook> LoadBooks(string ThisBookId)
+        public List<ClsNewStoriesBook> LoadBooks(string Thisgroupid)
         {
             wait = true;
             var ListPages = new List<ClsNewStoriesBook>();
@@ -247,7 +247,7 @@ namespace ZalvaZo.Portable.UIModels
             Task.Run(async () =>
             {
                 ListPages = await Walg.CallHttp("NewStoriesAuth/ListNewStoriesBook/" +
-                                                ThisBookId,
+                                                Thisgroupid,
                     "", "", "");
             }).Wait();
             wait = false;
