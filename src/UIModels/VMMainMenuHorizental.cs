@@ -414,44 +414,44 @@ public class VMMainMenuHorizental : VmBaseClass
                 break;
             case "7":
                 var chww = new PgType3List();
-                var ripto = new VMPgType2List<ClsECPLesson, BookItem>("ECPAuth/ListCategory/", "ECPAuth/ListThisCategory/")
+                var vmECP = new VMPgType2List<ClsECPLesson, BookItem>("ECPAuth/ListCategory/", "ECPAuth/ListThisCategory/")
                 { Ttitle_ = "Daily Conversation Practice", ApiDetail = "ECPAuth/findthis/" };
-                chww.BindingContext = ripto;
+                chww.BindingContext = vmECP;
                 await App.Current.MainPage.Navigation.PushAsync(chww);
                 break;
             case "8":
-                PgType3List ewang = new PgType3List();
+                PgType3List pageESP = new PgType3List();
                 VMPgType2List<ClsESPLesson, BookItem> vm1ESP = new VMPgType2List<ClsESPLesson, BookItem>("ESPAuth/ListCategory/", "ESPAuth/ListThisCategory/")
                 { Ttitle_ = "English Speaking Practice", ApiDetail = "ESPAuth/findthis/" };
-                ewang.BindingContext = vm1ESP;
-                await App.Current.MainPage.Navigation.PushAsync(ewang);
+                pageESP.BindingContext = vm1ESP;
+                await App.Current.MainPage.Navigation.PushAsync(pageESP);
                 break;
             case "9":
                 var chww1 = new PgType1List();
-                var ripto1 = new VMPgType1List<ClsTalkEnglishDetail>("talkenglishmainAuth/ListAllThisPackageGroup/3")
+                var vmBusiness = new VMPgType1List<ClsTalkEnglishDetail>("talkenglishmainAuth/ListAllThisPackageGroup/3")
                 { Ttitle_ = "Business English Speaking", ApiDetail = "talkenglishmainAuth/findthis/" };
-                chww1.BindingContext = ripto1;
+                chww1.BindingContext = vmBusiness;
                 await App.Current.MainPage.Navigation.PushAsync(chww1);
                 break;
             case "10":
                 var chww2 = new PgType1List();
-                var ripto2 = new VMPgType1List<ClsTalkEnglishDetail>("talkenglishmainAuth/ListAllThisPackageGroup/4")
+                var vmInterview = new VMPgType1List<ClsTalkEnglishDetail>("talkenglishmainAuth/ListAllThisPackageGroup/4")
                 { Ttitle_ = "Job Interview", ApiDetail = "talkenglishmainAuth/findthis/" };
-                chww2.BindingContext = ripto2;
+                chww2.BindingContext = vmInterview;
                 await App.Current.MainPage.Navigation.PushAsync(chww2);
                 break;
             case "11":
                 var chww4 = new PgType1List();
-                var ripto4 = new VMPgType1List<ClsTalkEnglishDetail>("talkenglishmainAuth/ListAllThisPackageGroup/5")
+                var vmTravel = new VMPgType1List<ClsTalkEnglishDetail>("talkenglishmainAuth/ListAllThisPackageGroup/5")
                 { Ttitle_ = "Travell English", ApiDetail = "talkenglishmainAuth/findthis/" };
-                chww4.BindingContext = ripto4;
+                chww4.BindingContext = vmTravel;
                 await App.Current.MainPage.Navigation.PushAsync(chww4);
                 break;
             case "12":
                 var chww5 = new PgType1List();
-                var ripto5 = new VMPgType1List<ClsTalkEnglishDetail>("talkenglishmainAuth/ListAllThisPackageGroup/6")
+                var vmIdioms = new VMPgType1List<ClsTalkEnglishDetail>("talkenglishmainAuth/ListAllThisPackageGroup/6")
                 { Ttitle_ = "Idioms & Phrase", ApiDetail = "talkenglishmainAuth/findthis/" };
-                chww5.BindingContext = ripto5;
+                chww5.BindingContext = vmIdioms;
                 await App.Current.MainPage.Navigation.PushAsync(chww5);
                 break;
         }
@@ -819,13 +819,13 @@ public class VMMainMenuHorizental : VmBaseClass
             if (ClsUtil.MakeInternetConnection() == false) return;
                     if (ClsUtil.IsLogined() == true) return;
 
-                    string sss = await SecureStorage.GetAsync("UserName");
-                    if (String.IsNullOrEmpty(sss)) return;
-                    sss = sss.Trim().ToLower();
+                    string userName = await SecureStorage.GetAsync("UserName");
+                    if (String.IsNullOrEmpty(userName)) return;
+                    userName = userName.Trim().ToLower();
                     string Pass = await SecureStorage.GetAsync("UserPassWord");
                     wait = true;
                     await Task.Delay(1);
-                    await ClsUtil.LoginMe(sss.Trim(), Pass.Trim());
+                    await ClsUtil.LoginMe(userName.Trim(), Pass.Trim());
                     wait = false;
                     await Task.Delay(1);
         }
