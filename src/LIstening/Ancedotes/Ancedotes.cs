@@ -406,10 +406,10 @@ namespace ZalvaZo.Portable.Listening.Ancedotes
 				return;
 			await Task.Delay(1);
 			wait = true;
-			AncedotesDtl vmsth = new AncedotesDtl();
+			AncedotesDtl dtl = new AncedotesDtl();
 			VMAncedotesDtl vM = new VMAncedotesDtl(_id);
-			vmsth.BindingContext = vM;
-			await Application.Current.MainPage.Navigation.PushAsync(vmsth);
+			dtl.BindingContext = vM;
+			await Application.Current.MainPage.Navigation.PushAsync(dtl);
 			wait = false;
 			await Task.Delay(1);
 		}

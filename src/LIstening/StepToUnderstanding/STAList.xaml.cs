@@ -18,10 +18,10 @@ public partial class STAList : ContentPage
             // Skips the empty selection raised when the selection is cleared below.
             if (e.CurrentSelection != null && e.CurrentSelection.Count > 0)
             {
-                var a = e.CurrentSelection.FirstOrDefault() as ClsSteptoUndrestanding;
+                var lesson = e.CurrentSelection.FirstOrDefault() as ClsSteptoUndrestanding;
                 // Cleared so the same lesson can be tapped again later.
                 mm.SelectedItem = null!;
-                dtl =  new StaDetail(a.id);
+                dtl =  new StaDetail(lesson.id);
                 await Application.Current.MainPage.Navigation.PushAsync(dtl);
             }
         }

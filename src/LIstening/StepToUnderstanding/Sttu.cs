@@ -208,19 +208,19 @@ namespace ZalvaZo.Portable.LIstening.StepToUnderstanding
 
             var bootstrap = Css1.GetAllBootStrap(true);
 
-            var text6 = ThisContent.text;
+            var thistext = ThisContent.text;
 
-            var text5 = "";
-            text5 += "<img src=\"" + ThisContent.image + "\" style=\"width:100%;max-width:400px;margin-left:auto;margin-right:auto;text-align:center;display:block;\">";
-            text5 += "<br>" + text6;
+            var textresult = "";
+            textresult += "<img src=\"" + ThisContent.image + "\" style=\"width:100%;max-width:400px;margin-left:auto;margin-right:auto;text-align:center;display:block;\">";
+            textresult += "<br>" + thistext;
 
             // This is replaced two lines below by the themed version. Only that final value
             // reaches the view after loading ends.
-            Text = text5;
+            Text = textresult;
             Mp3Source = ThisContent.mp3;
             // The bootstrap CSS goes before the themed body, so the theme rules from
             // SetFontSizeAndTheme come later in the page.
-            Text = bootstrap + ClsUtil.SetFontSizeAndTheme(text5);
+            Text = bootstrap + ClsUtil.SetFontSizeAndTheme(textresult);
             IsWaiting = false;
         }
 

@@ -19,9 +19,9 @@ public partial class TalkEnglishList : ContentPage
     }
     private async void MyItemTappedAsync(object sender, ItemTappedEventArgs e)
     {
-        ClsTalkEnglishDetail dsf = e.Item as ClsTalkEnglishDetail;
+        ClsTalkEnglishDetail lesson = e.Item as ClsTalkEnglishDetail;
 
-        dtl = new TalkEnglishDetail(dsf.Id);
+        dtl = new TalkEnglishDetail(lesson.Id);
         // The detail page gets a copy of the list as it stands now, so later filtering here does
         // not change it.
         dtl.ListPages = vm.ListPages.ToList();

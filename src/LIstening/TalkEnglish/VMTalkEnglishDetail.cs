@@ -176,11 +176,11 @@ namespace ZalvaZo.Portable.Listening.TalkEnglish
             // Next step from whatever lesson the service actually sent back.
             _CurrentId = ThisContent.Id;
 
-            var xc = Css1.GetAllBootStrap(true);
+            var bootstrap = Css1.GetAllBootStrap(true);
             var source = ClsUtil.SetFontSizeAndTheme(EncDec.Decrypt2E(ThisContent.MyContent), false);
 
             // Bootstrap CSS goes in front of the body, and every href="#" becomes an empty href.
-            source = xc + source.Replace("href=\"#\"","href=\"\"");
+            source = bootstrap + source.Replace("href=\"#\"","href=\"\"");
             source = source.Replace("<A", "<A @onclick:preventDefault=\"true\"@onclick:stopPropagation=\"true\"");
             // This runs after the click attributes are added, so it only strips quotes that wrap
             // the already-modified anchor tags.

@@ -111,8 +111,8 @@ namespace ZalvaZo.Portable.Listening.TalkEnglish
                 // throws.
                 Task.Run(() =>
                 {
-                    var k1 = new ObservableCollection<ClsTalkEnglishDetail>(backuplist.Where(itm => itm.Title.ToLowerInvariant().Contains(str.ToString().ToLower())).ToList());
-                    ListPages = new ObservableCollection<ClsTalkEnglishDetail>(k1);
+                    var listSort = new ObservableCollection<ClsTalkEnglishDetail>(backuplist.Where(itm => itm.Title.ToLowerInvariant().Contains(str.ToString().ToLower())).ToList());
+                    ListPages = new ObservableCollection<ClsTalkEnglishDetail>(listSort);
                     OnPropertyChanged("ListPages");
                 }).Wait();
 
