@@ -50,8 +50,8 @@ namespace ZalvaZo.Portable.Speaking.SkeslBusinessConversationCourse
             int i = _CurrentId;
             // If _CurrentId is not in Lessons, IndexOf returns -1; Prev then wraps to the last
             // lesson.
-            var Previd = Lessons.Where(x => x.id == _CurrentId).FirstOrDefault();
-            i = Lessons.IndexOf(Previd);
+            var itm = Lessons.Where(x => x.id == _CurrentId).FirstOrDefault();
+            i = Lessons.IndexOf(itm);
             i-= 1;
             // Wraps to the end: with 5 lessons, stepping back from index 0 gives index 4.
             if (i <= -1)
@@ -64,10 +64,10 @@ namespace ZalvaZo.Portable.Speaking.SkeslBusinessConversationCourse
         public void Next()
         {
             int i = _CurrentId;
-            var Previd = Lessons.Where(x => x.id == _CurrentId).FirstOrDefault();
+            var itm = Lessons.Where(x => x.id == _CurrentId).FirstOrDefault();
             // If the current id is not in Lessons, IndexOf gives -1 and Next opens the first
             // lesson.
-            i = Lessons.IndexOf(Previd);
+            i = Lessons.IndexOf(itm);
             i += 1;
             // Wraps to the start: with 5 lessons, stepping on from index 4 gives index 0.
             if (i >= Lessons.Count)
