@@ -163,8 +163,7 @@ namespace ZalvaZo.Portable.Listening.TalkEnglish
             {
 
 
-                ClsTalkEnglishDetailDtl lst = await fhc.CallHttp("TalkEnglishMainAuth/" + NextPrev+"/" + id.ToString(), "", "", "");
-                ThisContent = lst;
+                ThisContent = await fhc.CallHttp("TalkEnglishMainAuth/" + NextPrev+"/" + id.ToString(), "", "", "");
 
 
 

@@ -87,8 +87,7 @@ namespace ZalvaZo.Portable.Speaking.SkeslBusinessConversationCourse
             var httpcall = new ClsHttpCallA<ClsSkeslBC>();
             await Task.Run(async () =>
             {
-                var a = await httpcall.CallHttp("SkeslBccAuth/" + NextPrev + "/" + id.ToString(), "", "", "");
-                ThisContent = a;
+                ThisContent = await httpcall.CallHttp("SkeslBccAuth/" + NextPrev + "/" + id.ToString(), "", "", "");
             });
             // ThisContent has no change notification of its own, so it is raised here after the
             // fetch.
