@@ -378,7 +378,7 @@ namespace ZalvaZo.Portable.Type1
                 FixedText = Css1.GetAllBootStrap(false) + Utility.ClsUtil.SetFontSizeAndTheme(ThisContent.GContent, false);
             }
 
-            Mp3Path = (this.ThisContent as GeneralDetail)?.GMp3 ?? "";
+            Mp3Path = this.ThisContent?.GMp3 ?? "";
 
             if (AudioEnabled == true)
             {

@@ -339,7 +339,7 @@ namespace ZalvaZo.Portable.Type1 {
         FixedText = Css1.GetAllBootStrap(false) + ClsUtil.SetFontSizeAndTheme(ThisContent.GContent, false);
       }
 
-      Mp3Path = (ThisContent as GeneralDetail)?.GMp3 ?? "";
+      Mp3Path = ThisContent?.GMp3 ?? "";
       IsAudioVideo = 2;
       DtlDTl = _DtlDTl1;
       OnPropertyChanged(nameof(DtlDTl));
@@ -377,7 +377,7 @@ namespace ZalvaZo.Portable.Type1 {
         titleForVideo = @"<div style =""position:-webkit-sticky;position:sticky;background-color:LightYellow;color: black;top:0;resize:both;overflow:auto;border:1px solid;"" id=""subtitle-display""> </div> </br>";
       }
 
-      string contentWithStyle = titleForVideo + ClsUtil.SetFontSizeAndTheme((ThisContent as GeneralDetail).GContent, true);
+      string contentWithStyle = titleForVideo + ClsUtil.SetFontSizeAndTheme(ThisContent.GContent, true);
 
       text = bootstarp + contentWithStyle + "<br><br>";
 

@@ -431,7 +431,7 @@ function playVideo(thisscr,fromthistime, tothistime)
 
             // Strips HTML tags, then turns slashes and apostrophes into spaces and full stops into
             // commas, for example "<b>Hi.</b> it's" becomes "Hi, it s".
-            TxtSelected = Regex.Replace((string)ls[0].Text, "<[^>]*>", "").Replace("/", " ").Replace("'", " ").Replace(".", ",");
+            TxtSelected = Regex.Replace(ls[0].Text, "<[^>]*>", "").Replace("/", " ").Replace("'", " ").Replace(".", ",");
             OnPropertyChanged("IsAudioVideo1");
             OnPropertyChanged("mp3");
             NavigateDetail(ls[0]);
@@ -460,7 +460,7 @@ function playVideo(thisscr,fromthistime, tothistime)
             {
                 HeighOfWebview = 250;
             }
-            TxtSelected = Regex.Replace((string)itemSelected.Text, "<[^>]*>", "").Replace("/", " ").Replace("'", " ").Replace(".", ",");
+            TxtSelected = Regex.Replace(itemSelected.Text, "<[^>]*>", "").Replace("/", " ").Replace("'", " ").Replace(".", ",");
 
             OnPropertyChanged("TextWebView");
             if (BeforeitemSelected != null)
