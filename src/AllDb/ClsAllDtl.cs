@@ -115,7 +115,6 @@ namespace ZalvaZo.Portable.AllDb
 					}
 					else
 					{
-						var sd = tmpAllDtl.conversation_a;
 						tmpAllDtl.TxtHtml += System.Environment.NewLine + tmpAllDtl.conversation;
 					}
 					break;
