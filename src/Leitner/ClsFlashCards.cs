@@ -27,9 +27,8 @@ namespace ZalvaZo.Portable.Leitner
 
             // Posts the card to the add endpoint, with the signed-in user's id as the last path
             // segment; the card is added for that user.
-            var apires = await new FetchBusiness.ClsHttpPost<ClsGeneralReturn<ClsFlashCards>, ClsFlashCards>()
+            return await new FetchBusiness.ClsHttpPost<ClsGeneralReturn<ClsFlashCards>, ClsFlashCards>()
                 .CallHttp("LeitnerAuth/AddThisFlashcard/" + ZalvaZo.Portable.LogIn.ClsLoginedUser.Id.ToString(), clsFlashCards);
-            return apires;
         }
 
 
@@ -42,10 +41,9 @@ namespace ZalvaZo.Portable.Leitner
 
             // The card id is trimmed, encrypted with Encrypt5E and KeyForEncryptClassess2, and
             // sent as the path segment, so the service must decrypt with the same key.
-            var apires = await new FetchBusiness.ClsHttpPost<ClsGeneralReturn<ClsFlashCards>, ClsFlashCards>()
+            return await new FetchBusiness.ClsHttpPost<ClsGeneralReturn<ClsFlashCards>, ClsFlashCards>()
                 .CallHttp("LeitnerAuth/EditThisFlashcard/" + CommonClass.EncDec.Encrypt5E(ThisFlashCardId.ToString().Trim(), CommonClass.EncDec.KeyForEncryptClassess2)
                 , clsFlashCards);
-            return apires;
         }
 
     }
