@@ -237,9 +237,9 @@ BindableProperty.Create("AnswerLabelIsVisible", typeof(bool), typeof(Button), fa
         this.AnswerLabel.TextColor = AnswerLabelTextColor;
         this.AnswerLayout.IsVisible =AnswerLabelIsVisible;
         this.IpaLabelTextColor = IpaLabelTextColor;
-        this.IpaLabel.FontSize = (double)IpaLabelFontSize;
+        this.IpaLabel.FontSize = IpaLabelFontSize;
         this.QuestionLabelTextColor = QuestionLabelTextColor;
-        this.QuestionLabel.FontSize = (double)QuestionFontSize;
+        this.QuestionLabel.FontSize = QuestionFontSize;
         this.ImgPronounce.IsVisible = QuestionPronounceIsVisible;
         this.ShowInDictionary.IsVisible=ShowInDictionaryIsVisible;
         this.MainLayout.BackgroundColor = BackgroundColorThis;
@@ -274,7 +274,7 @@ BindableProperty.Create("AnswerLabelIsVisible", typeof(bool), typeof(Button), fa
 
             }
             if (propertyName == QuestionLabelTextColorProperty.PropertyName) QuestionLabel.TextColor = QuestionLabelTextColor;
-            if (propertyName == QuestionFontSizeProperty.PropertyName) QuestionLabel.FontSize = (double)QuestionFontSize;
+            if (propertyName == QuestionFontSizeProperty.PropertyName) QuestionLabel.FontSize = QuestionFontSize;
             if (propertyName == AnswerLabelTextColorProperty.PropertyName) AnswerLabel.TextColor = AnswerLabelTextColor;
             if (propertyName == AnswerLabelIsVisibleProperty.PropertyName) AnswerLayout.IsVisible = AnswerLabelIsVisible;
             if (propertyName == QuestionPronounceIsVisibleProperty.PropertyName) ImgPronounce.IsVisible = QuestionPronounceIsVisible;
