@@ -66,10 +66,10 @@ namespace ZalvaZo.Portable.Leitner
                 var Uid = EncDec.Encrypt5E(ClsLoginedUser.Id.ToString().Trim(), EncDec.KeyForEncryptClassess2);
                var aReturn=new ClsGeneralReturn<ObservableCollection<ClsLeinterBoxes> > ();
 
-                 var httpCancel = new ClsHttpCallA<string>();
+                 var httpGet = new ClsHttpCallA<string>();
                  string myReturn = "";
                  // The three empty strings are passed as the remaining call arguments.
-                 myReturn = await httpCancel.CallHttp($"LeitnerAuth/ListUserLeinterBoxes/{Uid}", "", "", "" );
+                 myReturn = await httpGet.CallHttp($"LeitnerAuth/ListUserLeinterBoxes/{Uid}", "", "", "" );
                  aReturn = aReturn.MakeClass(myReturn);
 
                 if (aReturn != null && aReturn.ThisReturnObject != null)
