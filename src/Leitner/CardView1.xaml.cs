@@ -438,7 +438,6 @@ BindableProperty.Create("AnswerLabelIsVisible", typeof(bool), typeof(Button), fa
         try
         {
             activityindicatorset(true);
-            long id = this.FlashCardId;
 
             // The edit view model is built from this card's id, so FlashCardId must be set before
             // the edit icon is tapped.

@@ -21,7 +21,6 @@ public partial class LeitnerTabMain : TabbedPage
 
 
     private void CurrentPageHasChanged(object sender, EventArgs e) {
-        TabbedPage tbpage = (TabbedPage)sender;
         // Each time the word list or study tab is shown it gets a fresh view model, so its data is
         // reloaded from the server instead of showing what was loaded before.
         if (this.CurrentPage is LeitnerEdit) {

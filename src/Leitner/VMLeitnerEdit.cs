@@ -263,7 +263,6 @@ class VMLeitnerEdit : VmBaseClass{
         string rslt = await hc.CallHttp("LeitnerAuth/GiveMeAllFlashCard/" + EncDec.Encrypt5E(id.ToString().Trim(), EncDec.KeyForEncryptClassess2) + "/" + EncDec.Encrypt5E(ThisItem.LeinterBoxesId.ToString().Trim(), EncDec.KeyForEncryptClassess2));
 
         ClsGeneralReturn<ObservableCollection<ClsFlashCards>> rtn1 = new ClsGeneralReturn<ObservableCollection<ClsFlashCards>>();
-        ObservableCollection<ClsFlashCards> cls = new ObservableCollection<ClsFlashCards>();
         rtn1 = rtn1.MakeClass(rslt);
 
         flashCards = rtn1.ThisReturnObject;
