@@ -143,10 +143,9 @@ namespace ZalvaZo.Portable.Vocabulary.NewVocabAll
             // once the server result is in ListPages.
             await Task.Run(async () =>
             {
-                ObservableCollection<ClsNewVocabLesson> tt = await ch.CallHttp(
+                ListPages = await ch.CallHttp(
               "NewVocabAllAuth/ListNewVocabLesson/" + thisgroup.ToString()
               + "/" + thisbook.ToString(), "", "", "");
-                ListPages = tt;
             });
             // backuplist holds the full server list; SearchList filters from it and never changes
             // it.
