@@ -40,12 +40,12 @@ namespace ZalvaZo.Portable.Radio
             // Both names point at the same collection, so the backup is whatever the fetch
             // returned; search later swaps ListPages but never changes this reference.
             listPagesBackup = ListPages;
-            ppr = ServiceHelper.GetService<IAudioPlayerService>();
+            audioPlayer = ServiceHelper.GetService<IAudioPlayerService>();
             OnPropertyChanged("ListPages");
             wait = false;
         }
 
-        IAudioPlayerService ppr;
+        IAudioPlayerService audioPlayer;
         private ClsRadio BeforeitemSelected;
         private ClsRadio _ItemSelected;
         public ClsRadio ItemSelected
@@ -109,7 +109,7 @@ namespace ZalvaZo.Portable.Radio
             TxtSelected = itemSelected.RadioName;
             try
             {
-                if (ppr != null && !string.IsNullOrEmpty(mp3))
+                if (audioPlayer != null && !string.IsNullOrEmpty(mp3))
                 {
                     await Task.Delay(100);
                 }
