@@ -111,11 +111,11 @@ namespace Android.Runtime
 
 namespace Android.Widget
 {
+    public enum ToastLength { Short = 0 }
+
     public class Toast(string text)
     {
-        public const int LengthShort = 0;
-
-        public static Toast MakeText(Android.Content.Context context, string text, int duration) => new(text);
+        public static Toast MakeText(Android.Content.Context context, string text, ToastLength duration) => new(text);
 
         public void Show() => Console.WriteLine($"[toast] {text}");
     }

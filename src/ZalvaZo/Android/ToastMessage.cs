@@ -10,7 +10,7 @@ namespace ZalvaZo.Android
         /// </summary>
         public void ShortToast(string message)
         {
-            AToast.MakeText(global::Android.App.Application.Context, message, AToast.LengthShort).Show();
+            AToast.MakeText(global::Android.App.Application.Context, message, global::Android.Widget.ToastLength.Short).Show();
         }
     }
 }
