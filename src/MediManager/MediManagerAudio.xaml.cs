@@ -187,7 +187,7 @@ public partial class MediManagerAudio : ContentView, INotifyPropertyChanged
                 // player thread.
                 MainThread.BeginInvokeOnMainThread(() =>
                 {
-                    LstChapter.ScrollTo((int)ii, -1, ScrollToPosition.Center, false);
+                    LstChapter.ScrollTo(ii, -1, ScrollToPosition.Center, false);
                 });
             }
 
@@ -245,7 +245,7 @@ public partial class MediManagerAudio : ContentView, INotifyPropertyChanged
         }
         else if (CrossMediaManager.Current.State == MediaManager.Player.MediaPlayerState.Paused)
         {
-            Playit((int)-1);
+            Playit(-1);
         }
         else if (CrossMediaManager.Current.State == MediaManager.Player.MediaPlayerState.Stopped)
         {
