@@ -24,9 +24,9 @@ public partial class NewPage123 : ContentPage
     {
         // Non-numeric or out-of-range editor text loads nothing; the current entries and audio
         // stay as they were.
-        if (!Int32.TryParse(editor.Text, out int alllll))
+        if (!Int32.TryParse(editor.Text, out int id))
             return;
-        var v_DataTbale2 = await dallclasse.GetAllDbDtlDtl(alllll);
+        var v_DataTbale2 = await dallclasse.GetAllDbDtlDtl(id);
         // The list is assigned even when null or empty, but the audio path only changes when a
         // first entry exists.
         Media1.ListDtlDtl = v_DataTbale2;

@@ -165,13 +165,13 @@ namespace ZalvaZo.Portable.Component.WordsAnalyser
             await Task.Delay(10);
 
             // sentence stays empty, so the card box page gets no example sentence.
-            string Faronsad = "", Englsadd = "", sentence = "";
+            string question = "", answer = "", sentence = "";
             if (!string.IsNullOrEmpty(clickedItem.Text))
             {
-                Faronsad = clickedItem.Text;
-                Englsadd = await ClsUtil.Translate(Faronsad);
+                question = clickedItem.Text;
+                answer = await ClsUtil.Translate(question);
                 var page1 = new AddToLeitner();
-                var vmpage12 = new VMAddToLeitner(true, Faronsad, Englsadd, sentence);
+                var vmpage12 = new VMAddToLeitner(true, question, answer, sentence);
                 page1.BindingContext = vmpage12;
                 await Application.Current.MainPage.Navigation.PushModalAsync(page1);
             }
